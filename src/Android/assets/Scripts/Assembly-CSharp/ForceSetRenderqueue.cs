@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ForceSetRenderqueue : MonoBehaviour
+{
+    public int ForcedRenderqueue;
+
+    void Start()
+    {
+        GetComponent<Renderer>().material.renderQueue = ForcedRenderqueue;
+    }
+}

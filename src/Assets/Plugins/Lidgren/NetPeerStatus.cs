@@ -1,0 +1,10 @@
+namespace Lidgren.Network
+{
+	public enum NetPeerStatus
+	{
+		NotRunning,
+		Starting,
+		Running,
+		ShutdownRequested
+	}
+}

@@ -1,0 +1,18 @@
+namespace MelroLor
+{
+    using System;
+
+    public static class EffectFactory
+    {
+        public static BaseEffect CreateEffect(RaidCreatureState owner, RaidCreatureState caster, EEffectType effectType, byte effectlLevel)
+        {
+            EffectInfo info = ObjectsConfig.Instance.GetEffectInfo(effectType);
+            return (BaseEffect)Activator.CreateInstance(Type.GetType("MelroLor." + info.TypeName), owner, caster, effectType, effectlLevel);
+        }
+
+        public static BaseEffect CreateEffect(RaidCreatureState owner, RaidCreatureState caster, EEffectType effectType)
+        {
+            return CreateEffect(owner, caster, effectType, 1);
+        }
+    }
+}

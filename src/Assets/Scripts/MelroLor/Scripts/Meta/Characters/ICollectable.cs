@@ -1,0 +1,8 @@
+namespace MelroLor
+{
+	public interface ICollectable
+	{
+		bool CanCollect();
+		void Collect();
+	}
+}

@@ -1,0 +1,9 @@
+namespace MelroLor
+{
+	public interface ICraftable
+	{
+		bool CanCraft();
+		void Craft(int amount);
+		void Stop();
+	}
+}

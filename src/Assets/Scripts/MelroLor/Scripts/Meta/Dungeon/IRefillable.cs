@@ -1,0 +1,7 @@
+namespace MelroLor
+{
+	public interface IRefillable
+	{
+		bool NeedsRefill();
+	}
+}

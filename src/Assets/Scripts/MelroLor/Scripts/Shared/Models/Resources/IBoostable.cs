@@ -1,0 +1,9 @@
+namespace MelroLor
+{
+	public interface IBoostable
+	{
+		bool CanBoost();
+		void Boost();
+		int GetBoostPrice();
+	}
+}

@@ -1,0 +1,9 @@
+namespace MelroLor
+{
+	public interface IFinishable
+	{
+		bool CanFinishNow();
+		void FinishNow();
+		int GetFinishNowPrice();
+	}
+}

@@ -1,0 +1,9 @@
+namespace MelroLor
+{
+	public enum ECharacterSkillTargetType : byte
+	{
+		Enemy,
+		Self,
+		Area
+	}
+}

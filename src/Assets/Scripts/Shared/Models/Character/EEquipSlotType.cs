@@ -1,0 +1,12 @@
+namespace MelroLor
+{
+	public enum EEquipSlotType : byte
+	{
+		Sword,
+		Shield,
+		Armor,
+		Helm,
+		Regular,
+		Surplus
+	}
+}

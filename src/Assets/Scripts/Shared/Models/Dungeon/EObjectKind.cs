@@ -1,0 +1,13 @@
+namespace MelroLor
+{
+	public enum EObjectKind : byte
+	{
+		Unknown,
+		Root,
+		Room,
+		Corridor,
+		Obstacle,
+		Monster,
+		Door
+	}
+}

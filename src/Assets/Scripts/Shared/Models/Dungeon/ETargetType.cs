@@ -1,0 +1,8 @@
+namespace MelroLor
+{
+	public enum ETargetType : byte
+	{
+		Home,
+		Player
+	}
+}

@@ -1,0 +1,9 @@
+namespace MelroLor
+{
+	public enum EUnfoldingState : byte
+	{
+		Folded,
+		Unfolding,
+		Unfolded
+	}
+}

@@ -1,0 +1,10 @@
+namespace MelroLor
+{
+	public enum EBuildTarget
+	{
+		Unknown,
+		Room,
+		Monster,
+		Skill
+	}
+}

@@ -1,0 +1,9 @@
+namespace MelroLor
+{
+	public enum EMonsterSkillTarget : byte
+	{
+		Self,
+		Player,
+		Monster
+	}
+}

@@ -1,0 +1,10 @@
+namespace MelroLor
+{
+	public enum ESkillState : byte
+	{
+		ReadyForUse,
+		AnimatingBeforeApplying,
+		AnimatingAfterApplying,
+		CoolDown
+	}
+}

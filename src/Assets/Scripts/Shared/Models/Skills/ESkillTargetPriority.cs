@@ -1,0 +1,8 @@
+namespace MelroLor
+{
+	public enum ESkillTargetPriority : byte
+	{
+		Weakest,		
+		Nearest
+	}
+}

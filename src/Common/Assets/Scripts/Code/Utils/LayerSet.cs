@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LayerSet : MonoBehaviour
+{
+    public LayerMask Mask = unchecked((LayerMask)(-1));
+}

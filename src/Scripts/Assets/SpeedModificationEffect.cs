@@ -1,0 +1,37 @@
+namespace MelroLor
+{
+    public class SpeedModificationEffect : BaseEffect
+    {
+        float speedMultiplier;
+
+        public SpeedModificationEffect(RaidCreatureState owner, RaidCreatureState caster, EEffectType effectType, byte level)
+            : base(owner, caster, effectType, level)
+        {
+        }
+
+        public override byte EffectLevel
+        {
+            get
+            {
+                return base.EffectLevel;
+            }
+            set
+            {
+                base.EffectLevel = value;
+                speedMultiplier = (EffectLevelInfo as SpeedEffectLevel).SpeedMultiplier;
+            }
+        }
+
+        public override void Start()
+        {
+            base.Start();
+            owner.CurrentMaxMovementSpeed *= speedMultiplier;
+        }
+
+        public override void Complete()
+        {
+            base.Complete();
+            owner.CurrentMaxMovementSpeed /= speedMultiplier;
+        }
+    }
+}
