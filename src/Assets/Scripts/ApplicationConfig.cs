@@ -46,13 +46,13 @@ namespace MelroLor {
         public const string FARM_SERVER_CONFIG = "Farm";
         public const string RAID_SERVER_CONFIG = "Raid";
 
-        [XmlAttribute("bindPort", typeof(int))]
+        [XmlAttribute("bindPort")]
         public int BindPort = 0;
-        [XmlAttribute ("ip", typeof(string))]
+        [XmlAttribute ("ip")]
         public string Ip = "127.0.0.1";
-        [XmlAttribute ("port", typeof(int))]
+        [XmlAttribute ("port")]
         public int Port = 14000;
-        [XmlAttribute ("appId", typeof(string))]
+        [XmlAttribute ("appId")]
         public string AppId = "PNet";
 
         public static implicit operator ClientConfiguration (ClientNetConfig config) {

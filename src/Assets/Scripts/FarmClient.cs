@@ -63,14 +63,14 @@ public class FarmClient : NetworkClient {
 	protected override void InitializeMessageHandlers() {
 		base.InitializeMessageHandlers ();
 		MessageHandlers.Add (GlobalRpc.GoToRaid, GoToRaid);
-		MessageHandlers.Add (GlobalRpc.RaidDelay, DelayLoad);
-		MessageHandlers.Add (GlobalRpc.RaidingFinished, DelayRaidingFinished);
-		MessageHandlers.Add (GlobalRpc.RaidInfo, AddBattleLogItem);
-		MessageHandlers.Add (GlobalRpc.Leaderboard, PopulateLeaderboard );
-		MessageHandlers.Add (GlobalRpc.BotsDungeons, UpdateBotDungeonsInfo);
-        MessageHandlers.Add (GlobalRpc.DailyReward, ShowDailyReward);
-        MessageHandlers.Add(GlobalRpc.Quests, UpdateQuests);
-        MessageHandlers.Add(GlobalRpc.TimeLimitedQuests, UpdateTimeLimitedQuests);
+		MessageHandlers.Add (GlobalRpc.DelayLoad, DelayLoad);
+		MessageHandlers.Add (GlobalRpc.DelayRaidingFinished, DelayRaidingFinished);
+		MessageHandlers.Add (GlobalRpc.AddBattleLogItem, AddBattleLogItem);
+		MessageHandlers.Add (GlobalRpc.LeaderboardList, PopulateLeaderboard );
+		MessageHandlers.Add (GlobalRpc.UpdateBotDungeonsInfo, UpdateBotDungeonsInfo);
+        MessageHandlers.Add (GlobalRpc.DailyRewardInfo, ShowDailyReward);
+        MessageHandlers.Add(GlobalRpc.UpdateQuests, UpdateQuests);
+        MessageHandlers.Add(GlobalRpc.UpdateTLQuests, UpdateTimeLimitedQuests);
     }
 
 	private void PopulateLeaderboard (NetIncomingMessage msg)

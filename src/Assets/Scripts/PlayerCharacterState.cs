@@ -99,7 +99,7 @@ namespace MelroLor
                 LogFinishNowEvent();
                 GlobalRpcApi.SendFinishNowUpgradePlayerCharacter(PNetU.Net.Peer);
                 Context.Resources[EResourceType.Gold] -= UpgradeBoostCost();
-                Context.Resources[EResourceType.Xp] -= ((ObjectLevelInfo as MonsterLevelInfo).Xp);
+                Context.Resources[EResourceType.XP] -= ((ObjectLevelInfo as MonsterLevelInfo).Xp);
                 CharacterLevel = (byte)Mathf.Clamp(CharacterLevel + 1, 0, ObjectsConfig.Instance.GetUpgradeLevelsCount(ObjectType));
                 if (OnUpgradeFinished != null)
                 {
@@ -135,7 +135,7 @@ namespace MelroLor
             if ((UpgradeProcess != null) && (UpgradeProcess.IsFinished()))
             {
                 UpgradeProcess = null;
-                Context.Resources[EResourceType.Xp] -= ((ObjectLevelInfo as MonsterLevelInfo).Xp);
+                Context.Resources[EResourceType.XP] -= ((ObjectLevelInfo as MonsterLevelInfo).Xp);
                 CharacterLevel = (byte)Mathf.Clamp(CharacterLevel + 1, 0, ObjectsConfig.Instance.GetUpgradeLevelsCount(ObjectType));
                 if (OnUpgradeFinished != null)
                 {

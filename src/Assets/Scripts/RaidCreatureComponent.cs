@@ -128,7 +128,7 @@ public abstract class RaidCreatureComponent : RaidObjectComponent
 
     private void ProcessSkillAnimation()
     {
-        if (StateOfRaidObject.SkillManager.State == SkillManager.EKillManagerState.Idle)
+        if (StateOfRaidObject.SkillManager.State == SkillManager.ESkillManagerState.NotInitialized)
             return;
         
         animatorController.SetBool(StateOfRaidObject.SkillManager.DefaultSkill.SkillAnimationKey, StateOfRaidObject.SkillManager.DefaultSkill.IsPerformingAnimation);

@@ -35,7 +35,7 @@ public class Reminders : MonoBehaviour
 		
 		// FTUE equipment reminder
 		if (!PlayerPrefs.HasKey("HadFirstLoot")
-			&& currentLevel <= reminders[EReminders.FirstLoot].maxLevel)
+			&& currentLevel <= reminders[EReminders.CheckEquipment].maxLevel)
 		{
 			if (NetworkClient.Instance.Context.PlayerCharacter.InventoryManager.EquipItems.Count > 0)
 			{
@@ -44,13 +44,13 @@ public class Reminders : MonoBehaviour
 		}
 		
 		if (CheckReminderTime(EReminders.LevelUp)
-			&& currentLevel <= reminders[EReminders.LevelUpAvailable].maxLevel)
+			&& currentLevel <= reminders[EReminders.LevelUp].maxLevel)
 		{
 			StartCoroutine(this.levelUpReminderCoroutine = WaitForLevelUpAvailable());
 		}
 		
 		if (CheckReminderTime(EReminders.GoToRaid)
-			&& currentLevel <= reminders[EReminders.EnterRaid].maxLevel)
+			&& currentLevel <= reminders[EReminders.GoToRaid].maxLevel)
 		{
 			StartCoroutine(WaitForRaidReminder());
 		}
@@ -155,7 +155,7 @@ public class Reminders : MonoBehaviour
 	{
 		return !popupIsShown && !HasBlockingReminder
 			&& (null == TutorialController.Instance) // not in a tutorial
-			&& context.PlayerCharacter.CharacterLevel <= reminders[EReminders.LevelUpAvailable].maxLevel
+			&& context.PlayerCharacter.CharacterLevel <= reminders[EReminders.LevelUp].maxLevel
 			&& context.Resources[EResourceType.XP].MaxValue <= context.Resources[EResourceType.XP].CurValue
 			&& context.PlayerCharacter.IsEnoughResourceForUpgrade()
 			&& !context.PlayerCharacter.IsUpgrading();

@@ -637,7 +637,7 @@ public class TownManager : BaseEventManager
                         roomsToInspect.Enqueue( zone );
                     }
 
-                    if ( ( (int)current.CategoryMask & (int)MelroLor.GridObjectState.EShape.UnusedZone ) > 0 )
+                    if ( ( (int)current.CategoryMask & (int)MelroLor.GridObjectState.EShape.RoomMonsterCell ) > 0 )
                     {
                         unusedZones.Add( current );
                     }
@@ -727,7 +727,7 @@ public class TownManager : BaseEventManager
 
     private void OnFinishBuildButtonClick( BuildingModeUIController.EButtonType buttonType, GameObject sender )
     {
-        if ( buttonType == BuildingModeUIController.EButtonType.Accept )
+        if ( buttonType == BuildingModeUIController.EButtonType.Ok )
         {
             if ( !GridUtils.AreThereWronglyPlacedObject( FarmClient.Instance.Context ) )
             {
@@ -808,7 +808,7 @@ public class TownManager : BaseEventManager
     {
         DungeonObjectState state = SelectedObject.DungeonObject.StateOfObject;
 
-        if ( state.CanUpgrade( canUseGoldInsteadResource, false ) && GridUtils.AreThereWronglyPlacedObject( FarmClient.Instance.Context ) )
+        if ( !state.CanUpgrade( canUseGoldInsteadResource, false ) || GridUtils.AreThereWronglyPlacedObject( FarmClient.Instance.Context ) )
         {
             Debug.LogError( "You are not allowed to build here!" );
             return;

@@ -160,8 +160,8 @@ namespace MelroLor
 				);
 
 				uint checkLoop = zone.Height > 1 ? zone.Height : zone.Width;
-				Shape start = new Shape(0, 0);
-				Shape end = new Shape(0, 0);
+				Shape start = new Shape(0, 0, 1, 1);
+				Shape end = new Shape(0, 0, 1, 1);
 
 				for (byte i = 0; i < checkLoop; i++)
 				{

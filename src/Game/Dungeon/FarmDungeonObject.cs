@@ -111,7 +111,7 @@ public class FarmDungeonObject : BaseDungeonObject {
     protected override void OnDeserializeStream(NetIncomingMessage netIncomingMessage) {
         this.Deserialize(netIncomingMessage);
 
-        if (ApplicationManager.Instance.GameState == GameState.OnLoad) {
+        if (ApplicationManager.Instance.GameState != EGameState.Raid) {
             if (this.StateOfObject.MockObjectKey > 0) {
                 TownManager.Instance.SwapMockObjectWithNew(this.StateOfObject.MockObjectKey, this.StateOfObject);
                 TownManager.Instance.SelectedObject = this.GetComponentInChildren<InteractiveObject>();            
@@ -139,7 +139,7 @@ public class FarmDungeonObject : BaseDungeonObject {
     
     protected virtual void OnDestroy() {
         TownManager tm = TownManager.Instance;
-        if (null != tm && ApplicationManager.Instance.GameState == GameState.OnLoad) { //Just in case...
+        if (null != tm && ApplicationManager.Instance.GameState != EGameState.Raid) { //Just in case...
             tm.RemoveDungeonObject(this);
         }
 

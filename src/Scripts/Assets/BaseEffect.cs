@@ -44,7 +44,7 @@ namespace MelroLor
         {
             get
             {
-                return caster.ObjectKey;
+                return caster != null ? caster.ObjectKey : RaidBaseState.NOT_INITIALIZED;
             }
         }
 
@@ -108,7 +108,7 @@ namespace MelroLor
                     modifier = EModifierType.CharacterShieldBash;
                     break;
             }
-            return caster.GetModificatorMagnitude(modifier);
+            return caster != null ? caster.GetModificatorMagnitude(modifier) : 0;
         }
 
         public virtual void OnSerializeOngoingData(ref Lidgren.Network.NetOutgoingMessage message)

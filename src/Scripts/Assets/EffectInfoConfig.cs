@@ -17,7 +17,7 @@ namespace MelroLor
         public EffectLevelInfoList LevelInfoList;
 
         [XmlAttribute]
-        public string TypeName = "EffectBase";
+        public string TypeName = "BaseEffect";
 
         public int LevelsCount
         {

@@ -37,7 +37,7 @@ namespace MelroLor {
     public bool IsIntersect(GridObjectState.Shape shape, int shapeX, int shapeY, GridObjectState.EShape mask) {
       int maxX = shapeX + (int)shape.Width;
       int maxY = shapeY + (int)shape.Height;
-      if (IsOnTheMap(shapeX, shapeY) && IsOnTheMap(shapeX, maxY) && IsOnTheMap(maxX, shapeY) && IsOnTheMap(maxX, maxY)) {
+      if (IsOnTheMap(shapeX, shapeY) && IsOnTheMap(shapeX, maxY - 1) && IsOnTheMap(maxX - 1, shapeY) && IsOnTheMap(maxX - 1, maxY - 1)) {
         for (int i = shapeX; i < maxX; i++) {
           for (int j = shapeY; j < maxY; j++) {
             if ((this[i, j] & mask) > 0) {

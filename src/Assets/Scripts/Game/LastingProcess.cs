@@ -59,6 +59,11 @@ namespace MelroLor {
       endTime += items * ItemDuration;
     }
 
+    public void Clear() {
+      itemsCount = 0;
+      endTime = TimeManager.CurrentUtcTime;
+    }
+
     public virtual void Reset(long startTime) {
       endTime = startTime + itemsCount * ItemDuration;
     }

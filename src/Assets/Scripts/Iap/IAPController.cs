@@ -27,7 +27,7 @@ public class IAPController : MonoBehaviour {
 		Debug.Log("Purchase OK: " + e.PurchasedItem.Id);
 		Debug.Log ("Receipt: " + e.Receipt.Substring (0, System.Math.Min (10, e.Receipt.Length)));
 		Debug.Log(string.Format ("{0} has now been purchased {1} times.", e.PurchasedItem.name, Unibiller.GetPurchaseCount(e.PurchasedItem)));
-		GlobalRpcApi.SendAddPremiumCurrency (PNet.PNetU.Net.Peer, e.PurchasedItem.Id, e.Receipt);
+		GlobalRpcApi.SendAddPremiumCurrency (PNetU.Net.Peer, e.PurchasedItem.Id, e.Receipt);
 		FinishPurchase();
 		LogPurchase (e);
 	}

@@ -63,16 +63,16 @@ public class RaidClient : NetworkClient
     protected override void InitializeMessageHandlers()
     {
         base.InitializeMessageHandlers();
-        MessageHandlers.Add(GlobalRpc.ALL_STEERING_DATA_UPDATED, AllSteeringDataUpdated);
-        MessageHandlers.Add(GlobalRpc.RAID_FINISHED, RaidFinished);
-        MessageHandlers.Add(GlobalRpc.TIMER_STARTED, TimerStarted);
-        MessageHandlers.Add(GlobalRpc.GO_TO_FARM, GoToFarm);
-        MessageHandlers.Add(GlobalRpc.FIND_NEXT_APPROVED, FindNextResume);
-        MessageHandlers.Add(GlobalRpc.RESET_CONTEXT, (msg) => ResetContext());
-        MessageHandlers.Add(GlobalRpc.SHOW_AVAILABLE_RAID_ACTIONS, ShowAvailableRaidActions);
-        MessageHandlers.Add(GlobalRpc.LOOT_UPDATED, LootUpdated);
-        MessageHandlers.Add(GlobalRpc.PROGRESS_UPDATED, ProgressUpdated);
-        MessageHandlers.Add(GlobalRpc.UPDATE_DEFENDER_EQUIPMENT, UpdateDefenderEquipment);
+        MessageHandlers.Add(GlobalRpc.AllSteeringDataUpdated, AllSteeringDataUpdated);
+        MessageHandlers.Add(GlobalRpc.RaidFinished, RaidFinished);
+        MessageHandlers.Add(GlobalRpc.TimerStarted, TimerStarted);
+        MessageHandlers.Add(GlobalRpc.GoToFarm, GoToFarm);
+        MessageHandlers.Add(GlobalRpc.FindNextResume, FindNextResume);
+        MessageHandlers.Add(GlobalRpc.ResetContext, (msg) => ResetContext());
+        MessageHandlers.Add(GlobalRpc.ShowAvailableRaidActions, ShowAvailableRaidActions);
+        MessageHandlers.Add(GlobalRpc.LootUpdated, LootUpdated);
+        MessageHandlers.Add(GlobalRpc.ProgressUpdated, ProgressUpdated);
+        MessageHandlers.Add(GlobalRpc.UpdateDefenderEquipment, UpdateDefenderEquipment);
     }
 
     private void LootUpdated(NetIncomingMessage msg)

@@ -327,7 +327,7 @@ public class RogueUIManager : UIStackManager
     {
         if (null != callback)
         {
-            callback(false);
+            callback(false, null);
         }
 
         DungeonObjectState state = townManager.SelectedObject.DungeonObject.StateOfObject;

@@ -11,7 +11,9 @@ public abstract class DraggableCamera : MonoBehaviour, IDraggableGameObject {
 	public enum EState {
 		Normal = 0,
 		BlockScroll = 1,
-		BlockPinch = 2
+		BlockPinch = 2,
+		Overlay = 4,
+		TapEnabledDisabled = BlockScroll | BlockPinch
 	};
 	
 	///Current instance of camera controller.

@@ -32,7 +32,7 @@ public class InteractiveObject : MonoBehaviour, IDraggableGameObject {
         SoundManager.Instance.PreloadSound("Farm/SelectObjects/building_select");
         SoundManager.Instance.PreloadSound("Farm/SelectObjects/monster_select");
 
-        for (var i = (byte) EDungeonObjectType.Ghost; i <= (byte)EDungeonObjectType.TrapBlade; i++)
+        for (var i = (byte) EDungeonObjectType.Cobra; i <= (byte)EDungeonObjectType.TutorialHumanHeroMonster; i++)
         {
             SoundManager.Instance.PreloadSound(string.Format("Farm/SelectObjects/{0}_select", (EDungeonObjectType)i));    
         }

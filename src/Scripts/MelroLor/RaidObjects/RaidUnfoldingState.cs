@@ -1,7 +1,7 @@
 using PNet;
 using System.Collections.Generic;
 using System.Linq;
-using GridPathFinder;
+using static MelroLor.GridPathFinder;
 using Lidgren.Network;
 
 namespace MelroLor

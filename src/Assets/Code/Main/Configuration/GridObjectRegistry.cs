@@ -74,7 +74,7 @@ namespace MelroLor
 					foreach(KeyValuePair<int, GridObjectState> pair in this)
 					{
 						DungeonObjectState factory = pair.Value as DungeonObjectState;
-						if(factory != null && factory.ObjectType == EDungeonObjectType.MonsterFactory && "_MockObject" != factory.ShapeOfObject.ParentTransform.name)
+						if(factory != null && factory.ObjectType == EDungeonObjectType.MonsterFactory && (null == factory.ShapeOfObject.ParentTransform || "_MockObject" != factory.ShapeOfObject.ParentTransform.name))
 						{
 							cachedMonsterFactory = factory;
 							break;
@@ -95,7 +95,7 @@ namespace MelroLor
 					foreach(KeyValuePair<int, GridObjectState> pair in this)
 					{
 						DungeonObjectState factory = pair.Value as DungeonObjectState;
-						if(factory != null && factory.ObjectType == EDungeonObjectType.SkillFactory && "_MockObject" !=  factory.ShapeOfObject.ParentTransform.name)
+						if(factory != null && factory.ObjectType == EDungeonObjectType.SkillFactory && (null == factory.ShapeOfObject.ParentTransform || "_MockObject" !=  factory.ShapeOfObject.ParentTransform.name))
 						{
 							cachedSkillFactory = factory as RoomSkillFactoryState;
 							break;
@@ -137,6 +137,7 @@ namespace MelroLor
 			{
 				cachedRoot = null;
 			}
+			cachedEntrance = cachedMonsterFactory = null; cachedSkillFactory = null; cachedLaboratory = null;
 
 			base.Remove(key);
 		}
@@ -144,6 +145,7 @@ namespace MelroLor
 		public new void Clear()
 		{
 			cachedRoot = null;
+			cachedEntrance = cachedMonsterFactory = null; cachedSkillFactory = null; cachedLaboratory = null;
 			base.Clear();
 		}
 

@@ -242,7 +242,7 @@ namespace MelroLor
 				Height = h;
 			}
 
-			public IEnumerator GetEnumerator()
+			public IEnumerator<ValuePair<int>> GetEnumerator()
 			{
 				for(int i = MinX; i < MaxX; ++i)
 				{
@@ -534,7 +534,7 @@ namespace MelroLor
 		{
 			get
 			{
-				return ASerializable<IntSerializer, int>.Instance.AllocSize * 2
+				return ASerializable<IntSerializer, int>.Instance.AllocSize * 4
 					+ ASerializable<ByteSerializer, byte>.Instance.AllocSize;
 			}
 		}
@@ -683,6 +683,7 @@ namespace MelroLor
 			if(ConnectedObjects.Contains(objectToConnect) || objectToConnect.ConnectedObjects.Contains(this))
 			{
 				Context.LogWarning(string.Format("Object {0} is already linked to object {1}", objectToConnect.ObjectKey, ObjectKey));
+				return;
 			}
 
 			ConnectedObjects.Add(objectToConnect);

@@ -88,7 +88,7 @@ public class SkillManagerComponent : MonoBehaviour
 				SkillBase skill = skillManager.Skills[skillType].Skill;
 				switch (skill.State) 
 				{
-				case ESkillState.Ready:
+				case ESkillState.ReadyForUse:
 					skillButton.State = skill == skillManager.CurrentSkill ? SkillButton.ESkillButtonState.Selected : SkillButton.ESkillButtonState.Normal;
 					break;
 				case ESkillState.CoolDown:

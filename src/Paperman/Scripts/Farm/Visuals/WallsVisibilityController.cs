@@ -101,8 +101,8 @@ public class WallsVisibilityController : MonoBehaviour
 
             int number = int.Parse(separatedName[1]);
 
-            int width = stateOfObject.ShapeOfObject.Width;
-            int height = stateOfObject.ShapeOfObject.Height;
+            int width = (int)stateOfObject.ShapeOfObject.Width;
+            int height = (int)stateOfObject.ShapeOfObject.Height;
             int level = 0;
 
             GridObjectState.ValuePair<int> key = new GridObjectState.ValuePair<int>();

@@ -230,13 +230,13 @@ namespace MelroLor
 
 		public void StepOutFromSlot(){
 			LootableObjectState curr = CurrentRoom;
-			if (StandingOnTheSlot (curr)) {
+			if (curr != null && StandingOnTheSlot (curr)) {
 				HeadFor (GetNearestSlotSide (curr));
 			}
 		}
 
 		private bool StandingOnTheSlot(LootableObjectState currRoom){
-			var shapes = currRoom.GridState.GetShapes (GridObjectState.EShape.LootableRoomShape);
+			var shapes = GridUtils.GetShapes (currRoom.GridState, GridObjectState.EShape.LootableRoomShape);
 			GridObjectState.Shape currShape = shapes.Count > 0 ? shapes [0] : null;
 			if (currShape != null) {
 				var pair = new GridObjectState.ValuePair<int> ();

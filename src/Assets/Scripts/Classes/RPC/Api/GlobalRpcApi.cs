@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using PNet;
 using PNetC;
 using UnityEngine;
+using ERpc = MelroLor.Rpc.GlobalRpc;
 
 namespace MelroLor.Rpc.Api
 {
@@ -18,7 +19,7 @@ namespace MelroLor.Rpc.Api
             foreach (var pair in typeLevels)
                 dictionary.Add((byte) pair.Key, pair.Value);
 
-            net.RPC((byte) ERpc.UpdateTypeLevels, new DictionarySerializer<byte, byte>(dictionary));
+            net.RPC((byte) ERpc.UpdateLevelTypes, new DictionarySerializer<byte, byte>(dictionary));
         }
 
         public static void SendUpdateBotDungeonsInfo(this Net net, List<BotInfo> botDungeons)
@@ -28,7 +29,7 @@ namespace MelroLor.Rpc.Api
 
         public static void SendDestroyEquipItem(this Net net, int itemId)
         {
-            net.RPC((byte) ERpc.DestroyItem, new IntSerializer(itemId));
+            net.RPC((byte) ERpc.DestroyEquipItem, new IntSerializer(itemId));
         }
 
         public static void SendWearItem(this Net net, int itemId)
@@ -60,7 +61,7 @@ namespace MelroLor.Rpc.Api
         public static void SendBuildRoom(this Net net, byte objectType, int x, int y,
             bool usePremiumResource, int objectKey)
         {
-            net.RPC((byte) ERpc.Build, new ByteSerializer(objectType), new IntSerializer(x), new IntSerializer(y),
+            net.RPC((byte) ERpc.BuildRoom, new ByteSerializer(objectType), new IntSerializer(x), new IntSerializer(y),
                 new BoolSerializer(usePremiumResource), new IntSerializer(objectKey));
         }
 
@@ -88,12 +89,12 @@ namespace MelroLor.Rpc.Api
 
         public static void SendStartUpgradePlayerCharacter(this Net net, bool usePremiumCurrency)
         {
-            net.RPC((byte) ERpc.StartUpgrade, new BoolSerializer(usePremiumCurrency));
+            net.RPC((byte) ERpc.StartUpgradePlayerCharacter, new BoolSerializer(usePremiumCurrency));
         }
 
         public static void SendFinishNowUpgradePlayerCharacter(this Net net)
         {
-            net.RPC((byte) ERpc.FinishNowUpgrade);
+            net.RPC((byte) ERpc.FinishNowUpgradePlayerCharacter);
         }
 
 
@@ -196,7 +197,7 @@ namespace MelroLor.Rpc.Api
 
         public static void SendCancelUpgradePlayerCharacter(this Net net)
         {
-            net.RPC((byte)ERpc.CancelUpgrade);
+            net.RPC((byte)ERpc.CancelUpgradePlayerCharacter);
         }
 
         public static void SendStartTutorial(this Net net, bool start)
@@ -211,7 +212,7 @@ namespace MelroLor.Rpc.Api
 
         public static void SendResetUserData(this Net net)
         {
-            net.RPC((byte) ERpc.ResetUser);
+            net.RPC((byte) ERpc.ResetUserData);
         }
 
         public static void SendAddPremiumCurrency(this Net net, string purchaseId, string receipt)
@@ -231,12 +232,12 @@ namespace MelroLor.Rpc.Api
 
         public static void SendLeaderboardList(this Net net, List<LeaderboardEntry> list)
         {
-            net.RPC((byte) ERpc.SendLeaderboardList, new ObjectArraySerializer<LeaderboardEntry>(list));
+            net.RPC((byte) ERpc.LeaderboardList, new ObjectArraySerializer<LeaderboardEntry>(list));
         }
 
         public static void SendDailyReward(this Net net, int level)
         {
-            net.RPC((byte)ERpc.DailyReward, new IntSerializer(level));
+            net.RPC((byte)ERpc.DailyRewardInfo, new IntSerializer(level));
         }
 
         public static void SendInputTimedOut(this Net net)

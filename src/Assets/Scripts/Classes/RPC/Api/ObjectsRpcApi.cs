@@ -3,6 +3,8 @@ using PNetC;
 using PNetU;
 using UnityEngine;
 using NetworkView = PNetU.NetworkView;
+using RPCMode = UnityEngine.RPCMode;
+using EObjectRpc = MelroLor.Rpc.ObjectsRpc;
 
 namespace MelroLor.Rpc.Api
 {

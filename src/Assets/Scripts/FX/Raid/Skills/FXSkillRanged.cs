@@ -28,7 +28,7 @@ public abstract class SkillFXRanged : SkillFXBase
 
 	}
 
-    public virtual void LaunchProjectile(System.Action OnHitAction)
+    public virtual void LaunchProjectile(System.Action OnHitAction = null)
 	{
 		GameObject bullet =
 			Instantiate (ProjectilePrefab, ProjectileSpawnPoint.position, ProjectileSpawnPoint.transform.rotation) as

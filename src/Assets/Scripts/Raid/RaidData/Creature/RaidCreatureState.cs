@@ -21,7 +21,7 @@ namespace MelroLor
         Queue<EEffectType> finishedEffects = new Queue<EEffectType>();
 
         public bool IsStunned { get { return Effects.ContainsKey(EEffectType.Stun); }
-                                set { objectSteering.SteeringBehavior.CurrentPattern = value ? UnitSteeringBehavior.EPatternType.Stunned : UnitSteeringBehavior.EPatternType.Seek; } }
+                                set { objectSteering.SteeringBehavior.CurrentPattern = value ? UnitSteeringBehavior.EPatternType.Stunned : IsDead ? UnitSteeringBehavior.EPatternType.Death : UnitSteeringBehavior.EPatternType.Moving; } }
         public virtual void ModifyHealth(int diff, RaidCreatureState attacker)
         {
             healthPoints = Mathf.Clamp(healthPoints + diff, 0, HpMax);
@@ -54,7 +54,7 @@ namespace MelroLor
         protected MonsterLevelInfo cachedLevelInfo;
         protected MonsterLevelInfo levelInfo {
             get {
-                if (ObjectType == EDungeonObjectType.NONE || ObjectLevel == -1) { Debug.LogError(string.Format("Can't get object {2} level info because object type {0} and level {1} are incorrect", ObjectType, ObjectLevel, this)); }
+                if (ObjectType == EDungeonObjectType.Unknown || ObjectLevel == -1) { Debug.LogError(string.Format("Can't get object {2} level info because object type {0} and level {1} are incorrect", ObjectType, ObjectLevel, this)); }
                 if (cachedLevelInfo == null) { cachedLevelInfo = ObjectsConfig.Instance.GetObjectInfo(ObjectType).GetLevelInfo(ObjectLevel) as MonsterLevelInfo; }
                 return cachedLevelInfo;
             }
@@ -65,7 +65,7 @@ namespace MelroLor
             {
                 if (null != TutorialController.Instance && TutorialController.Instance.CurrentTutorial is DefenceTutorial && objectType == EDungeonObjectType.SkeletonWarrior)
                 {
-                    var saberLevel = ObjectsConfig.Instance.GetObjectInfo(EDungeonObjectType.Saber).GetLevelInfo(1) as MonsterLevelInfo;
+                    var saberLevel = ObjectsConfig.Instance.GetObjectInfo(EDungeonObjectType.Warrior).GetLevelInfo(1) as MonsterLevelInfo;
                     return saberLevel.GetDefaultSkillInfo().Damage * 5 + 1;
                 }
                 return levelInfo.Hp;

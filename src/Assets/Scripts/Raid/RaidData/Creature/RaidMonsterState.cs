@@ -142,7 +142,7 @@ namespace MelroLor
 
         public void CalledForBackup(RaidMonsterState source)
         {
-            behaviorTree.Blackboard.AgroState |= EAgroState.NearCalled;
+            behaviorTree.Blackboard.AgroState |= EAgroState.CalledForBackup;
         }
     }
 }

@@ -63,6 +63,7 @@ namespace MelroLor.Rpc
 		UndressItem,
 		MoveSurplusItem,
 		UnlockInventorySlot,
-        UpdateDefenderEquipment
+        UpdateDefenderEquipment,
+		ResetContext
 	}
 }

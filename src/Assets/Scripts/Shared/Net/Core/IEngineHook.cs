@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using NetworkView = PNetU.NetworkView;
 
 namespace PNetC
 {

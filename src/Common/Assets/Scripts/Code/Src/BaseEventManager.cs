@@ -27,7 +27,7 @@ public abstract class BaseEventManager: MonoBehaviour
 
 	public virtual void UpdateLogic()
 	{
-		foreach(GridObjectState obj in NetworkClient.Instance.Context.Registry.Values)
+		foreach(GridObjectState obj in new System.Collections.Generic.List<GridObjectState>(NetworkClient.Instance.Context.Registry.Values))
 		{
 			if(obj is DungeonObjectState)
 			{

@@ -92,7 +92,7 @@ public class RaidCamera : DraggableCamera
 
     public override void DragInProgress()
     {
-        if (0 == (InteractionState & InteractionStates.Overlay))
+        if (0 == (InteractionState & EState.Overlay))
         {
             base.DragInProgress();
 

@@ -197,7 +197,7 @@ public class RoomSkillFactory : RoomObjectBase, IBuildable, IFinishable, IRefill
         int totalDiff = 0;
         int totalCost = 0;
         var items = BuildTypes.Instance[EBuildTarget.Skill].ObjectsList;
-        foreach (var item in items)
+        foreach (SkillToBuild item in items)
         {
             EResourceType resType = ResourcesManager.SkillToResourceType(item.Type);
             int amountInQueue = skillInQueue.ContainsKey(item.Type) ? skillInQueue[item.Type] : 0;
@@ -210,7 +210,7 @@ public class RoomSkillFactory : RoomObjectBase, IBuildable, IFinishable, IRefill
         if (FarmClient.Instance.Context.Resources[EResourceType.SkillSlots].AvailableCapacity < totalCost)
         {
             refillPreset.Clear();
-            foreach (var item in items)
+            foreach (SkillToBuild item in items)
             {
                 PlayerPrefs.DeleteKey("refill_preset_" + item.Type);
             }

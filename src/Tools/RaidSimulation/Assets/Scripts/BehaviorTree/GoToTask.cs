@@ -1,6 +1,7 @@
 using System.Xml.Serialization;
+using MelroLor.BehaviorTree;
 
-namespace MelroLor.BehaviorTree
+namespace MelroLor
 {
     [XmlType("goTo")]
     public class GoToTask : Task

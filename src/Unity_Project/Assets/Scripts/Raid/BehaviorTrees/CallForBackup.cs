@@ -15,7 +15,7 @@ namespace MelroLor
 
         public override Status Run()
         {
-            if ((this.Blackboard.AgroState & EAgroState.Backuped) > 0)
+            if ((this.Blackboard.AgroState & EAgroState.CalledForBackup) > 0)
                 return Status.Success;
             if (neighbors == null)
                 this.Init();

@@ -18,7 +18,7 @@ namespace MelroLor
             StaticObject mainCharacterStaticObject = Context.SteeringRegistry.MainCharacter.StaticObject;
             if (mainCharacterStaticObject.DistanceTo(Owner.StaticObject) <= Owner.AggroRadius)
             {
-                this.Blackboard.AgroState |= EAgroState.FocusedMainCharacter;
+                this.Blackboard.AgroState |= EAgroState.Angered;
                 return Status.Success;
             }
             return Status.Failure;

@@ -24,7 +24,7 @@ namespace MelroLor
             if (behaviorSkillType == EBehaviorSkillType.Advanced && Owner.SkillManager.State == SkillManager.ESkillManagerState.OverallTimeout ||
                 behaviorSkillType == EBehaviorSkillType.Basic && Owner.SkillManager.State == SkillManager.ESkillManagerState.DefaultSkillAnimation)
                 return Status.Running;
-            if (skillType == ESkillType.Undefined)
+            if (skillType == ESkillType.None)
                 skillType = Owner.GetSkillByBehaviorType(behaviorSkillType);
             Owner.SkillManager.SelectSkill(skillType);
             if (!Owner.SkillManager.CurrentSkill.CanBeApplied(Blackboard.SelectedTarget))

@@ -38,7 +38,7 @@ namespace MelroLor
         public bool CanResearch(EResearchType type) {
             BaseInfo baseInfo = ObjectsConfig.Instance.GetObjectInfo(type);
             
-            LevelInfoBase levelInfo = baseInfo != null ? baseInfo.GetLevelInfo(Context.GetLevel(type) + 1) : null;
+            ObjectBaseLevelInfo levelInfo = baseInfo != null ? baseInfo.GetLevelInfo(Context.GetLevel(type) + 1) : null;
 
             if (levelInfo != null) {
                 bool researchFinished = IsResearchFinished();
@@ -59,6 +59,7 @@ namespace MelroLor
             
 			researchingType = type;
 			BaseInfo objectInfo = ObjectsConfig.Instance.GetObjectInfo(type);
+			if (!usePremiumResource && Context.Resources[objectInfo.UpgradeResource].CurValue < objectInfo.GetLevelInfo(Context.GetLevel(type)).LaboratoryUpgradeCost) return;
 
 			if (ResearchProcess == null)
 			{

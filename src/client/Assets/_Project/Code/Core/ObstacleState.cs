@@ -32,6 +32,7 @@ namespace MelroLor
 
             base.FinishNowUpgrade();
 
+            if (UpgradeProcess != null) return;
             Remove();
         }
 	}

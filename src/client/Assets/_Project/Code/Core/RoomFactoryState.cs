@@ -98,10 +98,10 @@ namespace MelroLor
         {
 			if (ProductionProcess == null)
 			{
-                ProductionProcess = new LastingProcessBoostable(3600 * 1000u / ObjectLevelInfo.ItemsPerHour, ObjectInfo.ProductionBoostRatio);
+                ProductionProcess = new LastingProcessBoostable(3600 * 1000u / ObjectLevelInfo.ItemsPerHour, ObjectInfo.ProductionBoostRatio, 0);
 			}
 			MoveProductToOutput();
-			amount = Math.Min(amount, (uint)OutputContainer.AvailableCapacity - ProductionProcess.ItemsCount);
+			amount = Math.Min(amount, (uint)Math.Max(0, OutputContainer.AvailableCapacity - ProductionProcess.ItemsCount));
 			if (Context.Resources[ObjectLevelInfo.ProductionCostResource].CurValue >= ObjectLevelInfo.ProductionCost * (int) amount)
 			{
 				Context.Resources[ObjectLevelInfo.ProductionCostResource].CurValue -= ObjectLevelInfo.ProductionCost * (int) amount;

@@ -22,7 +22,7 @@ namespace MelroLor
 		public new RoomGeneratorLevelInfo ObjectLevelInfo { get { return base.ObjectLevelInfo; } }
 
         private void FillQueue() {
-            AddProduction((uint)(OutputContainer.AvailableCapacity - ((ProductionProcess != null) ? ProductionProcess.ItemsCount : 0)));
+            AddProduction((uint)Math.Max(0, OutputContainer.AvailableCapacity - ((ProductionProcess != null) ? ProductionProcess.ItemsCount : 0)));
 		}
 
         private void StartGeneration()

@@ -179,13 +179,13 @@ public abstract class NetworkClient : MonoBehaviour
 
     protected virtual void InitializeMessageHandlers()
     {
-        MessageHandlers.Add(GlobalRpc.UserInitialized, UserInitialization);
+        MessageHandlers.Add(GlobalRpc.UserInitialization, UserInitialization);
         MessageHandlers.Add(GlobalRpc.NetworkInitialized, NetworkInitialized);
         MessageHandlers.Add(GlobalRpc.UpdateCharacterState, UpdateCharacterState);
         MessageHandlers.Add(GlobalRpc.UpdateResources, UpdateResources);
-        MessageHandlers.Add(GlobalRpc.LevelsTypeUpdate, UpdateLevelTypes);
+        MessageHandlers.Add(GlobalRpc.UpdateLevelTypes, UpdateLevelTypes);
         MessageHandlers.Add(GlobalRpc.ShowMessageBox, ShowMessageBox);
-        MessageHandlers.Add(GlobalRpc.AcceptConfigFile, AcceptConfigFile);
+        MessageHandlers.Add(GlobalRpc.SendConfigFile, AcceptConfigFile);
         MessageHandlers.Add(GlobalRpc.StartTutorial, StartTutorial);
         MessageHandlers.Add(GlobalRpc.PurchaseCurrencyFailed, PurchaseCurrencyFailed);
         MessageHandlers.Add(GlobalRpc.UpdateEquipment, UpdateEquipment);

@@ -31,13 +31,13 @@ namespace MelroLor
     [XmlType("ReminderInfo")]
     public class ReminderInfo
     {
-        [XmlAttribute("cooldownHours", typeof(byte))]
+        [XmlAttribute("cooldownHours")]
         public byte cooldownHours = 6;
 
-        [XmlAttribute("maxLevel", typeof(byte))]
+        [XmlAttribute("maxLevel")]
         public byte maxLevel = 5;
 
-        [XmlAttribute("message", typeof(string))]
+        [XmlAttribute("message")]
         public string message = string.Empty;
     }
 }

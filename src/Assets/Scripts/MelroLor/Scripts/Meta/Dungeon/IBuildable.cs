@@ -1,0 +1,6 @@
+namespace MelroLor
+{
+	public interface IBuildable
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace MelriZo.Utils.AStarPathFinder
+{
+    public enum HeuristicFormula
+    {
+        Manhattan,
+        Euclidean,
+        EuclideanNoSQR
+    }
+}
