@@ -1,15 +1,14 @@
 using System.IO;
 using MelroLor;
-using UnityEngine;
 using Xunit;
 
 public class LocalizationTests
 {
 	[Fact]
-	public void StringsFileAnswersAKeyAndAFormat()
+	public void StringsFileLoadedAsTheGameLoadsItAnswersAKeyAndAFormat()
 	{
-		TextAsset strings = Resources.Load<TextAsset>("Configs/strings");
-		LocalizedStrings.Instance.InitFromXML(new StringReader(strings.text));
+		using (TextReader reader = ConfigFilesManager.GetConfigReader(@"Configs/strings.xml"))
+			LocalizedStrings.Instance.InitFromXML(reader);
 
 		Assert.Equal("Boost", LocalizedStrings.Instance.GetString("boost_button"));
 		Assert.Equal("Level 3", LocalizedStrings.Instance.GetFormatString("build_panel_title_level", 3));

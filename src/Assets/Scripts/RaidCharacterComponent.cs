@@ -132,6 +132,8 @@ public class RaidCharacterComponent : RaidCreatureComponent
 
     private IEnumerator DrawPath()
     {
+        if (null == StateOfRaidObject.ObjectSteering.SteeringBehavior.FollowPathBehavior.PathToFollow)
+            yield break;
         List<SlimMath2d.Vector2> pathPoints = StateOfRaidObject.ObjectSteering.SteeringBehavior.FollowPathBehavior.PathToFollow.MarkerPoints;
 
         if (null == HeroPath)

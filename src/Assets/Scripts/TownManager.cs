@@ -808,7 +808,7 @@ public class TownManager : BaseEventManager
     {
         DungeonObjectState state = SelectedObject.DungeonObject.StateOfObject;
 
-        if ( !state.CanUpgrade( canUseGoldInsteadResource, false ) || GridUtils.AreThereWronglyPlacedObject( FarmClient.Instance.Context ) )
+        if ( state.CanUpgrade( canUseGoldInsteadResource, false ) && GridUtils.AreThereWronglyPlacedObject( FarmClient.Instance.Context ) )
         {
             Debug.LogError( "You are not allowed to build here!" );
             return;

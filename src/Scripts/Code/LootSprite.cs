@@ -18,9 +18,9 @@ public class LootSprite : MonoBehaviour
         offsetScaler = lootButton.GetComponent<OffsetScaler>();
         offsetScaler.ObjectToFollow = room.Model;
         string iconName = "destroyIcon";
-        if (stateOfRoom.Loot.ContainsKey(EResourceType.Gel) && 0 < stateOfRoom.Loot[EResourceType.Gel])
+        if (stateOfRoom.Loot.ContainsKey(EResourceType.Paint) && 0 < stateOfRoom.Loot[EResourceType.Paint])
             iconName = "essenceIcon";
-        else if (stateOfRoom.Loot.ContainsKey(EResourceType.Coins) && 0 < stateOfRoom.Loot[EResourceType.Coins])
+        else if (stateOfRoom.Loot.ContainsKey(EResourceType.Paper) && 0 < stateOfRoom.Loot[EResourceType.Paper])
             iconName = "goldIcon";
         lootButton.transform.FindChild(iconName).gameObject.SetActive(true);
         UIEventListener.Get(lootButton.GetComponentInChildren<UISprite>().gameObject).onClick += (go) =>

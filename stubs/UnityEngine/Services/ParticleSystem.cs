@@ -10,6 +10,7 @@ namespace UnityEngine
 			public Vector3 position { get; set; }
 			public Vector3 velocity { get; set; }
 			public float rotation { get; set; }
+			public float angularVelocity { get; set; }
 			public float lifetime { get; set; }
 			public float startLifetime { get; set; }
 			public uint randomSeed { get; set; }

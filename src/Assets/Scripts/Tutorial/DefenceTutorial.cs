@@ -15,7 +15,7 @@ public class DefenceTutorial : TutorialBase
 
 	private void Update()
 	{
-		if (this.tutorialController.SceneTouchController.InputState != SceneTouchController.EInputState.OnlyPopupsShown)
+		if (this.tutorialController.SceneTouchController.InputState != TouchController.EInputState.Disabled)
 		{
 			tutorialController.SceneTouchController.EnableInput(false);
 		}

@@ -98,13 +98,13 @@ public class RogueUIManager : UIStackManager
 
         NetworkClient.Instance.OnNetworkInitialized += () =>
         {
-            var roomsMenu = AddWindow(EAction.BuildRoomsMenu, BuildMenuObject);
+            var roomsMenu = AddWindow(EAction.BuildRoomsMenu, BuildMenuObject, true);
             roomsMenu.GetComponent<BuildMenuPanel>().BuildTarget = EBuildTarget.Room;
 
-            var monstersMenu = AddWindow(EAction.BuildMonstersMenu, BuildMenuObject);
+            var monstersMenu = AddWindow(EAction.BuildMonstersMenu, BuildMenuObject, true);
             monstersMenu.GetComponent<BuildMenuPanel>().BuildTarget = EBuildTarget.Monster;
 
-            var skillsMenu = AddWindow(EAction.BuildSkillsMenu, BuildSkillsObject);
+            var skillsMenu = AddWindow(EAction.BuildSkillsMenu, BuildSkillsObject, true);
             skillsMenu.GetComponent<BuildMenuPanel>().BuildTarget = EBuildTarget.Skill;
 
             AddWindow(EAction.PlayerStats, PlayerStatsPopup);

@@ -434,9 +434,9 @@ public class ButtonsPanel : MonoBehaviour
         }
 
         finishButtonHandler.RequestedAction =   (cachedRoom.IsUpgrading() ?       UIStackManager.EAction.FinishUpgradeNow   :     // Finish Now
-                                            (cachedRoom is IBoostable ?     UIStackManager.EAction.ShowBoost          :     // Boost
-                                            (cachedRoom is IResearchable ?  UIStackManager.EAction.ShowResearch       :     // Research
-                                                                            UIStackManager.EAction.ShowFinish)));           // Show Finish Now panel
+                                            (cachedRoom is IBoostable ?     UIStackManager.EAction.Boost              :     // Boost
+                                            (cachedRoom is IResearchable ?  UIStackManager.EAction.FinishNowResearch  :     // Research
+                                                                            UIStackManager.EAction.FinishNowProduction)));           // Show Finish Now panel
 
         finishButtonLabel.text = LocalizedStrings.Instance.GetString(((cachedRoom.IsUpgrading() || !(cachedRoom is IBoostable)) ? "finish_now_button" : "boost_button"), LocalizedStrings.ELocale.None);
 

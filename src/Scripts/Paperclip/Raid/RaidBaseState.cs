@@ -63,7 +63,7 @@ namespace MelroLor
                 if (RaidContext.SteeringRegistry.ContainsValue(this))
                 {
                     Debug.LogError("You are trying to create same object twice! " + ObjectKey);
-                    RaidContext.Registry.Remove(ObjectKey);
+                    RaidContext.SteeringRegistry.Remove(ObjectKey);
                 }
 
                 RaidContext.SteeringRegistry.Add(value, this);

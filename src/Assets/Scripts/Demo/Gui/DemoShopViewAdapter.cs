@@ -449,7 +449,7 @@ namespace MelroLor
 
     private EffectBaseLevelInfo GetBaseEffectInfo(SkillBaseLevelInfo skillLevelInfo)
     {
-      return ObjectsConfig.Instance.GetEffectInfo((skillLevelInfo as SkillDamageLevelInfo).EffectType).GetLevelInfo((int) (skillLevelInfo as SkillDamageLevelInfo).EffectLevel);
+      return ObjectsConfig.Instance.GetEffectInfo((skillLevelInfo as SkillDamageLevelInfo).EffectType).GetLevelInfo((skillLevelInfo as SkillDamageLevelInfo).EffectLevel);
     }
 
     public string GetMonsterSkillDuration(ESkillType skill, byte monsterLevel, bool withUpgrade = false)
@@ -460,8 +460,8 @@ namespace MelroLor
       SkillBaseLevelInfo skillBaseLevelInfo = ObjectsConfig.Instance.GetSkillInfo(skill).GetLevelInfo((int) skillLevel) as SkillBaseLevelInfo;
       EEffectType effectType = (skillBaseLevelInfo as SkillDamageLevelInfo).EffectType;
       byte effectLevel = (skillBaseLevelInfo as SkillDamageLevelInfo).EffectLevel;
-      EffectBaseLevelInfo levelInfo = ObjectsConfig.Instance.GetEffectInfo(effectType).GetLevelInfo((int) effectLevel);
-      EffectBaseLevelInfo effectBaseLevelInfo = withUpgrade ? ObjectsConfig.Instance.GetEffectInfo(effectType).GetLevelInfo((int) effectLevel + 1) : (EffectBaseLevelInfo) null;
+      EffectBaseLevelInfo levelInfo = ObjectsConfig.Instance.GetEffectInfo(effectType).GetLevelInfo(effectLevel);
+      EffectBaseLevelInfo effectBaseLevelInfo = withUpgrade ? ObjectsConfig.Instance.GetEffectInfo(effectType).GetLevelInfo((byte) (effectLevel + 1)) : (EffectBaseLevelInfo) null;
       float duration = levelInfo.Duration;
       float num = withUpgrade ? effectBaseLevelInfo.Duration : 0.0f;
       if ((double) num <= 0.0 || (double) num == (double) duration)

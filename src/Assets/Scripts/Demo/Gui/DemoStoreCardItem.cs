@@ -67,7 +67,7 @@ public class StoreCardItem : MonoBehaviour
         overlay = transform.GetComponent<AnimatedOverlay>();
       if ((Object) null == (Object) overlay)
         Debug.LogError((object) ("No animatedOverlay in parents of " + (object) this));
-      stackManager.HideWindow(overlay.gameObject, (Dictionary<string, object>) null);
+      stackManager.HideWindow(overlay.gameObject, (AnimatedOverlay.AnimationFinished) null);
       stackManager.RequestAction(NGUITools.FindInParents<StoreCardItem>(go).gameObject, buttonClickAction, false, true);
     }
   }

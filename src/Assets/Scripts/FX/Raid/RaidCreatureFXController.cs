@@ -104,17 +104,17 @@ public abstract class RaidCreatureFXController : MonoBehaviour
 			stunMarker.SetActive (shouldHasStun);
 
 		}
-		bool shouldHasPoison = effects.ContainsKey (EEffectType.Poison) || effects.ContainsKey(EEffectType.PoisonCurse);
+		bool shouldHasPoison = effects.ContainsKey (EEffectType.CharacterPoison) || effects.ContainsKey(EEffectType.MonsterPoison);
 		if (shouldHasPoison != poisonMarker.activeSelf) {
 			poisonMarker.SetActive(shouldHasPoison);
 		}
 
-		bool shouldHasSlow = effects.ContainsKey (EEffectType.Slow);
+		bool shouldHasSlow = effects.ContainsKey (EEffectType.Slowdown);
 		if (shouldHasSlow != slowMarker.activeSelf) {
 			slowMarker.SetActive(shouldHasSlow);
 		}
 
-		bool shouldHasBurn = effects.ContainsKey (EEffectType.Burn);
+		bool shouldHasBurn = effects.ContainsKey (EEffectType.Burning) || effects.ContainsKey (EEffectType.Combustion);
 		if (shouldHasBurn != burnMarker.activeSelf) {
 			burnMarker.SetActive(shouldHasBurn);
 		}
@@ -335,7 +335,7 @@ public abstract class RaidCreatureFXController : MonoBehaviour
 	
 	private void updateColors()
 	{
-		var c = effects.ContainsKey(EEffectType.Poison) || effects.ContainsKey(EEffectType.PoisonCurse) ? poisonColor : defaultColor;
+		var c = effects.ContainsKey(EEffectType.CharacterPoison) || effects.ContainsKey(EEffectType.MonsterPoison) ? poisonColor : defaultColor;
 		if (c != currentMainColor)
 		{
 			MainColor = c;

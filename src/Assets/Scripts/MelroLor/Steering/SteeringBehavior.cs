@@ -72,7 +72,7 @@ namespace MelroLor.Steering
             {
                 var steering = SteeringList[i];
                 res = steering.GetSteering();
-                if (res.Linear.Length >= IgnoreThreshold || res.Angular >= IgnoreThreshold)
+                if (res.Linear.Length >= IgnoreThreshold || System.Math.Abs(res.Angular) >= IgnoreThreshold)
                 {
                     return res;
                 }

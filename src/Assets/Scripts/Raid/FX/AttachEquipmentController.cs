@@ -4,7 +4,7 @@ using UnityEngine;
 using MelroLor;
 
 // Dresses a hero model (the raid hero, the stats doll) at its AttachEquipmentPoints. Putting item models on only
-// draws, so it is not done here; OnItemPutOn is where the listeners are told of an item model put on.
+// draws, so it is not done here, and OnItemPutOn (raised for each item model put on) never fires.
 public class AttachEquipmentController : MonoBehaviour
 {
     // What an empty slot shows: the peasant set of Configs/equipment.

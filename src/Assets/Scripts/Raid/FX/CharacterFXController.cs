@@ -50,7 +50,7 @@ public class CharacterFXController : RaidCreatureFXController
     {
         base.Update();
         
-        sprintThisFrame = effects.ContainsKey(MelroLor.EEffectType.CharacterSprint);
+        sprintThisFrame = effects.ContainsKey(MelroLor.EEffectType.Sprint);
         if (!sprintThisFrame && sprintLastFrame)
             sprint.Stop();
         sprintLastFrame = sprintThisFrame;

@@ -112,10 +112,10 @@ namespace MelroLor
                     var corridor = RaidContext.SteeringRegistry[corridorKey] as RaidUnfoldingState;
                     corridor.UnfoldingState = EUnfoldingState.Unfolding;
                     corridor.MarkPathfinderNodes(true);
-                    children.Add(corridor.Owner.GetComponent<RaidUnfoldingComponent>());
+                    if (corridor.Owner != null) { children.Add(corridor.Owner.GetComponent<RaidUnfoldingComponent>()); }
                 }
             }
-            unfoldingState.Owner.GetComponent<RaidUnfoldingComponent>().Unfold(() => { foreach (var child in children) { child.Unfold(null); } });
+            if (unfoldingState.Owner != null) { unfoldingState.Owner.GetComponent<RaidUnfoldingComponent>().Unfold(() => { foreach (var child in children) { child.Unfold(null); } }); }
             return unfoldingState;
         }
 

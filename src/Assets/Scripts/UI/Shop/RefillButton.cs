@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using MelroLor;
 
 public class RefillButton : MonoBehaviour {
 

@@ -34,7 +34,7 @@ public class RefillSkillsPanel : MonoBehaviour {
 			}
 		}
 		
-		foreach (var skillToBuild in BuildTypes.Instance[EBuildTarget.Skill].ObjectsList) {
+		foreach (SkillToBuild skillToBuild in BuildTypes.Instance[EBuildTarget.Skill].ObjectsList) {
 			EResourceType curResourceSkillCapacity = ResourcesManager.SkillToResourceType(skillToBuild.Type);
 			int skillInProduction = productionInfo.ContainsKey(skillToBuild.Type) ? (int)productionInfo[skillToBuild.Type] : 0;
 			int refillRequiredQuantity = PlayerPrefs.GetInt("refill_preset_" + skillToBuild.Type) - resources[curResourceSkillCapacity].CurValue - skillInProduction;

@@ -46,7 +46,7 @@ public class ApplicationManager : MonoBehaviour
 			Destroy(gameObject);
 		}
 
-		GameObject.Instantiate(Resources.Load("Prefabs/Farm/FX/CurvesLibrary", typeof(GameObject)));
+		if (instance == this) DontDestroyOnLoad(GameObject.Instantiate(Resources.Load("Prefabs/Farm/FX/CurvesLibrary", typeof(GameObject))));
 	}
 
 	public void ApplicationStarted() {
@@ -70,6 +70,7 @@ public class ApplicationManager : MonoBehaviour
 		
 		if (GameState == EGameState.UNDEFINED) {
 			LoadingScreen.ShowAtStart(MelroLor.Tips.Instance.GetTip());
+			GameState = EGameState.Farm;
 		}
 		LogActivatedNotificationAndResetBadge();
 	}

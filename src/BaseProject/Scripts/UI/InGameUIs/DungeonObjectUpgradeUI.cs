@@ -127,11 +127,11 @@ public class DungeonObjectUpgradeUI : MonoBehaviour {
 
     private void readjustProgressBar()
     {
-        if (farmDungeonObject.StateOfObject != null && farmDungeonObject.StateOfObject.ObjectType != MelroLor.EDungeonObjectType.None)
+        if (farmDungeonObject.StateOfObject != null && farmDungeonObject.StateOfObject.ObjectType != MelroLor.EDungeonObjectType.Unknown)
         {
             progressbarOffset.ConstantOffset = Vector3.up * ((farmDungeonObject.StateOfObject.ObjectKind == MelroLor.EObjectKind.Monster ? 3f : 7f));
             progressbarOffset.ScalableOffset = Vector3.up * ((farmDungeonObject.StateOfObject.ObjectKind == MelroLor.EObjectKind.Monster ? 2f : 0f));
-            upgradeProgressBar.ProcessType = (UpgradeProgressBar.EProcessType)((farmDungeonObject.StateOfObject.ObjectKind == MelroLor.EObjectKind.Monster ? (int)UpgradeProgressBar.EProcessType.EMonsterUpgrade : farmDungeonObject.StateOfObject.ObjectLevel == 0 ? (int)UpgradeProgressBar.EProcessType.EBuildFinish : (int)UpgradeProgressBar.EProcessType.ERoomUpgrade));
+            upgradeProgressBar.ProcessType = (UpgradeProgressBar.EProcessType)((farmDungeonObject.StateOfObject.ObjectKind == MelroLor.EObjectKind.Monster ? (int)UpgradeProgressBar.EProcessType.Summon : farmDungeonObject.StateOfObject.ObjectLevel == 0 ? (int)UpgradeProgressBar.EProcessType.Building : (int)UpgradeProgressBar.EProcessType.Upgrade));
         }
     }
 

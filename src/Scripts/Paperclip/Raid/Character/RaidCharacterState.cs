@@ -72,7 +72,7 @@ namespace MelroLor
 
         public bool UserMovementInput(RaidObjectState target, ref int id, bool silent = false)
         {
-            if (!silent)
+            if (!silent && target != null)
                 id = RaidContext.SteeringRegistry.RegisterInput(target);
             else
                 RaidContext.SteeringRegistry.UpdateLatestInput(id);

@@ -81,7 +81,7 @@ public class RaidDoorComponent : RaidObjectComponent
         {
             door.SetActive(false);
         }
-        selectedDoor = doors[UnityEngine.Random.Range(0, doors.Length - 1)];
+        selectedDoor = doors[UnityEngine.Random.Range(0, doors.Length)];
         selectedDoor.SetActive(true);
     }
 

@@ -157,16 +157,16 @@ public class StatsPopupController : MonoBehaviour {
 		
 		EquipmentSlotController[] slotsEquipmentAsArray = transform.FindChild("InventoryGroup/EquippedSlotsGroup" ).GetComponentsInChildren<EquipmentSlotController>();
 		slotsEquipment = new Dictionary<MelroLor.EEquipSlotType, EquipmentSlotController>();
-		slotsEquipment.Add(MelroLor.EEquipSlotType.Head, slotsEquipmentAsArray[0]);
-		slotsEquipment.Add(MelroLor.EEquipSlotType.Chest, slotsEquipmentAsArray[1]);
-		slotsEquipment.Add(MelroLor.EEquipSlotType.Weapon, slotsEquipmentAsArray[2]);
-		slotsEquipment.Add(MelroLor.EEquipSlotType.Boots, slotsEquipmentAsArray[3]);
+		slotsEquipment.Add(MelroLor.EEquipSlotType.Helm, slotsEquipmentAsArray[0]);
+		slotsEquipment.Add(MelroLor.EEquipSlotType.Armor, slotsEquipmentAsArray[1]);
+		slotsEquipment.Add(MelroLor.EEquipSlotType.Sword, slotsEquipmentAsArray[2]);
+		slotsEquipment.Add(MelroLor.EEquipSlotType.Shield, slotsEquipmentAsArray[3]);
 		
 		
 		slotsEquipmentAsArray[0].EmptyItem = EquipmentConfig.Instance.GetItemInfo("PeasantHelm2");
-        slotsEquipmentAsArray[1].EmptyItem = EquipmentConfig.Instance.GetItemInfo(AttachEquipmentController.DEFAULT_SET[MelroLor.EEquipSlotType.Chest]);
-        slotsEquipmentAsArray[2].EmptyItem = EquipmentConfig.Instance.GetItemInfo(AttachEquipmentController.DEFAULT_SET[MelroLor.EEquipSlotType.Weapon]);
-        slotsEquipmentAsArray[3].EmptyItem = EquipmentConfig.Instance.GetItemInfo(AttachEquipmentController.DEFAULT_SET[MelroLor.EEquipSlotType.Boots]);
+        slotsEquipmentAsArray[1].EmptyItem = EquipmentConfig.Instance.GetItemInfo(AttachEquipmentController.DEFAULT_SET[MelroLor.EEquipSlotType.Armor]);
+        slotsEquipmentAsArray[2].EmptyItem = EquipmentConfig.Instance.GetItemInfo(AttachEquipmentController.DEFAULT_SET[MelroLor.EEquipSlotType.Sword]);
+        slotsEquipmentAsArray[3].EmptyItem = EquipmentConfig.Instance.GetItemInfo(AttachEquipmentController.DEFAULT_SET[MelroLor.EEquipSlotType.Shield]);
 		
 		
 		slotsInventory = new List<EquipmentSlotController>(transform.FindChild("InventoryGroup/InventorySlotsGroup").GetComponentsInChildren<EquipmentSlotController>());
@@ -654,7 +654,7 @@ public class StatsPopupController : MonoBehaviour {
 					break;
 			}
 			if (isSuccessfulAction) {
-				SoundManager.Instance.PlaySound(sender.Item.Info.SlotType == EquipSlot.Weapon ? "Farm/equip_weapon" : "Farm/equip_armor");				
+				SoundManager.Instance.PlaySound(sender.Item.Info.SlotType == EquipSlot.Sword ? "Farm/equip_weapon" : "Farm/equip_armor");				
 			}
 			
 			selectSlot(null);

@@ -219,7 +219,7 @@ namespace MelroLor
         public override void InternalUpdate(float internalDeltatime)
         {
             if (SteeringRegistry.CALCULATE_STEERING) { WorldSimulationTick(internalDeltatime); }
-            RaidComponent.SteeringTick(objectSteering.Character);
+            if (RaidComponent != null) { RaidComponent.SteeringTick(objectSteering.Character); }
         }
 
 

@@ -124,7 +124,7 @@ namespace MelroLor
                 {
                     RaidContext.SteeringRegistry.MainCharacter.StepOutFromSlot();
                     roomState.MarkBuildingNotPassable();
-                    RaidComponent.RoomCurrentlyIn().ShowBuilding();
+                    if (RaidComponent != null) { RaidComponent.RoomCurrentlyIn().ShowBuilding(); }
                 }
             }
 

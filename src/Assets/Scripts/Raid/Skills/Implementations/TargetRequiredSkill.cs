@@ -39,7 +39,7 @@ namespace MelroLor
 
 		public override bool CanBeApplied(RaidObjectState target)
 		{
-			return target != null && base.CanBeApplied(target);
+			return target != null && CheckDistance(target) && base.CanBeApplied(target);
 		}
 
 		public override void Activate(RaidObjectState target = null)

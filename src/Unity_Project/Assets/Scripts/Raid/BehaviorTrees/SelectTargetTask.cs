@@ -99,7 +99,7 @@ namespace MelroLor
                     {
                         if (weakestMonster == null)
                             weakestMonster = otherMonster;
-                        if (weakestMonster.HealthPoints / weakestMonster.HpMax > otherMonster.HealthPoints / otherMonster.HpMax)
+                        if ((float)weakestMonster.HealthPoints / weakestMonster.HpMax > (float)otherMonster.HealthPoints / otherMonster.HpMax)
                             weakestMonster = otherMonster;
                     }
                 }

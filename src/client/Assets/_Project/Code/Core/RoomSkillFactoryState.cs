@@ -156,8 +156,8 @@ namespace MelroLor
             LogPotionFinishNowEvent();
             if (ProductionProcess != null && Context.Resources[EResourceType.Gold].CurValue >= ProductionBoostCost())
             {
-                List<KeyValuePair<int, int>> products = ProductionProcess.FinishNowAllProducts();  
                 Context.Resources[EResourceType.Gold] -= ProductionBoostCost();
+                List<KeyValuePair<int, int>> products = ProductionProcess.FinishNowAllProducts();  
 
                 foreach(KeyValuePair<int, int> kv in products) {
                     ESkillType skillType = (ESkillType)kv.Key;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using MelroLor;
-using UIExtensions;
+using static UIWidgetDepthExtension;
 
 [RequireComponent(typeof(AnimatedOverlay))]
 public class AttachedButton : MonoBehaviour
@@ -133,7 +133,7 @@ public class AttachedButton : MonoBehaviour
         }
         else
         {
-            if (needToBeActive && (animatedOverlay.State == AnimatedOverlay.EState.Hidden || animatedOverlay.State == AnimatedOverlay.EState.Hiding))
+            if (needToBeActive && (animatedOverlay.State == AnimatedOverlay.EState.Hidden || animatedOverlay.State == AnimatedOverlay.EState.HidingAnimation))
             {
                 if (needToBeActive != gameObject.activeSelf)
                 {

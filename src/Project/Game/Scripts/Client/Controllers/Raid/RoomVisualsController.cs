@@ -249,7 +249,7 @@ public class RoomVisualsController : MonoBehaviour
         if (raidOwnerComponent)
         {
             EDungeonObjectType type = raidOwnerComponent.StateOfRaidObject.FarmRoom.ObjectType;
-            return type >= EDungeonObjectType.GuardRoom && type <= EDungeonObjectType.GuardRoomWaterFull;
+            return type >= EDungeonObjectType.GuardRoom1 && type <= EDungeonObjectType.GuardRoom6;
         }
         return false;
     }

@@ -1,5 +1,5 @@
 using System;
-using UIExtensions;
+using static UIWidgetDepthExtension;
 using UnityEngine;
 
 public class TutorialMessagePopup : MonoBehaviour 

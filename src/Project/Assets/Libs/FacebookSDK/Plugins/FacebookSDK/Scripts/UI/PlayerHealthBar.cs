@@ -15,7 +15,7 @@ public class PlayerHealthBar : MonoBehaviour
 		private void Update()
 		{
 				MelroLor.RaidCharacterState character = RaidClient.Instance.Context.SteeringRegistry.MainCharacter;
-				if (character != null && character.ObjectType != MelroLor.EDungeonObjectType.None)
+				if (character != null && character.ObjectType != MelroLor.EDungeonObjectType.Unknown)
 				{
 						float fraction = (float)character.HealthPoints / (float)character.HpMax;
 						progressBar.Value = fraction;
