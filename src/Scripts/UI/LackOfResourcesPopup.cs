@@ -36,22 +36,8 @@ public class LackOfResourcesPopup : MonoBehaviour {
     public void Start()
     {
         infoLabel.text = lackText;
-        lackLabel.text = GetResourceIcon(ResourceType) + LackingResourceAmount;
+        lackLabel.text = Constants.GetResourceSpriteName(ResourceType) + LackingResourceAmount;
         priceLabel.text = Constants.GEM_ICON + goldAmount;
     }
 
-    private string GetResourceIcon(EResourceType resourceType)
-    {
-        switch (resourceType)
-        {
-            case EResourceType.Paper:
-                return Constants.GOLD_ICON;
-            case EResourceType.Paint:
-                return Constants.ESSENCE_ICON;
-            case EResourceType.Gold:
-                return Constants.GEM_ICON;
-            default:
-                return string.Empty;
-        }
-    }
 }

@@ -141,10 +141,12 @@ namespace UnityEngine
 			}
 			if (type.IsValueType || !Serializable(type))
 				return value;
-			object result = RuntimeHelpers.GetUninitializedObject(type);
+			object result = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					f.SetValue(result, CopyValue(f.GetValue(value), map, depth + 1));
+					if (Serialized(f))
+						f.SetValue(result, CopyValue(f.GetValue(value), map, depth + 1));
 			return result;
 		}
 	}

@@ -37,21 +37,7 @@ public class PriceController : MonoBehaviour
                 break;
         }
 
-        priceLabel.text = GetResourceIcon(resource) + amount;
+        priceLabel.text = Constants.GetResourceSpriteName(resource) + amount;
     }
 
-    private string GetResourceIcon(EResourceType resource)
-    {
-        switch (resource)
-        {
-            case EResourceType.Paper:
-                return Constants.GOLD_ICON;
-            case EResourceType.Paint:
-                return Constants.ESSENCE_ICON;
-            case EResourceType.Gold:
-                return Constants.GEM_ICON;
-            default:
-                return string.Empty;
-        }
-    }
 }

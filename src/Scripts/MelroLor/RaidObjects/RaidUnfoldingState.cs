@@ -185,7 +185,7 @@ namespace MelroLor
             RaidContext.SteeringRegistry.PathFinder.Unpack(pathfindingDimensions);
             if (UnfoldingState == EUnfoldingState.Unfolded || UnfoldingState == EUnfoldingState.Unfolding)
             {
-                if (prevState == EUnfoldingState.Folded)
+                if (prevState == EUnfoldingState.Folded && this.Owner != null)
                 {
                     this.Owner.GetComponent<RaidUnfoldingComponent>().Unfold(null);
                 }

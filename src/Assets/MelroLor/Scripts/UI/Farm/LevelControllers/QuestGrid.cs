@@ -45,7 +45,7 @@ public class QuestGrid : UIGrid {
 		item.transform.FindChild("Title").GetComponent<UILabel>().text = LocalizedStrings.Instance.GetString(info.title);
 		item.transform.FindChild("Body").GetComponent<UILabel>().text = LocalizedStrings.Instance.GetString(info.body);
 		item.transform.FindChild("Progress").GetComponent<UILabel>().text = Mathf.Min(progress, info.completionCount) + "/" + info.completionCount;
-		item.transform.FindChild("Reward").GetComponent<UILabel>().text = GetResourceIcon(info.rewardResType) + info.reward;
+		item.transform.FindChild("Reward").GetComponent<UILabel>().text = Constants.GetResourceSpriteName(info.rewardResType) + info.reward;
 
 		GameObject claimButton = item.transform.FindChild("ClaimButton").gameObject;
 		claimButton.SetActive(progress >= info.completionCount);
@@ -57,18 +57,4 @@ public class QuestGrid : UIGrid {
 		};
 	}
 
-	string GetResourceIcon(EResourceType resourceType) {
-		switch (resourceType) {
-		case EResourceType.Paper:
-			return Constants.GOLD_ICON;
-		case EResourceType.Paint:
-			return Constants.ESSENCE_ICON;
-		case EResourceType.Gold:
-			return Constants.GEM_ICON;
-		case EResourceType.XP:
-			return Constants.XP_ICON;
-		default:
-			return string.Empty;
-		}
-	}
 }

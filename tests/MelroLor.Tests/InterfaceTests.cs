@@ -1,0 +1,213 @@
+using System.Reflection;
+using MelroLor;
+using UnityEngine;
+using Xunit;
+
+public class InterfaceTests
+{
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	// A prefab: built inactive so it gets no messages, then kept as an asset.
+	static GameObject Prefab(string path, System.Action<GameObject> build)
+	{
+		GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		go.SetActive(false);
+		build(go);
+		Resources.Register("Prefabs/UI/" + path, go);
+		go.SetActive(true);
+		return go;
+	}
+
+	static UILabel Label(GameObject parent, string name)
+	{
+		return Child(parent, name).AddComponent<UILabel>();
+	}
+
+	static string Text(GameObject root, string name)
+	{
+		return root.transform.FindChildWithName(name).GetComponent<UILabel>().text;
+	}
+
+	// The UI of a level: its camera, the input blocker and the stack manager with the window prefabs it is given.
+	static UIStackManager MakeUI(out GameObject blocker, System.Action<UIStackManager> prefabs)
+	{
+		GameObject camera = new GameObject("Camera");
+		camera.AddComponent<Camera>();
+		camera.AddComponent<UICamera>();
+		blocker = new GameObject("InputBlockerCollider");
+		GameObject ui = new GameObject("UI");
+		ui.SetActive(false);
+		UIStackManager manager = ui.AddComponent<UIStackManager>();
+		manager.OverlaysRoot = Child(ui, "Overlays");
+		prefabs(manager);
+		ui.SetActive(true);
+		return manager;
+	}
+
+	static ApplicationManager StartApplication(EGameState state)
+	{
+		ApplicationManager app = new GameObject("ApplicationManager").AddComponent<ApplicationManager>();
+		app.GameState = state;
+		Engine.Step();
+		return app;
+	}
+
+	[Fact]
+	public void ButtonOpensItsWindowAndBlocksInputUntilTheWindowHasAnimatedIn()
+	{
+		Engine.Reset();
+		GameObject prefab = Prefab("TutorialMessagePopup", go =>
+		{
+			go.AddComponent<UIPanel>();
+			TweenScale tween = go.AddComponent<TweenScale>();
+			tween.tweenGroup = (int)AnimatedOverlay.EAnimationGroup.Show;
+			tween.duration = 0.2f;
+			tween.enabled = false;
+			go.AddComponent<AnimatedOverlay>();
+		});
+		// The stack manager registers its tutorial windows itself, as RogueUIManager registers the HUD's.
+		GameObject blocker;
+		UIStackManager ui = MakeUI(out blocker, m => m.TutorialMessagePopup = prefab);
+		GameObject button = Child(ui.gameObject, "Button");
+		button.AddComponent<UIButton>();
+		button.AddComponent<UIButtonsHandler>().RequestedAction = UIStackManager.EAction.TutorialMessagePopup;
+		Engine.Step();
+
+		UICamera.Click(button);
+
+		GameObject window = ui.Overlays.Last.Value;
+		Assert.Equal("TutorialMessagePopup(Clone)", window.name);
+		Assert.Same(ui.OverlaysRoot.transform, window.transform.parent);
+		Assert.True(blocker.activeSelf);
+		Assert.True(Engine.RunUntil(() => !blocker.activeSelf, 1f));
+		Assert.Equal(AnimatedOverlay.EState.Presented, window.GetComponent<AnimatedOverlay>().State);
+	}
+
+	[Fact]
+	public void InfoPopupShowsTheSelectedRoomsStateAndFollowsItsOutput()
+	{
+		Engine.Reset();
+		GameObject property = Prefab("PropertyLabel", go =>
+		{
+			Label(go, "FontIcon");
+			Child(go, "Icon").AddComponent<UISprite>();
+			Label(go, "Header");
+			Label(go, "Value");
+			go.AddComponent<PropertyLabelController>();
+		});
+		GameObject popup = Prefab("InfoPopup", go =>
+		{
+			GameObject template = Child(Child(go, "UpgradePopupTemplateSpawner"), "ObjectPopupTemplate");
+			Label(template, "Title");
+			Label(Child(template, "InfoGroup"), "InfoLabel");
+			Child(template, "PropertiesGrid").AddComponent<UIGrid>();
+			Child(template, "CloseButton").AddComponent<UIButton>();
+			GameObject upgrade = Child(template, "UpgradeButton");
+			Child(upgrade, "Icon").AddComponent<UISprite>();
+			foreach (string name in new string[] { "Label", "TimeHeaderLabel", "TimeLabel", "CostLabel" })
+				Label(upgrade, name);
+			template.AddComponent<ObjectPopupTemplate>().PropertyLabelPrefab = property;
+			GameObject icon = Child(go, "ObjectIcon");
+			icon.AddComponent<UISprite>();
+			ObjectInfoPanel panel = go.AddComponent<ObjectInfoPanel>();
+			// A reference the prefab serializes; nothing in the game sets it.
+			typeof(ObjectPopupController).GetField("objectIconBig", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, icon);
+		});
+		GameObject blocker;
+		UIStackManager ui = MakeUI(out blocker, m => { });
+		StartApplication(EGameState.Farm);
+		// The farm without a server: the client must not connect, the town's loop is not under test.
+		new GameObject("FarmClient").AddComponent<FarmClient>().enabled = false;
+		new GameObject("Selection Camera").AddComponent<Camera>();
+		TownManager town = new GameObject("TownManager").AddComponent<TownManager>();
+		town.enabled = false;
+		// A room whose state is made as TownManager makes a new building's; kept inactive: its model, sounds and
+		// effects play no part in the popup.
+		GameObject room = new GameObject("PaperGenerator");
+		room.SetActive(false);
+		RoomGenerator generator = room.AddComponent<RoomGenerator>();
+		generator.CreateDefaultObjectState(1);
+		RoomGeneratorState state = (RoomGeneratorState)generator.StateOfObject;
+		state.ObjectKind = EObjectKind.Room;
+		state.ObjectType = EDungeonObjectType.PaperGenerator;
+		state.ObjectLevel = 1;
+		state.OutputContainer.Set(5, state.ObjectLevelInfo.OutputCapacity);
+		town.SelectedObject = room.AddComponent<InteractiveObject>();
+
+		GameObject window = ui.ShowWindow(popup, UIStackManager.EAction.Info);
+		Engine.Step();
+
+		Assert.Equal("Gold Mine Level 1", Text(window, "Title"));
+		Assert.Equal("Produces gold over time.", Text(window, "InfoLabel"));
+		PropertyLabelController[] rows = window.GetComponentsInChildren<PropertyLabelController>();
+		string[] shown = new string[rows.Length];
+		for (int i = 0; i < rows.Length; i++)
+			shown[i] = Text(rows[i].gameObject, "Header") + ": " + Text(rows[i].gameObject, "Value");
+		Assert.Equal(new string[] { "Health: 75", "Capacity: 200", "Gold ready: 5", "Gold per hour: 120" }, shown);
+		Assert.False(window.GetComponentInChildren<ObjectPopupTemplate>().UpgradeButton.activeSelf);
+
+		state.OutputContainer.Set(7, 200);
+		Assert.True(Engine.RunUntil(() => Text(rows[2].gameObject, "Value") == "7", 1f));
+
+		UICamera.Click(window.transform.FindChildWithName("CloseButton").gameObject);
+		Assert.Empty(ui.Overlays);
+	}
+
+	[Fact]
+	public void WrongVersionMessageOkOpensTheStoreAndQuits()
+	{
+		Engine.Reset();
+		GameObject message = Prefab("MessagePopup", go =>
+		{
+			Label(go, "InfoLabel");
+			GameObject ok = Child(go, "OkButton");
+			ok.AddComponent<UIButton>();
+			Label(ok, "Label");
+			go.AddComponent<MessagePopup>();
+		});
+		GameObject blocker;
+		UIStackManager ui = MakeUI(out blocker, m => m.MessagePopup = message);
+		ApplicationManager app = StartApplication(EGameState.Farm);
+
+		app.OnFailedToConnectToServer("wrong_version1.2");
+		GameObject popup = ui.Overlays.Last.Value;
+		Engine.Step();
+
+		Assert.Equal("Your version 0 is out of date (1.2).", Text(popup, "InfoLabel"));
+		Assert.Equal("Update now", Text(popup, "Label"));
+		Assert.False(Engine.QuitRequested);
+		UICamera.Click(popup.transform.FindChild("OkButton").gameObject);
+		Assert.Empty(ui.Overlays);
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void LoadingScreenShownAtStartWithATipHidesOnceForEveryWaitingCaller()
+	{
+		Engine.Reset();
+		Prefab("Loading/LoadingScreen", go =>
+		{
+			go.AddComponent<Animation>();
+			Label(go, "TipLabel");
+			go.AddComponent<LoadingScreen>();
+		});
+		ApplicationManager app = StartApplication(EGameState.UNDEFINED);
+
+		LoadingScreen screen = Object.FindObjectOfType<LoadingScreen>();
+		Assert.StartsWith("Tip: ", Text(screen.gameObject, "TipLabel"));
+		Assert.Equal(EGameState.Farm, app.GameState);
+		int hidden = 0;
+		LoadingScreen.Hide(() => hidden++);
+		LoadingScreen.Hide(() => hidden++);
+		Assert.True(Engine.RunUntil(() => hidden == 2, 1f));
+		Engine.Step();
+		Assert.Null(Object.FindObjectOfType<LoadingScreen>());
+		LoadingScreen.Hide(() => hidden++);
+		Assert.Equal(3, hidden);
+	}
+}
