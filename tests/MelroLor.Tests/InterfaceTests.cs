@@ -5,63 +5,16 @@ using Xunit;
 
 public class InterfaceTests
 {
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
-	// A prefab: built inactive so it gets no messages, then kept as an asset.
-	static GameObject Prefab(string path, System.Action<GameObject> build)
-	{
-		GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-		go.SetActive(false);
-		build(go);
-		Resources.Register("Prefabs/UI/" + path, go);
-		go.SetActive(true);
-		return go;
-	}
-
-	static UILabel Label(GameObject parent, string name)
-	{
-		return Child(parent, name).AddComponent<UILabel>();
-	}
-
 	static string Text(GameObject root, string name)
 	{
 		return root.transform.FindChildWithName(name).GetComponent<UILabel>().text;
-	}
-
-	// The UI of a level: its camera, the input blocker and the stack manager with the window prefabs it is given.
-	static UIStackManager MakeUI(out GameObject blocker, System.Action<UIStackManager> prefabs)
-	{
-		GameObject camera = new GameObject("Camera");
-		camera.AddComponent<Camera>();
-		camera.AddComponent<UICamera>();
-		blocker = new GameObject("InputBlockerCollider");
-		GameObject ui = new GameObject("UI");
-		ui.SetActive(false);
-		UIStackManager manager = ui.AddComponent<UIStackManager>();
-		manager.OverlaysRoot = Child(ui, "Overlays");
-		prefabs(manager);
-		ui.SetActive(true);
-		return manager;
-	}
-
-	static ApplicationManager StartApplication(EGameState state)
-	{
-		ApplicationManager app = new GameObject("ApplicationManager").AddComponent<ApplicationManager>();
-		app.GameState = state;
-		Engine.Step();
-		return app;
 	}
 
 	[Fact]
 	public void ButtonOpensItsWindowAndBlocksInputUntilTheWindowHasAnimatedIn()
 	{
 		Engine.Reset();
-		GameObject prefab = Prefab("TutorialMessagePopup", go =>
+		GameObject prefab = Scene.Prefab("TutorialMessagePopup", go =>
 		{
 			go.AddComponent<UIPanel>();
 			TweenScale tween = go.AddComponent<TweenScale>();
@@ -72,8 +25,8 @@ public class InterfaceTests
 		});
 		// The stack manager registers its tutorial windows itself, as RogueUIManager registers the HUD's.
 		GameObject blocker;
-		UIStackManager ui = MakeUI(out blocker, m => m.TutorialMessagePopup = prefab);
-		GameObject button = Child(ui.gameObject, "Button");
+		UIStackManager ui = Scene.MakeUI(out blocker, m => m.TutorialMessagePopup = prefab);
+		GameObject button = Scene.Child(ui.gameObject, "Button");
 		button.AddComponent<UIButton>();
 		button.AddComponent<UIButtonsHandler>().RequestedAction = UIStackManager.EAction.TutorialMessagePopup;
 		Engine.Step();
@@ -92,35 +45,35 @@ public class InterfaceTests
 	public void InfoPopupShowsTheSelectedRoomsStateAndFollowsItsOutput()
 	{
 		Engine.Reset();
-		GameObject property = Prefab("PropertyLabel", go =>
+		GameObject property = Scene.Prefab("PropertyLabel", go =>
 		{
-			Label(go, "FontIcon");
-			Child(go, "Icon").AddComponent<UISprite>();
-			Label(go, "Header");
-			Label(go, "Value");
+			Scene.Label(go, "FontIcon");
+			Scene.Child(go, "Icon").AddComponent<UISprite>();
+			Scene.Label(go, "Header");
+			Scene.Label(go, "Value");
 			go.AddComponent<PropertyLabelController>();
 		});
-		GameObject popup = Prefab("InfoPopup", go =>
+		GameObject popup = Scene.Prefab("InfoPopup", go =>
 		{
-			GameObject template = Child(Child(go, "UpgradePopupTemplateSpawner"), "ObjectPopupTemplate");
-			Label(template, "Title");
-			Label(Child(template, "InfoGroup"), "InfoLabel");
-			Child(template, "PropertiesGrid").AddComponent<UIGrid>();
-			Child(template, "CloseButton").AddComponent<UIButton>();
-			GameObject upgrade = Child(template, "UpgradeButton");
-			Child(upgrade, "Icon").AddComponent<UISprite>();
+			GameObject template = Scene.Child(Scene.Child(go, "UpgradePopupTemplateSpawner"), "ObjectPopupTemplate");
+			Scene.Label(template, "Title");
+			Scene.Label(Scene.Child(template, "InfoGroup"), "InfoLabel");
+			Scene.Child(template, "PropertiesGrid").AddComponent<UIGrid>();
+			Scene.Child(template, "CloseButton").AddComponent<UIButton>();
+			GameObject upgrade = Scene.Child(template, "UpgradeButton");
+			Scene.Child(upgrade, "Icon").AddComponent<UISprite>();
 			foreach (string name in new string[] { "Label", "TimeHeaderLabel", "TimeLabel", "CostLabel" })
-				Label(upgrade, name);
+				Scene.Label(upgrade, name);
 			template.AddComponent<ObjectPopupTemplate>().PropertyLabelPrefab = property;
-			GameObject icon = Child(go, "ObjectIcon");
+			GameObject icon = Scene.Child(go, "ObjectIcon");
 			icon.AddComponent<UISprite>();
 			ObjectInfoPanel panel = go.AddComponent<ObjectInfoPanel>();
 			// A reference the prefab serializes; nothing in the game sets it.
 			typeof(ObjectPopupController).GetField("objectIconBig", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, icon);
 		});
 		GameObject blocker;
-		UIStackManager ui = MakeUI(out blocker, m => { });
-		StartApplication(EGameState.Farm);
+		UIStackManager ui = Scene.MakeUI(out blocker, m => { });
+		Scene.StartApplication(EGameState.Farm);
 		// The farm without a server: the client must not connect, the town's loop is not under test.
 		new GameObject("FarmClient").AddComponent<FarmClient>().enabled = false;
 		new GameObject("Selection Camera").AddComponent<Camera>();
@@ -162,17 +115,17 @@ public class InterfaceTests
 	public void WrongVersionMessageOkOpensTheStoreAndQuits()
 	{
 		Engine.Reset();
-		GameObject message = Prefab("MessagePopup", go =>
+		GameObject message = Scene.Prefab("MessagePopup", go =>
 		{
-			Label(go, "InfoLabel");
-			GameObject ok = Child(go, "OkButton");
+			Scene.Label(go, "InfoLabel");
+			GameObject ok = Scene.Child(go, "OkButton");
 			ok.AddComponent<UIButton>();
-			Label(ok, "Label");
+			Scene.Label(ok, "Label");
 			go.AddComponent<MessagePopup>();
 		});
 		GameObject blocker;
-		UIStackManager ui = MakeUI(out blocker, m => m.MessagePopup = message);
-		ApplicationManager app = StartApplication(EGameState.Farm);
+		UIStackManager ui = Scene.MakeUI(out blocker, m => m.MessagePopup = message);
+		ApplicationManager app = Scene.StartApplication(EGameState.Farm);
 
 		app.OnFailedToConnectToServer("wrong_version1.2");
 		GameObject popup = ui.Overlays.Last.Value;
@@ -190,13 +143,13 @@ public class InterfaceTests
 	public void LoadingScreenShownAtStartWithATipHidesOnceForEveryWaitingCaller()
 	{
 		Engine.Reset();
-		Prefab("Loading/LoadingScreen", go =>
+		Scene.Prefab("Loading/LoadingScreen", go =>
 		{
 			go.AddComponent<Animation>();
-			Label(go, "TipLabel");
+			Scene.Label(go, "TipLabel");
 			go.AddComponent<LoadingScreen>();
 		});
-		ApplicationManager app = StartApplication(EGameState.UNDEFINED);
+		ApplicationManager app = Scene.StartApplication(EGameState.UNDEFINED);
 
 		LoadingScreen screen = Object.FindObjectOfType<LoadingScreen>();
 		Assert.StartsWith("Tip: ", Text(screen.gameObject, "TipLabel"));

@@ -119,6 +119,7 @@ public class NetworkTests
 			GridUtils.CreateRoot(serverContext);
 			DungeonObjectState room = new DungeonObjectState(5, serverContext);
 			serverContext.Registry.Root.NestObject(room);
+			room.ObjectKind = EObjectKind.Room;
 			room.ObjectType = EDungeonObjectType.PaperGenerator;
 			room.ObjectLevel = 1;
 			room.MoveToPoint(3, 4);

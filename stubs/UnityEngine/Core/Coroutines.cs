@@ -28,6 +28,7 @@ namespace UnityEngine
 		internal System.Collections.Generic.List<System.Collections.IEnumerator> stack = new System.Collections.Generic.List<System.Collections.IEnumerator>();
 		internal string methodName;
 		internal float resumeTime;
+		internal int resumeFrame;
 		internal bool endOfFrame;
 		internal Coroutine waitFor;
 		internal bool done;

@@ -59,6 +59,7 @@ namespace UnityEngine
 			Time.unscaledTime += deltaTime;
 			Time.frameCount++;
 			Input.BeginFrame();
+			DestroyDue();
 
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (!mb.started && mb.enableCalled && !mb.destroyed)
@@ -75,14 +76,20 @@ namespace UnityEngine
 					Send(mb, "LateUpdate", null);
 			RunCoroutines(true);
 
+			DestroyDue();
+			if (pendingLevel != null)
+				LoadPendingLevel();
+		}
+
+		// Objects destroyed during a level load are gone before the next frame's Start, as in Unity.
+		static void DestroyDue()
+		{
 			foreach (KeyValuePair<Object, float> entry in destroyQueue.ToArray())
 				if (entry.Value <= Time.time)
 				{
 					destroyQueue.Remove(entry);
 					DestroyNow(entry.Key);
 				}
-			if (pendingLevel != null)
-				LoadPendingLevel();
 		}
 
 		// Runs frames until the condition holds or the time is up; true when the condition held.
@@ -392,7 +399,7 @@ namespace UnityEngine
 					continue;
 				if (c.waitFor != null && !c.waitFor.done)
 					continue;
-				if (c.resumeTime > Time.time)
+				if (c.resumeTime > Time.time || c.resumeFrame > Time.frameCount)
 					continue;
 				Advance(c);
 			}
@@ -404,6 +411,7 @@ namespace UnityEngine
 			c.waitFor = null;
 			c.endOfFrame = false;
 			c.resumeTime = 0f;
+			c.resumeFrame = 0;
 			while (c.stack.Count > 0 && !c.done)
 			{
 				IEnumerator top = c.stack[c.stack.Count - 1];
@@ -437,6 +445,8 @@ namespace UnityEngine
 					c.stack.Add((IEnumerator)yielded);
 					continue;
 				}
+				else
+					c.resumeFrame = Time.frameCount + 1;
 				return;
 			}
 			c.done = true;
