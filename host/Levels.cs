@@ -3,7 +3,7 @@
 using UnityEngine;
 using EAction = UIStackManager.EAction;
 
-public static class Levels
+public static partial class Levels
 {
 	public static void Register()
 	{
@@ -70,15 +70,6 @@ public static class Levels
 		town.AddComponent<TownManager>();
 		town.AddComponent<Reminders>();
 		Make.Wake(town);
-	}
-
-	// The raid level: only what loading it needs for now (the raid's own objects come with the raid issue).
-	public static void Raid()
-	{
-		GameObject app = Make.Root("ApplicationManager");
-		app.AddComponent<ApplicationManager>();
-		Make.Wake(app);
-		Make.Wake(Make.Root("VFXLayer"));
 	}
 
 	static FarmCamera FarmCameraRig()
@@ -166,6 +157,10 @@ public static class Levels
 		ui.RefillButton = Make.Button(topRight, "RefillButton", EAction.ShowRefillPopup);
 
 		GameObject bottom = Make.Child(hud, "BottomAnchor");
+		// In the game this button opens the main store (EAction.OpenStore: RogueUIManager.StoreObject, a prefab made in
+		// the editor: MainStoreMenu, a StoreTemplate and StoreCardItem cards whose OpenMenuTarget the editor sets, the
+		// tutorials' "StoreMenu(Clone)/CardsGrid/BuildingsCardGroup"); no code builds or requests it, so here the
+		// button opens what the store's rooms card opens.
 		ui.BuildButton = Make.Button(bottom, "BuildButton", EAction.BuildRoomsMenu);
 		ui.PlayButton = Make.Button(bottom, "PlayButton", EAction.CheckConditionsBeforeRaid);
 		foreach (GameObject button in new GameObject[] { ui.BuildButton, ui.PlayButton })

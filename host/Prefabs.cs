@@ -161,7 +161,13 @@ public static class Prefabs
 			Make.Set(dungeonObject, "removeFX", removeFX.AddComponent<ParticleSystem>());
 			Make.Set(dungeonObject, "removeScaleCurve", Make.Linear());
 		}
-		go.AddComponent<CellSnappedDraggableObject>();
+		// the drag handle: a monster snaps to free monster cells, a room drags the dungeon into edit mode
+		if (script == typeof(FarmMonsterObject))
+			go.AddComponent<MonsterDraggableObject>();
+		else if (script == typeof(FarmObstacle))
+			go.AddComponent<CellSnappedDraggableObject>();
+		else
+			go.AddComponent<RoomDraggableObject>();
 		if (script != typeof(FarmMonsterObject))
 			go.AddComponent<DungeonObjectUpgradeUI>();
 	}

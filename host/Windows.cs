@@ -202,6 +202,6 @@ public static class Windows
 		Make.Button(template, "CloseButton", null);
 		template.AddComponent<ObjectPopupTemplate>().PropertyLabelPrefab = Resources.Load<GameObject>("Prefabs/UI/Shop/PropertyLabel");
 		CardInfoPanel panel = go.AddComponent<CardInfoPanel>();
-		Make.Set(panel, "objectIconBig", Make.Child(go, "ObjectIconBig"));
+		Make.Set(panel, "objectIconBig", Make.Child(go, "ObjectIconBig").AddComponent<UISprite>().gameObject);
 	}
 }

@@ -122,6 +122,13 @@ namespace MelroLor.Server
 			int mockKey = IntSerializer.Deserialize(message);
 
 			DungeonObjectState state = Account.NewState(type, Context.Registry.GenerateUniqueNetworkId(), Context);
+			// with gold allowed, what blocks the building is finished now first, as the client's FinishBuildMode does
+			IEnumerable<DungeonObjectState> blocking = usePremium ? Context.BuildManager.GetBlockingObjects(state) : null;
+			if (blocking != null)
+			{
+				foreach (DungeonObjectState blocker in new List<DungeonObjectState>(blocking))
+					FinishUpgradeNow(blocker);
+			}
 			state.MoveToPoint(x, y);
 			state.ObjectLevel = 0;
 			Account.Place(state);

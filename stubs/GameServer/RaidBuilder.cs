@@ -1,6 +1,7 @@
 // Stand-in for the game server's raid set-up: a copy of the defender's dungeon (through the game's own wire format)
 // in a RaidContext, its corridors as the game lays them, and the game's own raid states for its rooms, corridors,
-// doors, monsters and the attacking hero, in the order the client can set them up.
+// doors, monsters and the attacking hero, in the order the client can set them up, ready to run (SteeringRegistry.Init);
+// what its storages and generators hold for the raider, and how far a raid on it got.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -113,7 +114,63 @@ namespace MelroLor.Server
 				entrance.MarkBuildingNotPassable();
 			RaidCharacterState hero = new RaidCharacterState(++key, raid.PlayerCharacter, raid);
 			objects.Add(new RaidObject(PrefabPath(hero.ObjectType), hero.StaticObject.WorldPosition, hero, null));
+			raid.SteeringRegistry.Init();
 			return raid;
+		}
+
+		// The loot of the storages and generators (LootableInfo rooms of paper or paint): per resource, what the dungeon
+		// has to lose split evenly among its rooms of that resource. That is the gold and essence a bot offers, or else
+		// each room's LootPercent of the defender's stock.
+		public static void SetLoot(List<RaidObject> objects, UserContext defender, BotInfo bot)
+		{
+			List<LootableObjectState> rooms = new List<LootableObjectState>();
+			Dictionary<EResourceType, int> counts = new Dictionary<EResourceType, int>();
+			foreach (RaidObject item in objects)
+			{
+				LootableObjectState room = item.State as LootableObjectState;
+				EResourceType type = room != null ? DungeonObjectState.GetResourceFromDungeonType(room.FarmRoom.ObjectType) : EResourceType.Unknown;
+				if ((type != EResourceType.Paper && type != EResourceType.Paint) || !(room.FarmRoom.ObjectInfo is LootableInfo))
+					continue;
+				rooms.Add(room);
+				counts[type] = (counts.ContainsKey(type) ? counts[type] : 0) + 1;
+			}
+			foreach (LootableObjectState room in rooms)
+			{
+				EResourceType type = DungeonObjectState.GetResourceFromDungeonType(room.FarmRoom.ObjectType);
+				int stock = bot == null ? defender.Resources[type].CurValue * ((LootableInfo)room.FarmRoom.ObjectInfo).LootPercent / 100
+					: type == EResourceType.Paper ? bot.AvailableGold : bot.AvailableEssence;
+				room.Loot[type] = stock / counts[type];
+			}
+		}
+
+		// All the loot of a resource the dungeon's rooms hold.
+		public static int Loot(List<RaidObject> objects, EResourceType type)
+		{
+			int total = 0;
+			foreach (RaidObject item in objects)
+			{
+				LootableObjectState room = item.State as LootableObjectState;
+				if (room != null && room.Loot.ContainsKey(type))
+					total += room.Loot[type];
+			}
+			return total;
+		}
+
+		// How far the raid got: the share of the rooms (the entrance aside) destroyed, in percent.
+		public static int Progress(RaidContext raid)
+		{
+			int rooms = 0;
+			int destroyed = 0;
+			foreach (RaidBaseState state in raid.SteeringRegistry.Values)
+			{
+				LootableObjectState room = state as LootableObjectState;
+				if (room == null || room.FarmRoom.ObjectType == EDungeonObjectType.Entrance)
+					continue;
+				rooms++;
+				if (room.IsDead)
+					destroyed++;
+			}
+			return rooms == 0 ? 0 : destroyed * 100 / rooms;
 		}
 
 		// The raid's version of a type's prefab: the config's path with Prefabs/Farm/ read as Prefabs/Raid/ (the hero's

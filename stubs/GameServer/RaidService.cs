@@ -1,7 +1,10 @@
 // Stand-in for the game server's raid listener: shows the dungeon the farm asked for (a bot dungeon, one's own for a
 // test, or a bot dungeon as the opponent found), instantiates its rooms, corridors, doors, monsters and the hero with
 // their RPC-0 state once the client is ready, starts the timers, and answers commit attack, find next, surrender and
-// exit. The client's own code runs the raid; the raid ends when the client surrenders or exits, or the time is up.
+// exit. It runs the raid as the client does, with the game's own states (RaidBuilder) ticked every 30 ms on the hero's
+// inputs the client sends, and takes the loot, progress, stars and XP the raid ends with from that run; the raid ends
+// when the client surrenders or exits, or the time is up, and its gains go to the account.
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using Lidgren.Network;
@@ -23,12 +26,21 @@ namespace MelroLor.Server
 		public RaidContext Context;
 		public readonly List<RaidObject> Objects = new List<RaidObject>();
 		public readonly List<NetworkView> Views = new List<NetworkView>();
-		// the client sends NetworkInitialized twice: ready for the objects, then done setting them up
+		// the client sends NetworkInitialized twice: ready for the objects (a bot's or a test's come then, an opponent's
+		// after the attack is committed), then done setting them up
 		public int NetworkInitializedCount;
 		public long RaidStart;
 		public Timer Timer;
 		public bool Finished;
 		public bool SentToFarm;
+		// the server's run of the raid: the hero's view (its inputs come on it), the ticks run since the start, the
+		// raider's resources before it, and the loot and progress last told to the client
+		public NetworkView HeroView;
+		public Timer Ticker;
+		public long SimulationStart;
+		public long Ticks;
+		public readonly Dictionary<EResourceType, int> ResourcesBefore = new Dictionary<EResourceType, int>();
+		public int LootedPaper, LootedPaint, Progress;
 
 		public RaidSession(Player player, RaidRequest request)
 		{
@@ -47,6 +59,19 @@ namespace MelroLor.Server
 			if (Timer != null)
 				Timer.Dispose();
 			Timer = null;
+		}
+
+		public void StopSimulation()
+		{
+			if (Ticker != null)
+				Ticker.Dispose();
+			Ticker = null;
+		}
+
+		// What the raider gained of a resource in the raid (a loss is negative).
+		public int Gained(EResourceType type)
+		{
+			return Context.Resources[type].CurValue - ResourcesBefore[type];
 		}
 	}
 
@@ -78,8 +103,9 @@ namespace MelroLor.Server
 					NetworkInitialized(session);
 					break;
 				case GlobalRpc.CommitAttack:
-					if (session.RaidStart == 0 && !session.Finished)
-						StartRaid(session);
+					// the attack on an opponent: its dungeon comes now, the raid starts once the client has set it up
+					if (session.Views.Count == 0 && session.NetworkInitializedCount > 0 && !session.Finished)
+						SendObjects(session);
 					break;
 				case GlobalRpc.RaidSurrender:
 					Finish(session);
@@ -107,9 +133,35 @@ namespace MelroLor.Server
 			}
 		}
 
-		// The hero's inputs (user input, target, skill, acceleration): the client runs the raid itself.
+		// The hero's inputs (a point, a target, a skill, attack acceleration), each with its id and time: the hero of the
+		// server's run takes them at that time (RaidCharacterState.ProcessInputs), as the client took them.
 		protected override void OnObjectRpc(Player player, NetworkView view, ObjectsRpc rpc, NetIncomingMessage message)
 		{
+			RaidSession session;
+			if (!sessions.TryGetValue(player, out session) || view != session.HeroView || session.Finished)
+				return;
+			int id = IntSerializer.Deserialize(message);
+			long time = LongSerializer.Deserialize(message);
+			InputData input;
+			switch (rpc)
+			{
+				case ObjectsRpc.UserInput:
+					input = new InputData(id, time, SlimMath2d.SlimVectorSerializer.Deserialize(message));
+					break;
+				case ObjectsRpc.TargetSelected:
+					input = new InputData(id, time, IntSerializer.Deserialize(message));
+					break;
+				case ObjectsRpc.SkillSelected:
+					input = new InputData(id, time, (ESkillType)ByteSerializer.Deserialize(message));
+					break;
+				case ObjectsRpc.AccelerateAttack:
+					input = new InputData(id, time, BoolSerializer.Deserialize(message));
+					break;
+				default:
+					Log(player + " sent " + rpc + " on the hero, which the raid does not serve");
+					return;
+			}
+			session.Context.SteeringRegistry.RegisterInput(input);
 		}
 
 		public override void Stop()
@@ -117,7 +169,10 @@ namespace MelroLor.Server
 			lock (game.Sync)
 			{
 				foreach (RaidSession session in sessions.Values)
+				{
 					session.StopTimer();
+					session.StopSimulation();
+				}
 			}
 			base.Stop();
 		}
@@ -126,7 +181,10 @@ namespace MelroLor.Server
 		{
 			RaidSession session;
 			if (sessions.TryGetValue(player, out session))
+			{
 				session.StopTimer();
+				session.StopSimulation();
+			}
 			sessions.Remove(player);
 		}
 
@@ -159,14 +217,18 @@ namespace MelroLor.Server
 			UserContext defender = session.Bot != null ? session.Bot.Context : Account.Context;
 			session.Objects.Clear();
 			session.Context = RaidBuilder.Build(defender, Account.Context, session.Objects);
+			RaidBuilder.SetLoot(session.Objects, defender, session.Bot != null ? session.Bot.Info : null);
 			session.NetworkInitializedCount = 0;
 			session.RaidStart = 0;
 			session.Finished = false;
+			session.Ticks = 0;
+			session.LootedPaper = session.LootedPaint = session.Progress = 0;
+			foreach (EResourceType type in Enum.GetValues(typeof(EResourceType)))
+				session.ResourcesBefore[type] = session.Context.Resources[type].CurValue;
 
 			SendPlayerState(session.Player);
 			GlobalRpcApi.SendShowAvailableRaidActions(net,
-				session.Bot != null ? session.Bot.Info.AvailableGold : 0,
-				session.Bot != null ? session.Bot.Info.AvailableEssence : 0,
+				RaidBuilder.Loot(session.Objects, EResourceType.Paper), RaidBuilder.Loot(session.Objects, EResourceType.Paint),
 				0, 0, session.Request.SelfTest, session.IsBotRaid,
 				session.Bot != null ? session.Bot.Name : Account.UserName,
 				RaidBuilder.Monsters(session.Objects));
@@ -175,14 +237,16 @@ namespace MelroLor.Server
 		void NetworkInitialized(RaidSession session)
 		{
 			session.NetworkInitializedCount++;
-			if (session.NetworkInitializedCount == 1)
+			if (session.NetworkInitializedCount == 1 && (session.IsBotRaid || session.Request.SelfTest))
 				SendObjects(session);
+			else if (session.NetworkInitializedCount == 1)
+				GlobalRpcApi.SendTimerStarted(session.Player.Net, GameServer.Now + game.PreviewMilliseconds, false);
 			else if (session.NetworkInitializedCount == 2 && !session.Finished)
 			{
-				if (session.IsBotRaid || session.Request.SelfTest)
-					StartRaid(session);
-				else
-					GlobalRpcApi.SendTimerStarted(session.Player.Net, GameServer.Now + game.PreviewMilliseconds, false);
+				// the client's raid runs from now (RaidClient set its registry up): so does the server's
+				session.SimulationStart = GameServer.Now;
+				session.Ticker = new Timer(Tick, session, 0, TimeManager.TickMilliseconds);
+				StartRaid(session);
 			}
 		}
 
@@ -195,6 +259,8 @@ namespace MelroLor.Server
 			{
 				NetworkView view = server.Instantiate(session.Player, item.PrefabPath, 0, item.Position, Quaternion.identity);
 				session.Views.Add(view);
+				if (item.State is RaidCharacterState)
+					session.HeroView = view;
 				data.Add(view.viewID);
 				data.Add(item.State);
 				if (item.FarmState != null)
@@ -222,15 +288,70 @@ namespace MelroLor.Server
 			}
 		}
 
-		// The server does not run the raid, so it reports only the time spent; loot, stars and the rest the client saw.
+		void Tick(object state)
+		{
+			RaidSession session = (RaidSession)state;
+			lock (game.Sync)
+			{
+				if (session.Ticker != null && !session.Finished)
+					Simulate(session);
+			}
+		}
+
+		// Runs the raid's 30 ms ticks due by now, as the client's RaidManager does, the hero first taking the inputs due
+		// (RaidCharacterState.ProcessInputs); then tells the client the loot and the progress reached, when they changed.
+		void Simulate(RaidSession session)
+		{
+			SteeringRegistry registry = session.Context.SteeringRegistry;
+			for (long due = (GameServer.Now - session.SimulationStart) / TimeManager.TickMilliseconds; session.Ticks < due; session.Ticks++)
+			{
+				registry.MainCharacter.ProcessInputs();
+				registry.UpdateLogic();
+			}
+			global::Net net = session.Player.Net;
+			int paper = session.Gained(EResourceType.Paper);
+			int paint = session.Gained(EResourceType.Paint);
+			if (paper != session.LootedPaper || paint != session.LootedPaint)
+			{
+				session.LootedPaper = paper;
+				session.LootedPaint = paint;
+				GlobalRpcApi.SendLootUpdated(net, paper, paint);
+			}
+			int progress = RaidBuilder.Progress(session.Context);
+			if (progress != session.Progress)
+			{
+				session.Progress = progress;
+				GlobalRpcApi.SendProgressUpdated(net, (byte)progress, (byte)RewardConfig.Instance.GetStars(progress));
+			}
+		}
+
+		// Ends the server's run of the raid and reports what it came to: the time spent, the loot, the stars of the
+		// progress, the XP and the damage the hero took. What the raider gained or spent (loot, XP, potions) goes to the
+		// account, except in a test of one's own dungeon; a bot dungeon keeps its best stars.
 		void Finish(RaidSession session)
 		{
 			if (session.Finished)
 				return;
-			session.Finished = true;
 			session.StopTimer();
+			if (session.Ticker != null)
+				Simulate(session);
+			session.StopSimulation();
+			session.Finished = true;
 			long spent = session.RaidStart > 0 ? GameServer.Now - session.RaidStart : 0;
-			GlobalRpcApi.SendRaidFinished(session.Player.Net, spent, 0, 0, 0, 0, 0, 0, 0, new List<EquipItem>());
+			int progress = RaidBuilder.Progress(session.Context);
+			int stars = RewardConfig.Instance.GetStars(progress);
+			if (!session.Request.SelfTest)
+			{
+				foreach (EResourceType type in session.ResourcesBefore.Keys)
+					Account.Context.Resources[type].CurValue += session.Gained(type);
+				if (session.Bot != null)
+					session.Bot.Info.BestStars = Math.Max(session.Bot.Info.BestStars, stars);
+			}
+			RaidCharacterState hero = session.Context.SteeringRegistry.MainCharacter;
+			Log(session.Player + " raid finished: progress " + progress + "%, " + stars + " star(s), loot " + session.Gained(EResourceType.Paper)
+				+ " paper " + session.Gained(EResourceType.Paint) + " paint, " + session.Gained(EResourceType.XP) + " XP");
+			GlobalRpcApi.SendRaidFinished(session.Player.Net, spent, session.Gained(EResourceType.Paper), session.Gained(EResourceType.Paint),
+				stars, 0, progress, session.Gained(EResourceType.XP), hero.HealthPoints - hero.HpMax, new List<EquipItem>());
 		}
 
 		// Find next is for an opponent searched for; it costs what the farm's search costs.
@@ -255,6 +376,7 @@ namespace MelroLor.Server
 				server.Remove(session.Player, view);
 			session.Views.Clear();
 			session.StopTimer();
+			session.StopSimulation();
 			session.Player.Net.RPC((byte)GlobalRpc.ResetContext);
 			if (Account.Bots.Count > 0)
 			{

@@ -265,6 +265,25 @@ public class FarmTests
 		Assert.DoesNotContain(tree, context.Registry.Values);
 	}
 
+	// The client's obstacle as the server instantiates it: when the logic tick ends its removal before the object's
+	// own Update sees it, the object still leaves the scene.
+	[Fact]
+	public void AnObstacleWhoseRemovalEndsOnTheTickLeavesTheScene()
+	{
+		UserContext context = Farm(0);
+		Prefabs.Register();
+		GameObject tree = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Farm/Obstacles/AppleTree"));
+		UnityEngine.Object.Destroy(tree.GetComponent<DungeonObjectUpgradeUI>()); // its bar needs the HUD
+		FarmObstacle obstacle = tree.GetComponent<FarmObstacle>();
+		obstacle.CreateDefaultObjectState();
+		obstacle.StateOfObject.OnDeserialize(Message(7, (byte)EObjectKind.Obstacle, int.MaxValue, 5, 1, (byte)0, false, (byte)EDungeonObjectType.AppleTree, 0));
+		Engine.Step();
+		obstacle.StateOfObject.StartUpgrade();
+		Later(2500);
+		Assert.False(context.Registry.ContainsKey(7));
+		Assert.True(Engine.RunUntil(() => tree == null, 2f));
+	}
+
 	[Fact]
 	public void ThePlayerCharacterUpgradeIsPaidAndLevelsUpWhenDone()
 	{

@@ -130,7 +130,7 @@ public class RaidTests
 	{
 		Dungeon d = new Dungeon(EResearchType.Unknown);
 		d.Open();
-		Vector2 tapped = new Vector2(-13.75f, 3.75f);
+		Vector2 tapped = new Vector2(-13.75f, 3.75f); // in the guard room, off the corridor's row: no straight way there
 		int id = 0;
 
 		Assert.True(d.Hero.UserMovementInput(tapped, ref id));
@@ -172,6 +172,7 @@ public class RaidTests
 		d.Hero.UserSkillInput(ESkillType.CharacterPoisonStrike, ref id);
 		d.Hero.UserMovementInput(skeleton, ref id);
 		Assert.True(d.Tick(10f, () => strike.State != ESkillState.ReadyForUse));
+		// the poison strike's projectile flies 20 units a second
 		Assert.Equal((d.Hero.StaticObject.Position - skeleton.StaticObject.Position).Length / 20f, strike.CachedApplyTime, 2);
 		int ticks = 0;
 		for (; skeleton.HealthPoints == 40 && ticks < 100; ticks++)
@@ -189,6 +190,7 @@ public class RaidTests
 		RaidMonsterState skeleton = d.Monsters[1];
 		int id = 0;
 
+		d.Tick(1f);
 		skeleton.ModifyHealth(-20, d.Hero);
 		Assert.True(d.Tick(3f, () => skeleton.HealthPoints > 20));
 		Assert.Equal(35, skeleton.HealthPoints);
@@ -208,6 +210,7 @@ public class RaidTests
 		d.Open();
 		int id = 0;
 
+		// the hero stops where the two nearer skeletons are within the whirlwind's 5, the one at (-6,1) is not
 		d.Hero.UserMovementInput(new Vector2(-7.5f, 6.25f), ref id);
 		Assert.True(d.Tick(10f, () => d.Hero.HasReachedTarget));
 		d.Hero.UserSkillInput(ESkillType.CharacterWhirlwind, ref id);
@@ -224,6 +227,7 @@ public class RaidTests
 		Vector2 home = skeleton.StaticObject.Position;
 		int id = 0;
 
+		// the corridor's end is out of the skeleton's aggro radius, the guard room's first cell is in it
 		d.Hero.UserMovementInput(new Vector2(-6.25f, 6.25f), ref id);
 		d.Tick(3f);
 		Assert.Null(skeleton.CurrentTarget);
@@ -277,6 +281,7 @@ public class RaidTests
 		RaidUnfoldingState corridor = guardDoor.RaidCorridorState;
 		int id = 0;
 
+		// a point in the entrance next to the door of the guard room's corridor; the hero can't enter it while it unfolds
 		d.Hero.UserMovementInput(new Vector2(2.6f, 7.4f), ref id);
 		Assert.True(d.Tick(5f, () => corridor.UnfoldingState == EUnfoldingState.Unfolding));
 		Assert.Equal(EUnfoldingState.Folded, d.Guard.UnfoldingState);

@@ -76,6 +76,7 @@ public class FarmDungeonObject : BaseDungeonObject {
     public override void Start() {
         if (!this.started) {
             this.started = true;
+            this.StateOfObject.OnUpgradeFinished += delegate { this.UpgradeComplete(null); }; // the tick may finish it first
             if (this.deserialized) {
                 this.InitObject();
             }

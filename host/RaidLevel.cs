@@ -1,0 +1,186 @@
+// The "Raid" level as its scene holds it: the raid client and manager, the camera rig that follows the hero, the touch
+// input on the ground, the environment FX and the raid's interface (RaidUIManager, its HUD and windows). The dungeon
+// itself (rooms, corridors, doors, monsters, the hero) comes from the server through PNet instantiation (RaidPrefabs).
+using System.Globalization;
+using System.Text;
+using MelroLor;
+using UnityEngine;
+using EAction = UIStackManager.EAction;
+
+public static partial class Levels
+{
+	// Roots in an order that lets each script's Awake find what it looks up (RaidManager the client, the touch
+	// controller the touch manager, the creatures' FX the VFX layer and the UI).
+	public static void Raid()
+	{
+		RaidPrefabs.Register();
+
+		GameObject app = Make.Root("ApplicationManager");
+		app.AddComponent<ApplicationManager>();
+		Make.Wake(app);
+
+		GameObject client = Make.Root("RaidClient");
+		client.AddComponent<RaidClient>();
+		Make.Wake(client);
+
+		GameObject manager = Make.Root("RaidManager");
+		manager.AddComponent<RaidManager>();
+		Make.Wake(manager);
+
+		RaidCamera raidCamera = RaidCameraRig();
+
+		GameObject touchCollider = Make.Root("TouchCollider");
+		touchCollider.AddComponent<TouchCollider>();
+		BoxCollider ground = touchCollider.AddComponent<BoxCollider>();
+		ground.size = new Vector3(2000f, 0.1f, 2000f);
+		ground.center = new Vector3(0f, -0.05f, 0f);
+		Make.Wake(touchCollider);
+
+		GameObject touches = Make.Root("TouchManager");
+		touches.AddComponent<TouchManager>();
+		Make.Wake(touches);
+
+		GameObject adventure = Make.Root("AdventureTouchController");
+		AdventureTouchController controller = adventure.AddComponent<AdventureTouchController>();
+		controller.CameraToDrag = raidCamera;
+		controller.FootPrintPrefab = Resources.Load<GameObject>(RaidPrefabs.FootPrint).GetComponent<AnimatedOverlay>();
+		Make.Wake(adventure);
+
+		GameObject fx = Make.Root("Environment");
+		fx.AddComponent<FXEnvironment>();
+		Make.Wake(fx);
+
+		GameObject blocker = Make.Root("InputBlockerCollider");
+		blocker.AddComponent<BoxCollider>();
+		Make.Wake(blocker);
+		Make.Wake(Make.Root("VFXLayer"));
+
+		RaidUI();
+	}
+
+	// The orthographic lens looks down at the rig from above and behind; the rig follows the hero within restrictions
+	// wide enough for any dungeon.
+	static RaidCamera RaidCameraRig()
+	{
+		GameObject rig = Make.Root("RaidCamera");
+		GameObject lens = Make.Child(rig, "Main Camera");
+		lens.tag = "MainCamera";
+		lens.transform.localRotation = Quaternion.Euler(45f, 45f, 0f);
+		lens.transform.localPosition = lens.transform.localRotation * new Vector3(0f, 0f, -60f);
+		lens.AddComponent<Camera>().isOrthoGraphic = true;
+		lens.AddComponent<AudioListener>();
+		lens.AddComponent<CameraShaker>().powerStrikeCurve = Make.Linear();
+		RaidCamera raidCamera = rig.AddComponent<RaidCamera>();
+		raidCamera.SensitivityOfZoom = Make.Linear();
+		raidCamera.BottomLeftRestriction = Restriction("BottomLeft", raidCamera, -200f, -200f);
+		raidCamera.TopRightRestriction = Restriction("TopRight", raidCamera, 200f, 200f);
+		Make.Wake(rig);
+		return raidCamera;
+	}
+
+	// NGUI's root with the raid's HUD: progress, stars, timer, the hero's health, the loot still to be had, the
+	// surrender button and the skill buttons' blocker; the windows are RaidPrefabs'.
+	static void RaidUI()
+	{
+		GameObject root = Make.Root("UI Root");
+		GameObject camera = Make.Child(root, "Camera");
+		camera.AddComponent<Camera>().isOrthoGraphic = true;
+		camera.AddComponent<UICamera>();
+		GameObject overlays = Make.Child(camera, "Overlays");
+		GameObject hud = Make.Child(camera, "HUD");
+
+		RaidUIManager ui = root.AddComponent<RaidUIManager>();
+		ui.OverlaysRoot = overlays;
+		ui.MessagePopup = Resources.Load<GameObject>("Prefabs/UI/Popups/MessagePopup");
+		ui.LackOfResourcesPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/LackOfResourcesPopup");
+		ui.SpendGemsPopupObject = Resources.Load<GameObject>("Prefabs/UI/Popups/SpendGemsPopup");
+		ui.MatchingObject = Resources.Load<GameObject>(RaidPrefabs.MatchingPopup);
+		ui.SkillsHUD = Resources.Load<GameObject>(RaidPrefabs.SkillsHUD);
+		ui.GameResultPopup = Resources.Load<GameObject>(RaidPrefabs.GameResultPopup);
+		ui.EndLevelObject = Resources.Load<GameObject>(RaidPrefabs.LevelEnd);
+		ui.FadeInFadeOutObject = Resources.Load<GameObject>(RaidPrefabs.FadeInFadeOut);
+		ui.SizeOfTime = Make.Linear();
+
+		GameObject top = Make.Child(hud, "TopAnchor");
+		Make.Set(ui, "progressLabel", Make.Label(top, "ProgressLabel", ""));
+		Make.Label(top, "TimerLabel", "").gameObject.AddComponent<TimerLabelController>();
+		UISprite[] stars = new UISprite[3];
+		UISprite[] activeStars = new UISprite[3];
+		for (int i = 0; i < 3; i++)
+		{
+			stars[i] = Make.Child(top, "Star" + (i + 1)).AddComponent<UISprite>();
+			activeStars[i] = Make.Child(stars[i].gameObject, "ActiveStar").AddComponent<UISprite>();
+			activeStars[i].enabled = false;
+		}
+		ui.Stars = stars;
+		Make.Set(ui, "activeStars", activeStars);
+		GameObject health = Make.Child(top, "HealthProgressBar");
+		ProgressBar(health);
+		health.AddComponent<PlayerHealthBar>();
+		GameObject xp = Make.Child(top, "XPProgressBar");
+		Make.Set(ui, "xpBarHighlight", Make.Child(xp, "XPHighlight"));
+		RaidProgress(Make.Child(top, "RaidProgress"));
+
+		GameObject bottom = Make.Child(hud, "BottomAnchor");
+		GameObject surrender = Make.Button(bottom, "SurrenderButton", EAction.RaidSurrender);
+		Make.Label(surrender, "Label", "Surrender");
+		Make.Set(ui, "surrenderButton", surrender.GetComponent<UIButton>());
+		ui.SkillButtonsBlocker = Make.Child(bottom, "SkillButtonsBlocker").AddComponent<BoxCollider>();
+		Make.Wake(root);
+	}
+
+	// The loot still to be had, and the medals at stake (RaidProgressController), over its background.
+	internal static void RaidProgress(GameObject go)
+	{
+		Make.Child(go, "Background").AddComponent<UISprite>();
+		RaidProgressController progress = go.AddComponent<RaidProgressController>();
+		Make.Set(progress, "goldLootLabel", Make.Label(go, "GoldLootLabel", ""));
+		Make.Set(progress, "essenceLootLabel", Make.Label(go, "EssenceLootLabel", ""));
+		Make.Set(progress, "medalWinLabel", Make.Label(go, "MedalWinLabel", ""));
+		Make.Set(progress, "medalLoseLabel", Make.Label(go, "MedalLoseLabel", ""));
+	}
+
+	// What the raid's dump adds: the hero (cell, health, path, target), the monsters, rooms and doors, each with its
+	// screen point when in view.
+	public static string RaidDump()
+	{
+		StringBuilder s = new StringBuilder();
+		if (RaidClient.Instance == null || RaidClient.Instance.Context.SteeringRegistry.MainCharacter == null)
+			return string.Empty;
+		s.AppendLine("raid:");
+		foreach (RaidBaseState state in RaidClient.Instance.Context.SteeringRegistry.Values)
+		{
+			RaidObjectState item = state as RaidObjectState;
+			if (item == null || state is RaidUnfoldingState && !(state is LootableObjectState))
+				continue;
+			GridObjectState.ValuePair<int> cell = GridObjectState.Shape.GetCellCoordinate(item.StaticObject.Position);
+			RaidCreatureState creature = state as RaidCreatureState;
+			LootableObjectState room = state as LootableObjectState;
+			s.Append("  " + item.ObjectKind + " " + (room != null ? room.FarmRoom.ObjectType : creature != null ? creature.ObjectType : EDungeonObjectType.Door)
+				+ " key " + item.ObjectKey + " cell " + cell.x + "," + cell.y + " " + item.UnfoldingState);
+			if (creature != null)
+			{
+				s.Append(" hp " + creature.HealthPoints + "/" + creature.HpMax);
+				if (creature.CurrentTarget != null)
+					s.Append(" target " + creature.CurrentTarget.ObjectKey);
+				MelroLor.Steering.Path path = creature.ObjectSteering.SteeringBehavior.FollowPathBehavior.PathToFollow;
+				if (path != null && !creature.HasReachedTarget)
+					s.Append(" path " + path.MarkerPoints.Count + " points, " + path.Length.ToString("0.0", CultureInfo.InvariantCulture) + " long");
+			}
+			else if (room != null)
+				s.Append(" hp " + room.HealthPoints + "/" + room.HpMax + (room.Looted ? " looted" : ""));
+			else if (state is RaidDoorState && !((RaidDoorState)state).HasSomethingToUnfold)
+				s.Append(" open");
+			Camera camera = Camera.main;
+			if (camera != null && item.Owner != null)
+			{
+				Vector3 v = camera.WorldToViewportPoint(item.Owner.position);
+				s.Append(" at " + item.Owner.position + " v " + camera.WorldToViewportPoint(item.Owner.position) + " cam " + camera.transform.position);
+				if (v.z > 0f && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f)
+					s.Append(" screen " + (int)(v.x * Screen.width) + " " + (int)(v.y * Screen.height));
+			}
+			s.AppendLine();
+		}
+		return s.ToString();
+	}
+}
