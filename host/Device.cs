@@ -1,5 +1,6 @@
 // The device and the person in front of it: each input line becomes touches fed frame by frame, an NGUI click, a
-// wait, or a dump of what the screen would show (active objects with their label texts, the selection, resources).
+// wait, or a dump of what the screen would show (active objects with their label texts, the selection, resources; in
+// a raid its hero, monsters, rooms and doors).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -183,6 +184,7 @@ public class Device
 			}
 			s.AppendLine();
 		}
+		s.Append(Levels.RaidDump());
 		return s.ToString();
 	}
 }

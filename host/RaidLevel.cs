@@ -58,15 +58,18 @@ public static partial class Levels
 		RaidUI();
 	}
 
-	// The orthographic lens looks down at the rig from above and behind; the rig follows the hero within restrictions
-	// wide enough for any dungeon.
+	// The orthographic lens looks down at the rig from above and behind (its arm holds it there; the lens itself stays
+	// at the arm's end, where the power strike's shake moves it from); the rig follows the hero within restrictions wide
+	// enough for any dungeon.
 	static RaidCamera RaidCameraRig()
 	{
 		GameObject rig = Make.Root("RaidCamera");
-		GameObject lens = Make.Child(rig, "Main Camera");
+		GameObject arm = Make.Child(rig, "Arm");
+		arm.transform.localRotation = Quaternion.Euler(45f, 45f, 0f);
+		arm.transform.localPosition = arm.transform.localRotation * new Vector3(0f, 0f, -60f);
+		GameObject lens = Make.Child(arm, "Main Camera");
+		lens.transform.localRotation = Quaternion.identity;
 		lens.tag = "MainCamera";
-		lens.transform.localRotation = Quaternion.Euler(45f, 45f, 0f);
-		lens.transform.localPosition = lens.transform.localRotation * new Vector3(0f, 0f, -60f);
 		lens.AddComponent<Camera>().isOrthoGraphic = true;
 		lens.AddComponent<AudioListener>();
 		lens.AddComponent<CameraShaker>().powerStrikeCurve = Make.Linear();
@@ -140,8 +143,8 @@ public static partial class Levels
 		Make.Set(progress, "medalLoseLabel", Make.Label(go, "MedalLoseLabel", ""));
 	}
 
-	// What the raid's dump adds: the hero (cell, health, path, target), the monsters, rooms and doors, each with its
-	// screen point when in view.
+	// What the raid's dump adds: the hero (position on the ground, health, path, target), the monsters, rooms and doors,
+	// each with its screen point when in view.
 	public static string RaidDump()
 	{
 		StringBuilder s = new StringBuilder();
@@ -153,11 +156,12 @@ public static partial class Levels
 			RaidObjectState item = state as RaidObjectState;
 			if (item == null || state is RaidUnfoldingState && !(state is LootableObjectState))
 				continue;
-			GridObjectState.ValuePair<int> cell = GridObjectState.Shape.GetCellCoordinate(item.StaticObject.Position);
+			SlimMath2d.Vector2 at = item.StaticObject.Position;
 			RaidCreatureState creature = state as RaidCreatureState;
 			LootableObjectState room = state as LootableObjectState;
 			s.Append("  " + item.ObjectKind + " " + (room != null ? room.FarmRoom.ObjectType : creature != null ? creature.ObjectType : EDungeonObjectType.Door)
-				+ " key " + item.ObjectKey + " cell " + cell.x + "," + cell.y + " " + item.UnfoldingState);
+				+ " key " + item.ObjectKey + " at " + at.X.ToString("0.0", CultureInfo.InvariantCulture) + "," + at.Y.ToString("0.0", CultureInfo.InvariantCulture)
+				+ " " + item.UnfoldingState);
 			if (creature != null)
 			{
 				s.Append(" hp " + creature.HealthPoints + "/" + creature.HpMax);
@@ -175,7 +179,6 @@ public static partial class Levels
 			if (camera != null && item.Owner != null)
 			{
 				Vector3 v = camera.WorldToViewportPoint(item.Owner.position);
-				s.Append(" at " + item.Owner.position + " v " + camera.WorldToViewportPoint(item.Owner.position) + " cam " + camera.transform.position);
 				if (v.z > 0f && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f)
 					s.Append(" screen " + (int)(v.x * Screen.width) + " " + (int)(v.y * Screen.height));
 			}

@@ -61,8 +61,8 @@ public static class RaidPrefabs
 		Make.Prefab("Prefabs/Raid/Door", go =>
 		{
 			BoxCollider box = go.AddComponent<BoxCollider>();
-			box.size = new Vector3(GridObjectState.CELL_WIDTH, 3f, GridObjectState.CELL_WIDTH);
-			box.center = new Vector3(0f, 1.5f, 0f);
+			box.size = new Vector3(1f, 2f, 1f);
+			box.center = new Vector3(0f, 1f, 0f);
 			RaidBreakableDoor door = go.AddComponent<RaidBreakableDoor>();
 			GameObject broken = Make.Child(go, "Break");
 			broken.SetActive(false);
@@ -83,7 +83,7 @@ public static class RaidPrefabs
 		box.size = new Vector3(width, 0.5f, depth);
 		box.center = new Vector3(0f, 0.25f, 0f);
 		RaidRoomComponent room = go.AddComponent<RaidRoomComponent>();
-		((ParticleSystemPool)typeof(RaidRoomComponent).GetField("bloodPool", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(room)).Prefab = blood;
+		Blood(room, typeof(RaidRoomComponent), "bloodPool");
 		Make.Set(room, "model", Make.Child(go, "Model"));
 		Make.Set(room, "modelHeight", 1f);
 		GameObject ruins = Make.Child(go, "Ruins");
@@ -121,28 +121,33 @@ public static class RaidPrefabs
 	static void Creature(GameObject go)
 	{
 		CapsuleCollider body = go.AddComponent<CapsuleCollider>();
-		body.radius = 1f;
-		body.height = 4f;
-		body.center = new Vector3(0f, 2f, 0f);
+		body.radius = 0.5f;
+		body.height = 2f;
+		body.center = new Vector3(0f, 1f, 0f);
 		Make.Child(go, "Shadow").AddComponent<Projector>();
 	}
 
+	// A creature's FX controller: the points it spawns blood, markers and numbers at, its blood pools, and a part per
+	// skill FX it plays.
 	static void FXController(GameObject go, RaidCreatureFXController fx, Type[] skills)
 	{
 		foreach (string point in new string[] { "BloodSpawnPoint", "OverheadSpawnPoint", "GroundSpawnPoint" })
 			Make.Child(go, point);
-		foreach (string pool in new string[] { "bloodNormalPool", "bloodBigPool" })
-		{
-			FieldInfo field = typeof(RaidCreatureFXController).GetField(pool, BindingFlags.Instance | BindingFlags.NonPublic);
-			((ParticleSystemPool)field.GetValue(fx)).Prefab = blood;
-		}
+		Blood(fx, typeof(RaidCreatureFXController), "bloodNormalPool");
+		Blood(fx, typeof(RaidCreatureFXController), "bloodBigPool");
 		foreach (Type skill in skills)
 			Parts((Component)Make.Child(go, skill.Name).AddComponent(skill));
 	}
 
+	// The blood particles a script's pool copies (the prefab the editor links to the pool).
+	static void Blood(Component owner, Type declaring, string pool)
+	{
+		((ParticleSystemPool)declaring.GetField(pool, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).Prefab = blood;
+	}
+
 	// What the editor links an FX script to: each particle system, trail, sprite sheet, point or prefab field gets a blank
-	// part of that kind (a particle part with the position tween some scripts look for), curves are linear and the
-	// delays between its steps short; the tweens the scripts make themselves are left to them.
+	// part of that kind (a particle part with the position tween some scripts look for, a trail part with its trail),
+	// curves are linear and the delays between its steps short; the tweens the scripts make themselves are left to them.
 	static T Parts<T>(T fx) where T : Component
 	{
 		for (Type t = fx.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
@@ -174,6 +179,8 @@ public static class RaidPrefabs
 		GameObject go = Make.Child(fx.gameObject, name);
 		if (type == typeof(ParticleSystem) || type == typeof(SpiralTrails))
 			go.AddComponent<TweenPosition>().enabled = false;
+		if (type == typeof(SpiralTrails))
+			go.AddComponent<TrailRenderer>();
 		if (type == typeof(Transform))
 			return go.transform;
 		Component part = go.AddComponent(type);
@@ -202,10 +209,11 @@ public static class RaidPrefabs
 		SkillButton skillButton = Make.Prefab("Prefabs/UI/Raid/SkillButton", go =>
 		{
 			go.AddComponent<BoxCollider>();
-			foreach (string sprite in new string[] { "CooldownSprite", "SkillSpriteUnpressed", "SkillSpritePressed" })
-				Make.Child(go, sprite).AddComponent<UISprite>();
-			Make.Label(go, "ChargesAmountLabel", "");
-			go.AddComponent<SkillButton>();
+			SkillButton button = go.AddComponent<SkillButton>();
+			button.CooldownSprite = Make.Child(go, "CooldownSprite").AddComponent<UISprite>();
+			button.SkillSpriteUnpressed = Make.Child(go, "SkillSpriteUnpressed").AddComponent<UISprite>();
+			button.SkillSpritePressed = Make.Child(go, "SkillSpritePressed").AddComponent<UISprite>();
+			button.ChargesAmountLabel = Make.Label(go, "ChargesAmountLabel", "");
 		}).GetComponent<SkillButton>();
 
 		// the opponent's dungeon before the attack: its name, monsters, loot, the potions taken along, the preview's

@@ -34,7 +34,14 @@ namespace MelroLor.Server
 		{
 			RaidContext raid = new RaidContext();
 			GridUtils.CreateRoot(raid);
-			raid.TypeLevels = new Dictionary<EResearchType, byte>(defender.TypeLevels);
+			// research levels: the defender's for its monsters, the attacker's for the hero's skills (the potions)
+			raid.TypeLevels = new Dictionary<EResearchType, byte>();
+			foreach (KeyValuePair<EResearchType, byte> level in defender.TypeLevels)
+				if (level.Key < EResearchType.MeleeDefault)
+					raid.TypeLevels[level.Key] = level.Value;
+			foreach (KeyValuePair<EResearchType, byte> level in attacker.TypeLevels)
+				if (level.Key >= EResearchType.MeleeDefault)
+					raid.TypeLevels[level.Key] = level.Value;
 			Wire.Transfer(attacker.PlayerCharacter, raid.PlayerCharacter);
 			Wire.Transfer(attacker.Resources, raid.Resources);
 			Wire.Transfer(defender.PlayerCharacter, raid.DefenderContext.PlayerCharacter);

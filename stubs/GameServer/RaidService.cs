@@ -1,9 +1,10 @@
 // Stand-in for the game server's raid listener: shows the dungeon the farm asked for (a bot dungeon, one's own for a
 // test, or a bot dungeon as the opponent found), instantiates its rooms, corridors, doors, monsters and the hero with
-// their RPC-0 state once the client is ready, starts the timers, and answers commit attack, find next, surrender and
-// exit. It runs the raid as the client does, with the game's own states (RaidBuilder) ticked every 30 ms on the hero's
-// inputs the client sends, and takes the loot, progress, stars and XP the raid ends with from that run; the raid ends
-// when the client surrenders or exits, or the time is up, and its gains go to the account.
+// their RPC-0 state once the client is ready (an opponent's once the attack is committed, after the preview the
+// matching popup shows), starts the timers, and answers commit attack, find next, surrender and exit. It runs the raid
+// as the client does, with the game's own states (RaidBuilder) ticked every 30 ms on the hero's inputs the client
+// sends, and takes the loot, progress, stars and XP the raid ends with from that run; the raid ends when the client
+// surrenders or exits, or the time is up, and its gains go to the account.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -227,6 +228,7 @@ namespace MelroLor.Server
 				session.ResourcesBefore[type] = session.Context.Resources[type].CurValue;
 
 			SendPlayerState(session.Player);
+			GlobalRpcApi.SendUpdateTypeLevels(net, session.Context.TypeLevels);
 			GlobalRpcApi.SendShowAvailableRaidActions(net,
 				RaidBuilder.Loot(session.Objects, EResourceType.Paper), RaidBuilder.Loot(session.Objects, EResourceType.Paint),
 				0, 0, session.Request.SelfTest, session.IsBotRaid,
@@ -327,7 +329,8 @@ namespace MelroLor.Server
 
 		// Ends the server's run of the raid and reports what it came to: the time spent, the loot, the stars of the
 		// progress, the XP and the damage the hero took. What the raider gained or spent (loot, XP, potions) goes to the
-		// account, except in a test of one's own dungeon; a bot dungeon keeps its best stars.
+		// account, except in a test of one's own dungeon; a bot dungeon keeps its best stars. A raid left before it
+		// started (exit from the matching popup) has nothing to report.
 		void Finish(RaidSession session)
 		{
 			if (session.Finished)
@@ -337,7 +340,9 @@ namespace MelroLor.Server
 				Simulate(session);
 			session.StopSimulation();
 			session.Finished = true;
-			long spent = session.RaidStart > 0 ? GameServer.Now - session.RaidStart : 0;
+			if (session.RaidStart == 0)
+				return;
+			long spent = GameServer.Now - session.RaidStart;
 			int progress = RaidBuilder.Progress(session.Context);
 			int stars = RewardConfig.Instance.GetStars(progress);
 			if (!session.Request.SelfTest)

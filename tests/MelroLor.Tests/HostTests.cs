@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Threading;
 using MelroLor;
 using MelroLor.Server;
 using UnityEngine;
@@ -42,5 +44,83 @@ public class HostTests
 			Engine.Reset();
 			server.Stop();
 		}
+	}
+
+	// From the farm's Play (its last step, GoToRaid) to a raid on the opponent the server stand-in finds (its first bot
+	// dungeon: the entrance, a paper storage with the bot's 100 gold, a guard room), in the same process: attack from the
+	// matching popup, the hero walks by the entrance's door (the corridor unfolds) and to the storage's door (the storage
+	// unfolds) as taps would send him, destroys the storage, which the server's run of the raid on his inputs sees too,
+	// surrenders, and returns from the level end to the farm, whose resources hold the loot.
+	[Fact]
+	public void RaidFromTheFarmBringsTheLootOfADestroyedStorageBack()
+	{
+		Engine.Reset();
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		GameServer server = new GameServer();
+		server.Start(0, 0);
+		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
+		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
+		try
+		{
+			Levels.Register();
+			Application.LoadLevel("Adventure");
+			Assert.True(Scene.StepUntil(() => TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded));
+			// what the farm has once the search for an opponent is paid
+			int paper = FarmClient.Instance.Context.Resources[EResourceType.Paper].CurValue - FarmClient.Instance.Context.GetFindNextCost();
+
+			UnityEngine.Object.FindObjectOfType<RogueUIManager>().RequestAction(null, UIStackManager.EAction.GoToRaid);
+			Assert.True(Until(() => Click("UI Root/Camera/Overlays/MatchingPopup(Clone)/AttackButton"), 10f));
+			Assert.True(Until(() => RaidManager.Instance.RaidTimerIsOn, 10f));
+			SteeringRegistry raid = RaidClient.Instance.Context.SteeringRegistry;
+			RaidCharacterComponent hero = (RaidCharacterComponent)raid.MainCharacter.RaidComponent;
+			LootableObjectState storage = null;
+			foreach (RaidBaseState state in raid.Values)
+				if (state is LootableObjectState && ((LootableObjectState)state).FarmRoom.ObjectType == EDungeonObjectType.PaperStorage)
+					storage = (LootableObjectState)state;
+			RaidDoorState storageDoor = null;
+			foreach (RaidBaseState state in raid.Values)
+				if (state is RaidDoorState && ((RaidDoorState)state).RaidRoomState == storage)
+					storageDoor = (RaidDoorState)state;
+
+			hero.HeadFor(new Vector3(2.3f, 0f, -27.7f));
+			Assert.True(Until(() => storageDoor.RaidCorridorState.UnfoldingState == EUnfoldingState.Unfolded, 10f));
+			hero.HeadFor(storageDoor);
+			Assert.True(Until(() => storage.UnfoldingState == EUnfoldingState.Unfolded, 10f));
+			hero.HeadFor(storage);
+			Assert.True(Until(() => storage.IsDead && RaidClient.Instance.LatestStars == 1, 20f));
+
+			Assert.True(Click("UI Root/Camera/HUD/BottomAnchor/SurrenderButton"));
+			Assert.True(Until(() => Click("UI Root/Camera/Overlays/LevelEnd(Clone)/ReturnButton"), 10f));
+			Assert.True(Until(() => FarmClient.Instance != null && TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded, 10f));
+			Assert.Equal(paper + 100, FarmClient.Instance.Context.Resources[EResourceType.Paper].CurValue);
+			Assert.Equal(paper + 100, server.Account.Context.Resources[EResourceType.Paper].CurValue);
+		}
+		finally
+		{
+			Engine.Reset();
+			server.Stop();
+		}
+	}
+
+	// Frames stepped in real time (the raid's logic ticks on the clock) until the condition holds or the time is up.
+	static bool Until(Func<bool> condition, float seconds)
+	{
+		DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+		while (!condition() && DateTime.UtcNow < end)
+		{
+			Engine.Step();
+			Thread.Sleep(10);
+		}
+		return condition();
+	}
+
+	// An NGUI click on the object at that path, when it is there.
+	static bool Click(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+			return false;
+		UICamera.Click(go);
+		return true;
 	}
 }

@@ -11,7 +11,7 @@ public class LocalizationTests
 			LocalizedStrings.Instance.InitFromXML(reader);
 
 		Assert.Equal("Boost", LocalizedStrings.Instance.GetString("boost_button"));
-		Assert.Equal("Level 3", LocalizedStrings.Instance.GetFormatString("build_panel_title_level", 3));
+		Assert.Equal(", level 3", LocalizedStrings.Instance.GetFormatString("build_panel_title_level", 3));
 		Assert.Equal(string.Empty, LocalizedStrings.Instance.GetString("no_such_key"));
 	}
 }

@@ -67,18 +67,6 @@ namespace UnityEngine
 			m_Extents += new Vector3(amount, amount, amount);
 		}
 
-		public void Expand(Vector3 amount)
-		{
-			m_Extents += amount * 0.5f;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min;
-			Vector3 hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
 		public bool Intersects(Bounds bounds)
 		{
 			Vector3 lo = min;
@@ -86,53 +74,6 @@ namespace UnityEngine
 			Vector3 otherLo = bounds.min;
 			Vector3 otherHi = bounds.max;
 			return lo.x <= otherHi.x && hi.x >= otherLo.x && lo.y <= otherHi.y && hi.y >= otherLo.y && lo.z <= otherHi.z && hi.z >= otherLo.z;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
-		}
-
-		// Slab test; the distance is to the entry point, negative when the ray starts inside the box.
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			Vector3 lo = min;
-			Vector3 hi = max;
-			Vector3 o = ray.origin;
-			Vector3 d = ray.direction;
-			float tMin = float.NegativeInfinity;
-			float tMax = float.PositiveInfinity;
-			distance = 0f;
-			for (int i = 0; i < 3; i++)
-			{
-				float oi = i == 0 ? o.x : (i == 1 ? o.y : o.z);
-				float di = i == 0 ? d.x : (i == 1 ? d.y : d.z);
-				float loi = i == 0 ? lo.x : (i == 1 ? lo.y : lo.z);
-				float hii = i == 0 ? hi.x : (i == 1 ? hi.y : hi.z);
-				if (Math.Abs(di) < 1e-12f)
-				{
-					if (oi < loi || oi > hii)
-						return false;
-					continue;
-				}
-				float t1 = (loi - oi) / di;
-				float t2 = (hii - oi) / di;
-				if (t1 > t2)
-				{
-					float t = t1;
-					t1 = t2;
-					t2 = t;
-				}
-				tMin = Math.Max(tMin, t1);
-				tMax = Math.Min(tMax, t2);
-				if (tMin > tMax)
-					return false;
-			}
-			if (tMax < 0f)
-				return false;
-			distance = tMin;
-			return true;
 		}
 
 		public override string ToString()
