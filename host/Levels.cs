@@ -13,33 +13,36 @@ public static partial class Levels
 		Engine.AddLevel("Raid", Raid);
 	}
 
-	// The farm. Roots wake in an order that lets each script's Awake find what it looks up.
-	public static void Adventure()
+	// A root object holding one component.
+	static void Lone<T>(string name) where T : Component
 	{
-		GameObject app = Make.Root("ApplicationManager");
-		app.AddComponent<ApplicationManager>();
-		Make.Wake(app);
+		GameObject root = Make.Root(name);
+		root.AddComponent<T>();
+		Make.Wake(root);
+	}
 
-		GameObject client = Make.Root("FarmClient");
-		client.AddComponent<FarmClient>();
-		Make.Wake(client);
-
-		GameObject selection = Make.Root("Selection Camera");
-		selection.AddComponent<Camera>();
-		Make.Wake(selection);
-
-		FarmCamera farmCamera = FarmCameraRig();
-
+	// The ground the touches land on and the touch reader, as both levels hold them.
+	static void Touches()
+	{
 		GameObject touchCollider = Make.Root("TouchCollider");
 		touchCollider.AddComponent<TouchCollider>();
 		BoxCollider ground = touchCollider.AddComponent<BoxCollider>();
 		ground.size = new Vector3(2000f, 0.1f, 2000f);
 		ground.center = new Vector3(0f, -0.05f, 0f);
 		Make.Wake(touchCollider);
+		Lone<TouchManager>("TouchManager");
+	}
 
-		GameObject touches = Make.Root("TouchManager");
-		touches.AddComponent<TouchManager>();
-		Make.Wake(touches);
+	// The farm. Roots wake in an order that lets each script's Awake find what it looks up.
+	public static void Adventure()
+	{
+		Lone<ApplicationManager>("ApplicationManager");
+		Lone<FarmClient>("FarmClient");
+		Lone<Camera>("Selection Camera");
+
+		FarmCamera farmCamera = FarmCameraRig();
+
+		Touches();
 
 		GameObject farmTouch = Make.Root("FarmTouchController");
 		farmTouch.AddComponent<FarmTouchController>().CameraToDrag = farmCamera;
@@ -59,9 +62,7 @@ public static partial class Levels
 		fx.AddComponent<FXEnvironment>();
 		Make.Wake(fx);
 
-		GameObject blocker = Make.Root("InputBlockerCollider");
-		blocker.AddComponent<BoxCollider>();
-		Make.Wake(blocker);
+		Lone<BoxCollider>("InputBlockerCollider");
 		Make.Wake(Make.Root("VFXLayer"));
 
 		FarmUI();
@@ -117,18 +118,18 @@ public static partial class Levels
 		pool.Prefab = Resources.Load<GameObject>(prefab);
 	}
 
-	// NGUI's root: the UI camera (its child "Overlays" holds the windows) and the HUD the farm scene shows.
+	// NGUI's root as the game's code finds it ("/RogueUI/Camera/HUD/BuildButton", "/RogueUI/Camera/BuildingModeUI(Clone)"):
+	// the UI camera holds the HUD (the stack's first overlay) and the windows shown over it.
 	static void FarmUI()
 	{
-		GameObject root = Make.Root("UI Root");
+		GameObject root = Make.Root("RogueUI");
 		GameObject camera = Make.Child(root, "Camera");
 		camera.AddComponent<Camera>().isOrthoGraphic = true;
 		camera.AddComponent<UICamera>();
-		GameObject overlays = Make.Child(camera, "Overlays");
 		GameObject hud = Make.Child(camera, "HUD");
 
 		RogueUIManager ui = root.AddComponent<RogueUIManager>();
-		ui.OverlaysRoot = overlays;
+		ui.OverlaysRoot = camera;
 		ui.MessagePopup = Resources.Load<GameObject>("Prefabs/UI/Popups/MessagePopup");
 		ui.LackOfResourcesPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/LackOfResourcesPopup");
 		ui.SpendGemsPopupObject = Resources.Load<GameObject>("Prefabs/UI/Popups/SpendGemsPopup");
@@ -137,6 +138,9 @@ public static partial class Levels
 		ui.ShredObject = Resources.Load<GameObject>("Prefabs/UI/Windows/ShredPanel");
 		ui.ResearchMenuObject = Resources.Load<GameObject>("Prefabs/UI/Windows/ResearchMenu");
 		ui.CardInfoObject = Resources.Load<GameObject>("Prefabs/UI/Windows/CardInfo");
+		ui.SelectRaidObject = Resources.Load<GameObject>("Prefabs/UI/Windows/SelectRaid");
+		ui.TutorialMessagePopup = Resources.Load<GameObject>("Prefabs/UI/Popups/TutorialMessagePopup");
+		ui.BrewMorePotionsPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/BrewMorePotionsPopup");
 
 		GameObject topLeft = Make.Child(hud, "TopLeftAnchor");
 		topLeft.AddComponent<ResourcesSlidersController>();
@@ -145,7 +149,7 @@ public static partial class Levels
 			ProgressBar(Make.Path(topLeft, bar));
 		Make.Child(Make.Path(topLeft, "XPProgressBar"), "XPHighlight").AddComponent<UISprite>();
 		Make.Button(Make.Path(topLeft, "PremiumBar"), "AddPremiumButton", null);
-		CharacterButton(topLeft);
+		CharacterButton(Make.Child(hud, "CharButtonGroup"));
 
 		GameObject topRight = Make.Child(hud, "TopRightAnchor");
 		ui.TopLeftAnchor = topLeft;
@@ -153,19 +157,22 @@ public static partial class Levels
 		ui.MailButton = Make.Button(topRight, "MailButton", EAction.BattleLog);
 		ui.LeaderboardButton = Make.Button(topRight, "LeaderboardButton", EAction.Leaderboard);
 		ui.SettingsButton = Make.Button(topRight, "SettingsButton", EAction.Settings);
-		ui.QuestsButton = Make.Button(topRight, "QuestsButton", EAction.QuestsPopup);
+		ui.QuestsButton = Make.Button(hud, "QuestsButton", EAction.QuestsPopup);
 		ui.RefillButton = Make.Button(topRight, "RefillButton", EAction.ShowRefillPopup);
 
-		GameObject bottom = Make.Child(hud, "BottomAnchor");
 		// In the game this button opens the main store (EAction.OpenStore: RogueUIManager.StoreObject, a prefab made in
 		// the editor: MainStoreMenu, a StoreTemplate and StoreCardItem cards whose OpenMenuTarget the editor sets, the
 		// tutorials' "StoreMenu(Clone)/CardsGrid/BuildingsCardGroup"); no code builds or requests it, so here the
 		// button opens what the store's rooms card opens.
-		ui.BuildButton = Make.Button(bottom, "BuildButton", EAction.BuildRoomsMenu);
-		ui.PlayButton = Make.Button(bottom, "PlayButton", EAction.CheckConditionsBeforeRaid);
+		ui.BuildButton = Make.Button(hud, "BuildButton", EAction.BuildRoomsMenu);
+		ui.PlayButton = Make.Button(hud, "PlayButton", EAction.CheckConditionsBeforeRaid);
 		foreach (GameObject button in new GameObject[] { ui.BuildButton, ui.PlayButton })
 			Make.Label(button, "Title", button.name);
 		Make.Label(Make.Path(ui.BuildButton, "NewItemsCounter"), "CounterLabel", "");
+		// the bot dungeons' map (SelectRaid); no code names the button that opens it
+		Make.Label(Make.Button(hud, "SelectRaidButton", EAction.SelectRaid), "Title", "SelectRaidButton");
+
+		GameObject bottom = Make.Child(hud, "BottomAnchor");
 		ui.EditModeButton = Make.Button(bottom, "EditModeButton", EAction.StartEditMode);
 		ui.SaveButton = Make.Button(bottom, "SaveButton", EAction.SaveEditMode);
 		ui.AbortButton = Make.Button(bottom, "AbortButton", EAction.AbortEditMode);
@@ -199,7 +206,7 @@ public static partial class Levels
 	// The action bar over the selected object; ButtonsPanel finds its buttons by name and sets their actions.
 	static void ButtonsPanel(GameObject hud)
 	{
-		GameObject panel = Make.Child(hud, "ButtonsPanel");
+		GameObject panel = Make.Child(hud, "BuildingButtonsPanel");
 		panel.AddComponent<AnimatedOverlay>();
 		panel.AddComponent<ButtonsPanel>();
 		Make.Child(panel, "PanelCenter");

@@ -191,6 +191,42 @@ public static class Prefabs
 			Make.Button(go, "CloseButton", UIStackManager.EAction.Close);
 			go.AddComponent<LackOfResourcesPopup>();
 		});
+		// The reminders' message: a character with a speech bubble over a shade; a tap on it goes on.
+		Make.Prefab("Prefabs/UI/Popups/TutorialMessagePopup", go =>
+		{
+			go.AddComponent<UIPanel>();
+			go.AddComponent<AnimatedOverlay>();
+			go.AddComponent<BoxCollider>();
+			GameObject character = Make.Path(go, "CharacterSpriteContainer/CharacterSprite");
+			character.AddComponent<UISprite>();
+			character.AddComponent<TweenPosition>().enabled = false;
+			GameObject bubble = Make.Path(go, "CharacterSpriteContainer/MessageSprite");
+			Make.Child(bubble, "Background").AddComponent<UISprite>();
+			TutorialMessagePopup popup = go.AddComponent<TutorialMessagePopup>();
+			Make.Set(popup, "messageLabel", Make.Label(bubble, "MessageLabel", ""));
+			Make.Set(popup, "screenShade", Make.Child(go, "ScreenShade").AddComponent<UISprite>());
+			UILabel tap = Make.Label(go, "TapToContinueLabel", "Tap to continue");
+			tap.gameObject.SetActive(false);
+			Make.Set(popup, "tapToContinueLabel", tap);
+			GameObject input = Make.Child(go, "TextInputGroup");
+			Make.Set(popup, "textInput", Make.Child(input, "TextInput").AddComponent<UIInput>());
+			input.SetActive(false);
+			GameObject action = Make.Button(go, "ActionButton", null);
+			Make.Label(action, "Label", "");
+			Make.Set(popup, "actionButton", action.GetComponent<UIButton>());
+			GameObject confirm = Make.Button(go, "ConfirmButton", null);
+			confirm.SetActive(false);
+			Make.Set(popup, "confirmButton", confirm.GetComponent<UIButton>());
+		});
+		// Play with few potions (RogueUIManager.CheckConditionsBeforeRaid): brew some first, or raid all the same.
+		Make.Prefab("Prefabs/UI/Popups/BrewMorePotionsPopup", go =>
+		{
+			go.AddComponent<UIPanel>();
+			Make.Label(go, "InfoLabel", "Few potions left. Brew more?");
+			Make.Label(Make.Button(go, "BrewButton", UIStackManager.EAction.BuildSkillsMenu), "Label", "Brew");
+			Make.Label(Make.Button(go, "RaidButton", UIStackManager.EAction.GoToRaid), "Label", "Raid");
+			Make.Button(go, "CloseButton", UIStackManager.EAction.Close);
+		});
 		Make.Prefab("Prefabs/UI/Popups/SpendGemsPopup", go =>
 		{
 			go.AddComponent<UIPanel>();

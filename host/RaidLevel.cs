@@ -15,30 +15,14 @@ public static partial class Levels
 	{
 		RaidPrefabs.Register();
 
-		GameObject app = Make.Root("ApplicationManager");
-		app.AddComponent<ApplicationManager>();
-		Make.Wake(app);
+		Lone<ApplicationManager>("ApplicationManager");
 
-		GameObject client = Make.Root("RaidClient");
-		client.AddComponent<RaidClient>();
-		Make.Wake(client);
-
-		GameObject manager = Make.Root("RaidManager");
-		manager.AddComponent<RaidManager>();
-		Make.Wake(manager);
+		Lone<RaidClient>("RaidClient");
+		Lone<RaidManager>("RaidManager");
 
 		RaidCamera raidCamera = RaidCameraRig();
 
-		GameObject touchCollider = Make.Root("TouchCollider");
-		touchCollider.AddComponent<TouchCollider>();
-		BoxCollider ground = touchCollider.AddComponent<BoxCollider>();
-		ground.size = new Vector3(2000f, 0.1f, 2000f);
-		ground.center = new Vector3(0f, -0.05f, 0f);
-		Make.Wake(touchCollider);
-
-		GameObject touches = Make.Root("TouchManager");
-		touches.AddComponent<TouchManager>();
-		Make.Wake(touches);
+		Touches();
 
 		GameObject adventure = Make.Root("AdventureTouchController");
 		AdventureTouchController controller = adventure.AddComponent<AdventureTouchController>();
@@ -50,9 +34,7 @@ public static partial class Levels
 		fx.AddComponent<FXEnvironment>();
 		Make.Wake(fx);
 
-		GameObject blocker = Make.Root("InputBlockerCollider");
-		blocker.AddComponent<BoxCollider>();
-		Make.Wake(blocker);
+		Lone<BoxCollider>("InputBlockerCollider");
 		Make.Wake(Make.Root("VFXLayer"));
 
 		RaidUI();
@@ -81,19 +63,19 @@ public static partial class Levels
 		return raidCamera;
 	}
 
-	// NGUI's root with the raid's HUD: progress, stars, timer, the hero's health, the loot still to be had, the
-	// surrender button and the skill buttons' blocker; the windows are RaidPrefabs'.
+	// NGUI's root as the game's code finds it ("/RaidUI/Camera/MatchingPopup(Clone)"), with the raid's HUD: progress,
+	// stars, timer, the hero's health, the loot still to be had, the surrender button and the skill buttons' blocker; the
+	// windows, shown over the HUD under the UI camera, are RaidPrefabs'.
 	static void RaidUI()
 	{
-		GameObject root = Make.Root("UI Root");
+		GameObject root = Make.Root("RaidUI");
 		GameObject camera = Make.Child(root, "Camera");
 		camera.AddComponent<Camera>().isOrthoGraphic = true;
 		camera.AddComponent<UICamera>();
-		GameObject overlays = Make.Child(camera, "Overlays");
 		GameObject hud = Make.Child(camera, "HUD");
 
 		RaidUIManager ui = root.AddComponent<RaidUIManager>();
-		ui.OverlaysRoot = overlays;
+		ui.OverlaysRoot = camera;
 		ui.MessagePopup = Resources.Load<GameObject>("Prefabs/UI/Popups/MessagePopup");
 		ui.LackOfResourcesPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/LackOfResourcesPopup");
 		ui.SpendGemsPopupObject = Resources.Load<GameObject>("Prefabs/UI/Popups/SpendGemsPopup");

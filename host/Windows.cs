@@ -29,6 +29,7 @@ public static class Windows
 		Make.Prefab("Prefabs/UI/Windows/BuildSkillsMenu", go => BuildMenu(go, true));
 		Make.Prefab("Prefabs/UI/Windows/ResearchMenu", ResearchMenu);
 		Make.Prefab("Prefabs/UI/Windows/CardInfo", CardInfo);
+		Make.Prefab("Prefabs/UI/Windows/SelectRaid", SelectRaid);
 		Make.Prefab("Prefabs/UI/Windows/ShredPanel", go =>
 		{
 			Window(go);
@@ -183,6 +184,48 @@ public static class Windows
 		Make.Set(panel, "upgradingObjectInfoLabel", Make.Label(group, "InfoLabel", ""));
 		Make.Set(panel, "timeLeftLabel", Make.Label(group, "TimeLeftLabel", ""));
 		Make.Set(panel, "upgradingObjectSprite", Make.Child(group, "ObjectSprite").AddComponent<UISprite>());
+	}
+
+	// The bot dungeons' map: SelectRaid lays a level button per level of bots.xml on its scrolling panel, over map
+	// backgrounds, with its close button.
+	static void SelectRaid(GameObject go)
+	{
+		Window(go);
+		GameObject scroll = Make.Child(go, "ScrollablePanel");
+		UIPanel panel = scroll.AddComponent<UIPanel>();
+		panel.baseClipRegion = new Vector4(0f, 0f, 508f, 600f);
+		scroll.AddComponent<ManualScrollView>();
+		Make.Child(scroll, "TopRestriction").AddComponent<UIWidget>();
+		GameObject backgrounds = Make.Child(scroll, "Backgrounds");
+		SelectRaid select = go.AddComponent<SelectRaid>();
+		Make.Set(select, "scrollablePanel", panel);
+		Make.Set(select, "backgroundsGrid", backgrounds.AddComponent<UIGrid>());
+		Make.Set(select, "levelButtonPrefab", Make.Prefab("Prefabs/UI/SelectRaid/LevelButton", LevelButton));
+		Make.Set(select, "backgroundPrefab", Make.Prefab("Prefabs/UI/SelectRaid/Background",
+			background => background.AddComponent<UISprite>().SetDimensions(508, 1024)));
+		Make.Set(select, "totalStarsLabel", Make.Label(go, "TotalStarsLabel", ""));
+		select.SizeOfTime = Make.Linear();
+		Make.Button(go, "CloseButton", EAction.Close);
+	}
+
+	// A bot level: its number, lock and stars; pressed, it shows the loot to be had and the button that raids it (whose
+	// GoToBotDungeon finds the level from its caller).
+	static void LevelButton(GameObject go)
+	{
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<UISprite>().SetDimensions(100, 100);
+		go.AddComponent<AnimatedOverlay>();
+		GameObject info = Make.Child(go, "InfoGroup");
+		Make.Label(info, "GoldLabel", "");
+		Make.Label(info, "EssenceLabel", "");
+		Make.Label(Make.Button(info, "AttackButton", EAction.GoToBotDungeon), "Label", "Attack");
+		GameObject stars = Make.Child(go, "StarsGroup");
+		for (int i = 1; i <= 3; i++)
+			Make.Child(stars, "Star" + i).AddComponent<UISprite>();
+		Make.Label(go, "NumberLabel", "");
+		Make.Child(go, "LockSprite").AddComponent<UISprite>();
+		Make.Child(go, "PressedSprite").AddComponent<UISprite>();
+		go.AddComponent<LevelButton>();
 	}
 
 	// The info popup of a card (and the research confirmation): the popup template with its properties grid.

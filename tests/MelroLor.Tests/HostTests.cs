@@ -36,7 +36,7 @@ public class HostTests
 			Assert.Equal(served, TownManager.Instance.DungeonObjects.Count);
 			int paper = context.Resources[EResourceType.Paper].CurValue;
 			Assert.Equal(server.Account.Context.Resources[EResourceType.Paper].CurValue, paper);
-			UILabel paperLabel = GameObject.Find("UI Root/Camera/HUD/TopLeftAnchor/DefenciveProgressBar/Label").GetComponent<UILabel>();
+			UILabel paperLabel = GameObject.Find("RogueUI/Camera/HUD/TopLeftAnchor/DefenciveProgressBar/Label").GetComponent<UILabel>();
 			Assert.True(Scene.StepUntil(() => paperLabel.text == paper.ToString()));
 		}
 		finally
@@ -46,11 +46,12 @@ public class HostTests
 		}
 	}
 
-	// From the farm's Play (its last step, GoToRaid) to a raid on the opponent the server stand-in finds (its first bot
-	// dungeon: the entrance, a paper storage with the bot's 100 gold, a guard room), in the same process: attack from the
-	// matching popup, the hero walks by the entrance's door (the corridor unfolds) and to the storage's door (the storage
-	// unfolds) as taps would send him, destroys the storage, which the server's run of the raid on his inputs sees too,
-	// surrenders, and returns from the level end to the farm, whose resources hold the loot.
+	// From the farm's Play on a fresh start (the potions reminder, put away by a tap, then the low-potions popup, answered
+	// by its raid button) to a raid on the opponent the server stand-in finds (its first bot dungeon: the entrance, a
+	// paper storage with the bot's 100 gold, a guard room), in the same process: attack from the matching popup, the hero
+	// walks by the entrance's door (the corridor unfolds) and to the storage's door (the storage unfolds) as taps would
+	// send him, destroys the storage, which the server's run of the raid on his inputs sees too, surrenders, and returns
+	// from the level end to the farm, whose resources hold the loot.
 	[Fact]
 	public void RaidFromTheFarmBringsTheLootOfADestroyedStorageBack()
 	{
@@ -68,8 +69,10 @@ public class HostTests
 			// what the farm has once the search for an opponent is paid
 			int paper = FarmClient.Instance.Context.Resources[EResourceType.Paper].CurValue - FarmClient.Instance.Context.GetFindNextCost();
 
-			UnityEngine.Object.FindObjectOfType<RogueUIManager>().RequestAction(null, UIStackManager.EAction.GoToRaid);
-			Assert.True(Until(() => Click("UI Root/Camera/Overlays/MatchingPopup(Clone)/AttackButton"), 10f));
+			Assert.True(Until(() => Click("RogueUI/Camera/HUD/PlayButton") && GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null, 5f));
+			Assert.True(Until(() => !Click("RogueUI/Camera/TutorialMessagePopup(Clone)"), 5f));
+			Assert.True(Click("RogueUI/Camera/HUD/PlayButton") && Click("RogueUI/Camera/BrewMorePotionsPopup(Clone)/RaidButton"));
+			Assert.True(Until(() => Click("RaidUI/Camera/MatchingPopup(Clone)/AttackButton"), 10f));
 			Assert.True(Until(() => RaidManager.Instance.RaidTimerIsOn, 10f));
 			SteeringRegistry raid = RaidClient.Instance.Context.SteeringRegistry;
 			RaidCharacterComponent hero = (RaidCharacterComponent)raid.MainCharacter.RaidComponent;
@@ -89,8 +92,8 @@ public class HostTests
 			hero.HeadFor(storage);
 			Assert.True(Until(() => storage.IsDead && RaidClient.Instance.LatestStars == 1, 20f));
 
-			Assert.True(Click("UI Root/Camera/HUD/BottomAnchor/SurrenderButton"));
-			Assert.True(Until(() => Click("UI Root/Camera/Overlays/LevelEnd(Clone)/ReturnButton"), 10f));
+			Assert.True(Click("RaidUI/Camera/HUD/BottomAnchor/SurrenderButton"));
+			Assert.True(Until(() => Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"), 10f));
 			Assert.True(Until(() => FarmClient.Instance != null && TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded, 10f));
 			Assert.Equal(paper + 100, FarmClient.Instance.Context.Resources[EResourceType.Paper].CurValue);
 			Assert.Equal(paper + 100, server.Account.Context.Resources[EResourceType.Paper].CurValue);
