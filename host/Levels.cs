@@ -118,21 +118,29 @@ public static partial class Levels
 		pool.Prefab = Resources.Load<GameObject>(prefab);
 	}
 
-	// NGUI's root as the game's code finds it ("/RogueUI/Camera/HUD/BuildButton", "/RogueUI/Camera/BuildingModeUI(Clone)"):
-	// the UI camera holds the HUD (the stack's first overlay) and the windows shown over it.
-	static void FarmUI()
+	// A UI root as the game's code finds it: the UI camera holds the HUD and is where the stack places its windows; the
+	// popups both levels share.
+	static T UIRoot<T>(string name, out GameObject root, out GameObject camera, out GameObject hud) where T : UIStackManager
 	{
-		GameObject root = Make.Root("RogueUI");
-		GameObject camera = Make.Child(root, "Camera");
+		root = Make.Root(name);
+		camera = Make.Child(root, "Camera");
 		camera.AddComponent<Camera>().isOrthoGraphic = true;
 		camera.AddComponent<UICamera>();
-		GameObject hud = Make.Child(camera, "HUD");
-
-		RogueUIManager ui = root.AddComponent<RogueUIManager>();
+		hud = Make.Child(camera, "HUD");
+		T ui = root.AddComponent<T>();
 		ui.OverlaysRoot = camera;
 		ui.MessagePopup = Resources.Load<GameObject>("Prefabs/UI/Popups/MessagePopup");
 		ui.LackOfResourcesPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/LackOfResourcesPopup");
 		ui.SpendGemsPopupObject = Resources.Load<GameObject>("Prefabs/UI/Popups/SpendGemsPopup");
+		return ui;
+	}
+
+	// NGUI's root as the game's code finds it ("/RogueUI/Camera/HUD/BuildButton", "/RogueUI/Camera/BuildingModeUI(Clone)"):
+	// the UI camera holds the HUD (the stack's first overlay) and the windows shown over it.
+	static void FarmUI()
+	{
+		GameObject root, camera, hud;
+		RogueUIManager ui = UIRoot<RogueUIManager>("RogueUI", out root, out camera, out hud);
 		ui.BuildMenuObject = Resources.Load<GameObject>("Prefabs/UI/Windows/BuildMenu");
 		ui.BuildSkillsObject = Resources.Load<GameObject>("Prefabs/UI/Windows/BuildSkillsMenu");
 		ui.ShredObject = Resources.Load<GameObject>("Prefabs/UI/Windows/ShredPanel");

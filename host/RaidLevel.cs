@@ -68,17 +68,8 @@ public static partial class Levels
 	// windows, shown over the HUD under the UI camera, are RaidPrefabs'.
 	static void RaidUI()
 	{
-		GameObject root = Make.Root("RaidUI");
-		GameObject camera = Make.Child(root, "Camera");
-		camera.AddComponent<Camera>().isOrthoGraphic = true;
-		camera.AddComponent<UICamera>();
-		GameObject hud = Make.Child(camera, "HUD");
-
-		RaidUIManager ui = root.AddComponent<RaidUIManager>();
-		ui.OverlaysRoot = camera;
-		ui.MessagePopup = Resources.Load<GameObject>("Prefabs/UI/Popups/MessagePopup");
-		ui.LackOfResourcesPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/LackOfResourcesPopup");
-		ui.SpendGemsPopupObject = Resources.Load<GameObject>("Prefabs/UI/Popups/SpendGemsPopup");
+		GameObject root, camera, hud;
+		RaidUIManager ui = UIRoot<RaidUIManager>("RaidUI", out root, out camera, out hud);
 		ui.MatchingObject = Resources.Load<GameObject>(RaidPrefabs.MatchingPopup);
 		ui.SkillsHUD = Resources.Load<GameObject>(RaidPrefabs.SkillsHUD);
 		ui.GameResultPopup = Resources.Load<GameObject>(RaidPrefabs.GameResultPopup);
