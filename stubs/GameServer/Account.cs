@@ -156,6 +156,14 @@ namespace MelroLor.Server
 				int current = Number(item, "value", 0);
 				value.Set(current, Number(item, "max", value.MaxValue > 0 ? value.MaxValue : current));
 			}
+			InventoryManager inventory = context.PlayerCharacter.InventoryManager;
+			foreach (XElement item in Elements(owner, "equipment", "item"))
+			{
+				string type = Text(item, "type", string.Empty);
+				EModifierType skill = item.Attribute("skill") != null ? Parse<EModifierType>(item, "skill") : DefaultSetSkill(type);
+				inventory.AddEquipItem(Number(item, "id", 0), NewEquipItem(Number(item, "id", 0), type, Parse<EEquipSlotType>(item, "slot"), skill));
+			}
+			resources[EResourceType.Slots].CurValue = inventory.GetFilledSlots();
 
 			// a collecting room holds what its level holds; a built generator produces from the start
 			foreach (DungeonObjectState state in loaded)
@@ -167,6 +175,29 @@ namespace MelroLor.Server
 				if (generator != null && generator.ObjectLevel > 0)
 					generator.Collect();
 			}
+		}
+
+		// An item of equipment.xml as the game's EquipItem (whose id and type are set only from the wire): slot is where
+		// it is (worn in its SlotType, Regular = the inventory, Surplus), setSkill the skill its set's bonus goes to.
+		public static EquipItem NewEquipItem(int id, string type, EEquipSlotType slot, EModifierType setSkill)
+		{
+			NetOutgoingMessage message = new NetOutgoingMessage();
+			new IntSerializer(id).OnSerialize(message);
+			new StringSerializer(type).OnSerialize(message);
+			new ByteSerializer((byte)slot).OnSerialize(message);
+			new ByteSerializer((byte)setSkill).OnSerialize(message);
+			EquipItem item = new EquipItem();
+			item.OnDeserialize(Wire.Received(message));
+			return item;
+		}
+
+		// the first modifier of the item's set (equipmentSets.xml)
+		public static EModifierType DefaultSetSkill(string type)
+		{
+			EquipItemInfo info = EquipmentConfig.Instance.GetItemInfo(type);
+			foreach (EModifierType skill in EquipmentConfig.Instance.GetSetInfo(info.SetKey).Modifiers.Keys)
+				return skill;
+			return EModifierType.None;
 		}
 
 		// The game's state class for each kind of dungeon object (the same one the client's component creates).

@@ -1,7 +1,8 @@
 // Stand-in for the game server's farm listener: logs the player in and sends the account (resources, character,
-// research levels, bot dungeons, quests, daily reward, then the dungeon's objects parent first, network initialised,
+// research levels, equipment, bot dungeons, quests, daily reward, then the dungeon's objects parent first, network initialised,
 // the tutorial flag), and records what the client then does into the account by running the game's own state code
-// on the server's copy of each object: building, moving, upgrades, productions, research, removal, the hero's level.
+// on the server's copy of each object: building, moving, upgrades, productions, research, removal, the hero's level
+// and items.
 using System;
 using System.Collections.Generic;
 using Lidgren.Network;
@@ -74,13 +75,24 @@ namespace MelroLor.Server
 				case GlobalRpc.AddPremiumCurrency:
 					GlobalRpcApi.SendPurchaseCurrencyFailed(net, "the stand-in server checks no receipts");
 					break;
-				case GlobalRpc.InputTimedOut:
-				case GlobalRpc.DestroyEquipItem:
 				case GlobalRpc.WearItem:
+					Equipment.Wear(Context, IntSerializer.Deserialize(message));
+					break;
 				case GlobalRpc.UndressItem:
+					Equipment.Undress(Context, IntSerializer.Deserialize(message));
+					break;
+				case GlobalRpc.DestroyEquipItem:
+					Equipment.Destroy(Context, IntSerializer.Deserialize(message));
+					GlobalRpcApi.SendUpdateResources(net, Context.Resources);
+					break;
 				case GlobalRpc.MoveSurplusItem:
+					Equipment.MoveSurplus(Context, IntSerializer.Deserialize(message));
+					break;
 				case GlobalRpc.UnlockInventorySlot:
-					// the client keeps its inventory itself; the account holds no equipment
+					Equipment.UnlockSlot(Context);
+					GlobalRpcApi.SendUpdateResources(net, Context.Resources);
+					break;
+				case GlobalRpc.InputTimedOut:
 					break;
 				default:
 					Log(player + " sent " + rpc + ", which the farm does not serve");
@@ -92,6 +104,7 @@ namespace MelroLor.Server
 		{
 			global::Net net = player.Net;
 			SendPlayerState(player);
+			net.RPC((byte)GlobalRpc.UpdateEquipment, new ObjectArraySerializer<EquipItem>(new List<EquipItem>(Context.PlayerCharacter.InventoryManager.EquipItems.Values)));
 			GlobalRpcApi.SendUpdateBotDungeonsInfo(net, Context.BotDungeons);
 			net.RPC((byte)GlobalRpc.UpdateQuests, new StringDictionarySerializer(Account.QuestProgress()));
 			net.RPC((byte)GlobalRpc.UpdateTLQuests, new StringListSerializer(Account.TimeLimitedQuestList()));
