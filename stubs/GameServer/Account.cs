@@ -1,5 +1,5 @@
 // Stand-in for the game server's account store: the one player's account (dungeon, resources, character, research
-// levels, quests, daily reward) and the bot dungeons to raid, read from a plain XML file at start and kept in memory
+// levels, equipment, quests, daily reward, battle log) and the bot dungeons to raid, read from a plain XML file at start and kept in memory
 // as the game's own state objects (UserContext, the dungeon object states, BotInfo).
 using System;
 using System.Collections.Generic;
@@ -30,6 +30,10 @@ namespace MelroLor.Server
 		public readonly Dictionary<string, int> Quests = new Dictionary<string, int>();
 		public readonly Dictionary<string, FarmClient.QuestData> TimeLimitedQuests = new Dictionary<string, FarmClient.QuestData>();
 		public int DailyRewardLevel = -1;
+		// the (UTC) day of the last daily reward: a login on a later day gets the next one
+		public DateTime DailyRewardDay;
+		// raids on the player's dungeon
+		public readonly List<BattleLogEntry> BattleLog = new List<BattleLogEntry>();
 		// the raid the farm asked for (GoToRaid), which the raid port serves next
 		public RaidRequest PendingRaid;
 
@@ -59,7 +63,7 @@ namespace MelroLor.Server
 			List<BotInfo> bots = Context.BotDungeons;
 			Quests.Clear();
 			TimeLimitedQuests.Clear();
-			DailyRewardLevel = -1;
+			BattleLog.Clear();
 			PendingRaid = null;
 			LoadPlayer(XElement.Parse(NewAccountXml));
 			Context.BotDungeons = bots;
@@ -93,8 +97,94 @@ namespace MelroLor.Server
 				TimeLimitedQuests[key] = data;
 			}
 			XElement daily = root.Element("dailyReward");
-			if (daily != null)
-				DailyRewardLevel = Number(daily, "level", -1);
+			DailyRewardLevel = daily != null ? Number(daily, "level", -1) : -1;
+			DailyRewardDay = daily != null && daily.Attribute("day") != null ? Day(Text(daily, "day", string.Empty)) : DateTime.UtcNow.Date;
+			foreach (XElement entry in Elements(root, "battleLog", "entry"))
+				BattleLog.Add(LoadBattleLogEntry(entry));
+		}
+
+		// time: when (UTC), attacker and level: the raider and his hero's level, paper and paint: the loot he took, medals:
+		// what the player won or lost, stars, destroyed: the progress (%), skills and objects: the raider's skills used
+		// and what he destroyed (type, amount)
+		static BattleLogEntry LoadBattleLogEntry(XElement element)
+		{
+			BattleLogEntry entry = new BattleLogEntry();
+			entry.Time = new DateTimeOffset(Day(Text(element, "time", string.Empty))).ToUnixTimeMilliseconds();
+			entry.AttackerName = Text(element, "attacker", string.Empty);
+			entry.AttackerLevel = (byte)Number(element, "level", 1);
+			entry.DefenseResource = Number(element, "paper", 0);
+			entry.AttackResource = Number(element, "paint", 0);
+			entry.Medals = Number(element, "medals", 0);
+			entry.Stars = (byte)Number(element, "stars", 0);
+			entry.DestroyedRatio = (byte)Number(element, "destroyed", 0);
+			foreach (XElement skill in Elements(element, "skills", "skill"))
+				entry.Skills[Parse<ESkillType>(skill, "type")] = Number(skill, "amount", 0);
+			foreach (XElement item in Elements(element, "objects", "object"))
+				entry.DestroyedObjects[Parse<EDungeonObjectType>(item, "type")] = Number(item, "amount", 0);
+			return entry;
+		}
+
+		static DateTime Day(string text)
+		{
+			return DateTime.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+		}
+
+		// The first login of a later day advances the daily reward's level (dailyRewards.xml; the last level repeats) and
+		// pays it; any other login has none (-1).
+		public int TakeDailyReward()
+		{
+			DateTime today = DateTime.UtcNow.Date;
+			if (DailyRewardDay >= today)
+				return -1;
+			DailyRewardDay = today;
+			DailyRewardLevel = Math.Min(DailyRewardLevel + 1, DailyRewardsConfig.RewardLevelsCount() - 1);
+			Context.Resources[EResourceType.Gold].CurValue += DailyRewardsConfig.GetRewardByLevel(DailyRewardLevel);
+			return DailyRewardLevel;
+		}
+
+		// What the player did (the type or the kind of an object built, "Raid" for a raid won) counts for each quest
+		// whose questObject (quests.xml, timeLimitedQuests.xml) names it.
+		public void CountForQuests(string done)
+		{
+			foreach (string key in new List<string>(Quests.Keys))
+			{
+				if (QuestObject(key) == done)
+					Quests[key]++;
+			}
+			foreach (KeyValuePair<string, FarmClient.QuestData> quest in TimeLimitedQuests)
+			{
+				if (QuestObject(quest.Key) == done)
+					quest.Value.Progress++;
+			}
+		}
+
+		static string QuestObject(string key)
+		{
+			QuestInfo info = QuestsConfig.Instance.GetQuestInfo(key);
+			return info == null ? null : info.questObject;
+		}
+
+		// The player and the bot dungeons, most medals first, ranked from 1.
+		public List<LeaderboardEntry> Leaderboard()
+		{
+			List<LeaderboardEntry> list = new List<LeaderboardEntry>();
+			list.Add(LeaderboardEntry(UserName, Context, true));
+			foreach (BotDungeon bot in Bots)
+				list.Add(LeaderboardEntry(bot.Name, bot.Context, false));
+			list.Sort(delegate(LeaderboardEntry a, LeaderboardEntry b) { return b.Medals.CompareTo(a.Medals); });
+			for (int i = 0; i < list.Count; i++)
+				list[i].Rank = i + 1;
+			return list;
+		}
+
+		static LeaderboardEntry LeaderboardEntry(string name, UserContext owner, bool isPlayer)
+		{
+			LeaderboardEntry entry = new LeaderboardEntry();
+			entry.Name = name;
+			entry.Level = owner.PlayerCharacter.CharacterLevel;
+			entry.Medals = owner.Resources[EResourceType.Medals].CurValue;
+			entry.IsPlayer = isPlayer;
+			return entry;
 		}
 
 		static long QuestSeconds(string key)

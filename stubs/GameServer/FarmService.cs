@@ -1,5 +1,5 @@
 // Stand-in for the game server's farm listener: logs the player in and sends the account (resources, character,
-// research levels, equipment, bot dungeons, quests, daily reward, then the dungeon's objects parent first, network initialised,
+// research levels, equipment, bot dungeons, quests, the daily reward due, the leaderboard, the battle log, then the dungeon's objects parent first, network initialised,
 // the tutorial flag), and records what the client then does into the account by running the game's own state code
 // on the server's copy of each object: building, moving, upgrades, productions, research, removal, the hero's level
 // and items.
@@ -106,14 +106,23 @@ namespace MelroLor.Server
 			SendPlayerState(player);
 			net.RPC((byte)GlobalRpc.UpdateEquipment, new ObjectArraySerializer<EquipItem>(new List<EquipItem>(Context.PlayerCharacter.InventoryManager.EquipItems.Values)));
 			GlobalRpcApi.SendUpdateBotDungeonsInfo(net, Context.BotDungeons);
-			net.RPC((byte)GlobalRpc.UpdateQuests, new StringDictionarySerializer(Account.QuestProgress()));
-			net.RPC((byte)GlobalRpc.UpdateTLQuests, new StringListSerializer(Account.TimeLimitedQuestList()));
-			GlobalRpcApi.SendDailyReward(net, Account.DailyRewardLevel);
+			SendQuests(net);
+			// paid on the server now, after the resources went: the client adds it itself when it is claimed
+			GlobalRpcApi.SendDailyReward(net, Account.TakeDailyReward());
+			GlobalRpcApi.SendLeaderboardList(net, Account.Leaderboard());
+			foreach (BattleLogEntry entry in Account.BattleLog)
+				GlobalRpcApi.SendAddBattleLogItem(net, entry);
 			views[player] = new Dictionary<NetworkView, int>();
 			foreach (GridObjectState state in Account.ParentFirst(Context))
 				Show(player, (DungeonObjectState)state);
 			GlobalRpcApi.SendNetworkInitialized(net);
 			GlobalRpcApi.SendStartTutorial(net, Account.IsNew);
+		}
+
+		void SendQuests(global::Net net)
+		{
+			net.RPC((byte)GlobalRpc.UpdateQuests, new StringDictionarySerializer(Account.QuestProgress()));
+			net.RPC((byte)GlobalRpc.UpdateTLQuests, new StringListSerializer(Account.TimeLimitedQuestList()));
 		}
 
 		// Instantiates the object's prefab (the path the client builds it from) and sends its state as RPC 0.
@@ -154,6 +163,9 @@ namespace MelroLor.Server
 			Show(player, state);
 			state.MockObjectKey = 0;
 			GlobalRpcApi.SendUpdateResources(player.Net, Context.Resources);
+			Account.CountForQuests(type.ToString());
+			Account.CountForQuests(state.ObjectKind.ToString());
+			SendQuests(player.Net);
 		}
 
 		// N times (key, x, y), no count. Rooms (and what they hold) move first, then monsters to their own cells and

@@ -329,7 +329,8 @@ namespace MelroLor.Server
 
 		// Ends the server's run of the raid and reports what it came to: the time spent, the loot, the stars of the
 		// progress, the XP and the damage the hero took. What the raider gained or spent (loot, XP, potions) goes to the
-		// account, except in a test of one's own dungeon; a bot dungeon keeps its best stars. A raid left before it
+		// account, except in a test of one's own dungeon; a bot dungeon keeps its best stars, and a raid won (a star or
+		// more) counts for the quests. A raid left before it
 		// started (exit from the matching popup) has nothing to report.
 		void Finish(RaidSession session)
 		{
@@ -351,6 +352,8 @@ namespace MelroLor.Server
 					Account.Context.Resources[type].CurValue += session.Gained(type);
 				if (session.Bot != null)
 					session.Bot.Info.BestStars = Math.Max(session.Bot.Info.BestStars, stars);
+				if (stars > 0)
+					Account.CountForQuests("Raid");
 			}
 			RaidCharacterState hero = session.Context.SteeringRegistry.MainCharacter;
 			Log(session.Player + " raid finished: progress " + progress + "%, " + stars + " star(s), loot " + session.Gained(EResourceType.Paper)
