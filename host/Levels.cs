@@ -149,6 +149,20 @@ public static partial class Levels
 		ui.SelectRaidObject = Resources.Load<GameObject>("Prefabs/UI/Windows/SelectRaid");
 		ui.TutorialMessagePopup = Resources.Load<GameObject>("Prefabs/UI/Popups/TutorialMessagePopup");
 		ui.BrewMorePotionsPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/BrewMorePotionsPopup");
+		ui.InfoObject = Resources.Load<GameObject>("Prefabs/UI/Windows/InfoPopup");
+		ui.PlayerStatsPopup = Resources.Load<GameObject>("Prefabs/UI/Windows/CharacterStats");
+		ui.CharacterUpgradePopup = Resources.Load<GameObject>("Prefabs/UI/Windows/UpgradeCharacterPopup");
+		ui.DestroyEquipItem = Resources.Load<GameObject>("Prefabs/UI/Windows/DestroyEquipItem");
+		ui.ClearSurplusPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/ClearSurplusPopup");
+		ui.QuestsPopup = Resources.Load<GameObject>("Prefabs/UI/Windows/QuestsPanel");
+		ui.LeaderboardObject = Resources.Load<GameObject>("Prefabs/UI/Windows/LeaderboardPanel");
+		ui.BattleLogObject = Resources.Load<GameObject>("Prefabs/UI/Windows/BattleLogPanel");
+		ui.Settings = Resources.Load<GameObject>("Prefabs/UI/Windows/Settings");
+		ui.RefillPopup = Resources.Load<GameObject>("Prefabs/UI/Windows/RefillPopup");
+		ui.DailyRewardObject = Resources.Load<GameObject>("Prefabs/UI/Windows/DailyReward");
+		ui.SaveWarningObject = Resources.Load<GameObject>("Prefabs/UI/Popups/SaveWarningPopup");
+		ui.DungeonObjectUpgradePopup = Resources.Load<GameObject>("Prefabs/UI/Popups/DungeonObjectUpgradePopup");
+		ui.YouAreLockedPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/YouAreLockedPopup");
 
 		GameObject topLeft = Make.Child(hud, "TopLeftAnchor");
 		topLeft.AddComponent<ResourcesSlidersController>();
@@ -157,6 +171,7 @@ public static partial class Levels
 			ProgressBar(Make.Path(topLeft, bar));
 		Make.Child(Make.Path(topLeft, "XPProgressBar"), "XPHighlight").AddComponent<UISprite>();
 		Make.Button(Make.Path(topLeft, "PremiumBar"), "AddPremiumButton", null);
+		Make.Child(Make.Path(topLeft, "PremiumBar/PremiumProgressBar"), "PremiumSprite").AddComponent<UISprite>();
 		CharacterButton(Make.Child(hud, "CharButtonGroup"));
 
 		GameObject topRight = Make.Child(hud, "TopRightAnchor");
@@ -199,7 +214,7 @@ public static partial class Levels
 		Make.Set(bar, "sliderSprite", fill);
 	}
 
-	static void CharacterButton(GameObject parent)
+	internal static void CharacterButton(GameObject parent)
 	{
 		GameObject button = Make.Button(parent, "CharacterButton", EAction.PlayerStats);
 		CharButtonController controller = button.AddComponent<CharButtonController>();

@@ -17,14 +17,7 @@ public static class Windows
 			Make.Button(go, "RemoveSkill", null);
 			go.AddComponent<QueueItemPanel>();
 		});
-		Make.Prefab("Prefabs/UI/Shop/PropertyLabel", go =>
-		{
-			Make.Label(go, "FontIcon", "");
-			Make.Child(go, "Icon").AddComponent<UISprite>();
-			Make.Label(go, "Header", "");
-			Make.Label(go, "Value", "");
-			go.AddComponent<PropertyLabelController>();
-		});
+		Make.Prefab("Prefabs/UI/Shop/PropertyLabel", PropertyLabel);
 		Make.Prefab("Prefabs/UI/Windows/BuildMenu", go => BuildMenu(go, false));
 		Make.Prefab("Prefabs/UI/Windows/BuildSkillsMenu", go => BuildMenu(go, true));
 		Make.Prefab("Prefabs/UI/Windows/ResearchMenu", ResearchMenu);
@@ -87,10 +80,20 @@ public static class Windows
 			effects.goldPrefab = Make.Prefab("Prefabs/UI/ResourceIcon", icon => icon.AddComponent<UISprite>());
 			effects.essencePrefab = effects.goldPrefab;
 		});
+		FarmWindows.Register();
+	}
+
+	public static void PropertyLabel(GameObject go)
+	{
+		Make.Label(go, "FontIcon", "");
+		Make.Child(go, "Icon").AddComponent<UISprite>();
+		Make.Label(go, "Header", "");
+		Make.Label(go, "Value", "");
+		go.AddComponent<PropertyLabelController>();
 	}
 
 	// A window: the overlay that animates it in and out, and the panel NGUI draws it with.
-	static void Window(GameObject go)
+	internal static void Window(GameObject go)
 	{
 		go.AddComponent<UIPanel>();
 		go.AddComponent<AnimatedOverlay>();
@@ -232,7 +235,14 @@ public static class Windows
 	static void CardInfo(GameObject go)
 	{
 		Window(go);
-		GameObject template = Make.Child(go, "UpgradePopupTemplate");
+		PopupTemplate(Make.Child(go, "UpgradePopupTemplate"));
+		CardInfoPanel panel = go.AddComponent<CardInfoPanel>();
+		Make.Set(panel, "objectIconBig", Make.Child(go, "ObjectIconBig").AddComponent<UISprite>().gameObject);
+	}
+
+	// The object popups' shared body: title, info text, properties grid, upgrade and close buttons.
+	public static void PopupTemplate(GameObject template)
+	{
 		Make.Label(template, "Title", "");
 		Make.Label(Make.Child(template, "InfoGroup"), "InfoLabel", "");
 		Make.Child(template, "PropertiesGrid").AddComponent<UIGrid>();
@@ -244,7 +254,5 @@ public static class Windows
 		Make.Label(upgrade, "CostLabel", "");
 		Make.Button(template, "CloseButton", null);
 		template.AddComponent<ObjectPopupTemplate>().PropertyLabelPrefab = Resources.Load<GameObject>("Prefabs/UI/Shop/PropertyLabel");
-		CardInfoPanel panel = go.AddComponent<CardInfoPanel>();
-		Make.Set(panel, "objectIconBig", Make.Child(go, "ObjectIconBig").AddComponent<UISprite>().gameObject);
 	}
 }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using MelroLor;
 using UnityEngine;
 using Xunit;
@@ -45,32 +44,8 @@ public class InterfaceTests
 	public void InfoPopupShowsTheSelectedRoomsStateAndFollowsItsOutput()
 	{
 		Engine.Reset();
-		GameObject property = Scene.Prefab("PropertyLabel", go =>
-		{
-			Scene.Label(go, "FontIcon");
-			Scene.Child(go, "Icon").AddComponent<UISprite>();
-			Scene.Label(go, "Header");
-			Scene.Label(go, "Value");
-			go.AddComponent<PropertyLabelController>();
-		});
-		GameObject popup = Scene.Prefab("InfoPopup", go =>
-		{
-			GameObject template = Scene.Child(Scene.Child(go, "UpgradePopupTemplateSpawner"), "ObjectPopupTemplate");
-			Scene.Label(template, "Title");
-			Scene.Label(Scene.Child(template, "InfoGroup"), "InfoLabel");
-			Scene.Child(template, "PropertiesGrid").AddComponent<UIGrid>();
-			Scene.Child(template, "CloseButton").AddComponent<UIButton>();
-			GameObject upgrade = Scene.Child(template, "UpgradeButton");
-			Scene.Child(upgrade, "Icon").AddComponent<UISprite>();
-			foreach (string name in new string[] { "Label", "TimeHeaderLabel", "TimeLabel", "CostLabel" })
-				Scene.Label(upgrade, name);
-			template.AddComponent<ObjectPopupTemplate>().PropertyLabelPrefab = property;
-			GameObject icon = Scene.Child(go, "ObjectIcon");
-			icon.AddComponent<UISprite>();
-			ObjectInfoPanel panel = go.AddComponent<ObjectInfoPanel>();
-			// A reference the prefab serializes; nothing in the game sets it.
-			typeof(ObjectPopupController).GetField("objectIconBig", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, icon);
-		});
+		Prefabs.Register();
+		GameObject popup = Resources.Load<GameObject>("Prefabs/UI/Windows/InfoPopup");
 		GameObject blocker;
 		UIStackManager ui = Scene.MakeUI(out blocker, m => { });
 		Scene.StartApplication(EGameState.Farm);
@@ -108,7 +83,7 @@ public class InterfaceTests
 		Assert.True(Engine.RunUntil(() => Text(rows[2].gameObject, "Value") == "7", 1f));
 
 		UICamera.Click(window.transform.FindChildWithName("CloseButton").gameObject);
-		Assert.Empty(ui.Overlays);
+		Assert.True(Engine.RunUntil(() => ui.Overlays.Count == 0, 1f));
 	}
 
 	[Fact]

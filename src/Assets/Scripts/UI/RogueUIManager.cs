@@ -107,7 +107,7 @@ public class RogueUIManager : UIStackManager
             var skillsMenu = AddWindow(EAction.BuildSkillsMenu, BuildSkillsObject, true);
             skillsMenu.GetComponent<BuildMenuPanel>().BuildTarget = EBuildTarget.Skill;
 
-            AddWindow(EAction.PlayerStats, PlayerStatsPopup);
+            AddWindow(EAction.PlayerStats, PlayerStatsPopup, true);
 
             StartCoroutine(FarmClient.Instance.CheckQuestsCompletion());
         };
