@@ -1,8 +1,8 @@
 // Stand-in for the game server's farm listener: logs the player in and sends the account (resources, character,
-// research levels, equipment, bot dungeons, quests, the daily reward due, the leaderboard, the battle log, then the dungeon's objects parent first, network initialised,
-// the tutorial flag), and records what the client then does into the account by running the game's own state code
-// on the server's copy of each object: building, moving, upgrades, productions, research, removal, the hero's level
-// and items.
+// research levels, equipment, bot dungeons, quests, the daily reward due, the leaderboard, the battle log, then the
+// dungeon's objects parent first, network initialised, the tutorial flag), and records what the client then does
+// into the account by running the game's own state code on the server's copy of each object: building, moving,
+// upgrades, productions, research, removal, the hero's level and items.
 using System;
 using System.Collections.Generic;
 using Lidgren.Network;

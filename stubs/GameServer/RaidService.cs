@@ -330,8 +330,7 @@ namespace MelroLor.Server
 		// Ends the server's run of the raid and reports what it came to: the time spent, the loot, the stars of the
 		// progress, the XP and the damage the hero took. What the raider gained or spent (loot, XP, potions) goes to the
 		// account, except in a test of one's own dungeon; a bot dungeon keeps its best stars, and a raid won (a star or
-		// more) counts for the quests. A raid left before it
-		// started (exit from the matching popup) has nothing to report.
+		// more) counts for the quests. A raid left before it started (exit from the matching popup) has nothing to report.
 		void Finish(RaidSession session)
 		{
 			if (session.Finished)
