@@ -171,7 +171,10 @@ public static partial class Levels
 			ProgressBar(Make.Path(topLeft, bar));
 		Make.Child(Make.Path(topLeft, "XPProgressBar"), "XPHighlight").AddComponent<UISprite>();
 		Make.Button(Make.Path(topLeft, "PremiumBar"), "AddPremiumButton", null);
-		Make.Child(Make.Path(topLeft, "PremiumBar/PremiumProgressBar"), "PremiumSprite").AddComponent<UISprite>();
+		// the gems' icon, where a daily reward's gem flies and which then pulses
+		GameObject premium = Make.Child(Make.Path(topLeft, "PremiumBar/PremiumProgressBar"), "PremiumSprite");
+		premium.AddComponent<UISprite>();
+		premium.AddComponent<AnimatedOverlay>();
 		CharacterButton(Make.Child(hud, "CharButtonGroup"));
 
 		GameObject topRight = Make.Child(hud, "TopRightAnchor");

@@ -276,7 +276,8 @@ namespace UnityEngine
 				string[] parts = name.TrimStart('/').Split(new char[] { '/' }, 2);
 				foreach (GameObject go in Engine.SceneObjects())
 				{
-					if (go.transform.parent != null || go.name != parts[0] || !go.activeInHierarchy)
+					// "/A/B" starts at a root object, "A/B" at an A anywhere
+					if ((name.StartsWith("/") && go.transform.parent != null) || go.name != parts[0] || !go.activeInHierarchy)
 						continue;
 					Transform found = go.transform.Find(parts[1]);
 					if (found != null && found.gameObject.activeInHierarchy)

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	[System.Serializable]
 	public class AnimationCurve
 	{
-		private readonly List<Keyframe> m_Keys = new List<Keyframe>();
+		[SerializeField]
+		private List<Keyframe> m_Keys = new List<Keyframe>();
 
 		public AnimationCurve(params Keyframe[] keys)
 		{
