@@ -12,6 +12,8 @@ public static class FarmWindows
 		Make.Prefab("UI/3D/CharDoll", go => go.AddComponent<AttachEquipmentController>());
 		foreach (string item in EquipmentConfig.Instance.GetItemsWeights(0, byte.MaxValue).Keys)
 			Make.Prefab("Prefabs/Raid/Characters/Equipment/" + EquipmentConfig.Instance.GetItemInfo(item).VisualModel, go => { });
+		// the hero's level-up celebration (UIStackManager.Show3DPopup plays its "Main")
+		Make.Prefab("Prefabs/UI/3D/LevelUpComplete", go => go.AddComponent<Animation>());
 		Make.Prefab("Prefabs/UI/QuestFinishedPopup", go =>
 		{
 			go.AddComponent<QuestFinishedPopup>();
