@@ -47,8 +47,8 @@ public static class FarmWindows
 		// Windows only buttons make: what they say and where their buttons lead.
 		Message("ClearSurplusPopup", "Surplus items wait in your inventory.", "InventoryButton", EAction.PlayerStats, "RaidButton", EAction.GoToRaid);
 		Message("SaveWarningPopup", "Save your dungeon's changes?", "SaveButton", EAction.SaveEditMode, "AbortButton", EAction.AbortEditMode);
-		Message("YouAreLockedPopup", "Your dungeon is being raided.", "OkButton", EAction.Close, null, EAction.Close);
-		Message("DungeonObjectUpgradePopup", "", "UpgradeButton", EAction.Upgrade, null, EAction.Close);
+		Message("YouAreLockedPopup", "Your dungeon is being raided.", "CloseButton", EAction.Close, null, EAction.Close);
+		Message("DungeonObjectUpgradePopup", "", "UpgradeButton", EAction.Upgrade, "CloseButton", EAction.Close);
 	}
 
 	static void Message(string name, string text, string first, EAction firstAction, string second, EAction secondAction)
@@ -60,7 +60,6 @@ public static class FarmWindows
 			Make.Label(Make.Button(go, first, firstAction), "Label", first);
 			if (second != null)
 				Make.Label(Make.Button(go, second, secondAction), "Label", second);
-			Make.Button(go, "CloseButton", EAction.Close);
 		});
 	}
 
