@@ -1,4 +1,4 @@
-// The device and the person in front of it: each input line becomes touches fed frame by frame, an NGUI click, a
+// The device and the person in front of it: each input line becomes touches fed frame by frame, an NGUI click, typed text, a
 // wait, or a dump of what the screen would show (active objects with their label texts, the selection, resources; in
 // a raid its hero, monsters, rooms and doors).
 using System;
@@ -45,6 +45,9 @@ public class Device
 				case "click":
 					Click(line.Trim().Substring(5).Trim());
 					break;
+				case "type":
+					Type(words[1], line.Trim().Substring(4).Trim().Substring(words[1].Length).Trim());
+					break;
 				case "wait":
 					waitFrames = (int)Math.Ceiling(float.Parse(words[1], CultureInfo.InvariantCulture) / Engine.FrameTime);
 					break;
@@ -55,7 +58,7 @@ public class Device
 					Quit = true;
 					break;
 				default:
-					Console.WriteLine("unknown command (tap X Y, drag X1 Y1 X2 Y2, click NAME, wait SECONDS, dump, quit)");
+					Console.WriteLine("unknown command (tap X Y, drag X1 Y1 X2 Y2, click NAME, type NAME TEXT, wait SECONDS, dump, quit)");
 					break;
 			}
 		}
@@ -96,6 +99,25 @@ public class Device
 	// An NGUI click on the active object whose hierarchy path is NAME or ends with "/NAME".
 	static void Click(string name)
 	{
+		GameObject go = Named(name);
+		if (go != null)
+			UICamera.Click(go);
+	}
+
+	// The text of the active input named NAME becomes TEXT, as the device's keyboard leaves it (its onChange runs).
+	static void Type(string name, string text)
+	{
+		GameObject go = Named(name);
+		UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+		if (input != null)
+			input.value = text;
+		else if (go != null)
+			Console.WriteLine(name + " is no input");
+	}
+
+	// The active object whose hierarchy path is NAME or ends with "/NAME" (the first when there are more).
+	static GameObject Named(string name)
+	{
 		List<GameObject> found = new List<GameObject>();
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 		{
@@ -106,15 +128,15 @@ public class Device
 		if (found.Count == 0)
 		{
 			Console.WriteLine("no active object named " + name);
-			return;
+			return null;
 		}
 		if (found.Count > 1)
 		{
 			foreach (GameObject go in found)
 				Console.WriteLine("  candidate: " + PathOf(go.transform));
-			Console.WriteLine("clicking the first");
+			Console.WriteLine("taking the first");
 		}
-		UICamera.Click(found[0]);
+		return found[0];
 	}
 
 	static string PathOf(Transform t)

@@ -62,8 +62,7 @@ public static partial class Levels
 		fx.AddComponent<FXEnvironment>();
 		Make.Wake(fx);
 
-		Lone<BoxCollider>("InputBlockerCollider");
-		Make.Wake(Make.Root("VFXLayer"));
+		Lone<IAPController>("IAPController");
 
 		FarmUI();
 
@@ -119,7 +118,9 @@ public static partial class Levels
 	}
 
 	// A UI root as the game's code finds it: the UI camera holds the HUD and is where the stack places its windows; the
-	// popups both levels share.
+	// popups both levels share. The stack takes the camera's children, by name, as its first overlays: HUD, then the FX
+	// layer (VFXLayer, the markers' NGUI layer), which the first Close with no window open takes away. The input blocker
+	// is the root's ("InputBlockerCollider", QuestsTutorial).
 	static T UIRoot<T>(string name, out GameObject root, out GameObject camera, out GameObject hud) where T : UIStackManager
 	{
 		root = Make.Root(name);
@@ -127,11 +128,14 @@ public static partial class Levels
 		camera.AddComponent<Camera>().isOrthoGraphic = true;
 		camera.AddComponent<UICamera>();
 		hud = Make.Child(camera, "HUD");
+		Make.Child(camera, "VFXLayer");
+		Make.Child(root, "InputBlockerCollider").AddComponent<BoxCollider>();
 		T ui = root.AddComponent<T>();
 		ui.OverlaysRoot = camera;
 		ui.MessagePopup = Resources.Load<GameObject>("Prefabs/UI/Popups/MessagePopup");
 		ui.LackOfResourcesPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/LackOfResourcesPopup");
 		ui.SpendGemsPopupObject = Resources.Load<GameObject>("Prefabs/UI/Popups/SpendGemsPopup");
+		TutorialPrefabs.Set(ui);
 		return ui;
 	}
 
@@ -147,8 +151,11 @@ public static partial class Levels
 		ui.ResearchMenuObject = Resources.Load<GameObject>("Prefabs/UI/Windows/ResearchMenu");
 		ui.CardInfoObject = Resources.Load<GameObject>("Prefabs/UI/Windows/CardInfo");
 		ui.SelectRaidObject = Resources.Load<GameObject>("Prefabs/UI/Windows/SelectRaid");
-		ui.TutorialMessagePopup = Resources.Load<GameObject>("Prefabs/UI/Popups/TutorialMessagePopup");
 		ui.BrewMorePotionsPopup = Resources.Load<GameObject>("Prefabs/UI/Popups/BrewMorePotionsPopup");
+		ui.StoreObject = Resources.Load<GameObject>("Prefabs/UI/Windows/StoreMenu");
+		ui.TreasureMenuObject = Resources.Load<GameObject>("Prefabs/UI/Windows/TreasureMenu");
+		// BuyMonsterTutorial highlights the whole root while the monster is summoned
+		Make.Child(root, TutorialUIHighlighter.ARROW_SNAP_POINT);
 
 		GameObject topLeft = Make.Child(hud, "TopLeftAnchor");
 		topLeft.AddComponent<ResourcesSlidersController>();
@@ -157,7 +164,7 @@ public static partial class Levels
 			ProgressBar(Make.Path(topLeft, bar));
 		Make.Child(Make.Path(topLeft, "XPProgressBar"), "XPHighlight").AddComponent<UISprite>();
 		Make.Button(Make.Path(topLeft, "PremiumBar"), "AddPremiumButton", null);
-		CharacterButton(Make.Child(hud, "CharButtonGroup"));
+		CharacterButton(Make.Path(hud, "CharButtonGroup/CharButtonGroup" + ApplicationManager.DeviceType));
 
 		GameObject topRight = Make.Child(hud, "TopRightAnchor");
 		ui.TopLeftAnchor = topLeft;
@@ -168,14 +175,12 @@ public static partial class Levels
 		ui.QuestsButton = Make.Button(hud, "QuestsButton", EAction.QuestsPopup);
 		ui.RefillButton = Make.Button(topRight, "RefillButton", EAction.ShowRefillPopup);
 
-		// In the game this button opens the main store (EAction.OpenStore: RogueUIManager.StoreObject, a prefab made in
-		// the editor: MainStoreMenu, a StoreTemplate and StoreCardItem cards whose OpenMenuTarget the editor sets, the
-		// tutorials' "StoreMenu(Clone)/CardsGrid/BuildingsCardGroup"); no code builds or requests it, so here the
-		// button opens what the store's rooms card opens.
-		ui.BuildButton = Make.Button(hud, "BuildButton", EAction.BuildRoomsMenu);
+		ui.BuildButton = Make.Button(hud, "BuildButton", EAction.OpenStore);
 		ui.PlayButton = Make.Button(hud, "PlayButton", EAction.CheckConditionsBeforeRaid);
 		foreach (GameObject button in new GameObject[] { ui.BuildButton, ui.PlayButton })
 			Make.Label(button, "Title", button.name);
+		foreach (GameObject button in new GameObject[] { ui.BuildButton, ui.PlayButton, ui.QuestsButton })
+			Make.Child(button, TutorialUIHighlighter.ARROW_SNAP_POINT);
 		Make.Label(Make.Path(ui.BuildButton, "NewItemsCounter"), "CounterLabel", "");
 		// the bot dungeons' map (SelectRaid); no code names the button that opens it
 		Make.Label(Make.Button(hud, "SelectRaidButton", EAction.SelectRaid), "Title", "SelectRaidButton");
@@ -240,6 +245,7 @@ public static partial class Levels
 		go.AddComponent<GrayscaleButton>();
 		go.AddComponent<UIButtonsHandler>().RequestedAction = action;
 		Make.Label(go, "Label", "");
+		Make.Child(go, TutorialUIHighlighter.ARROW_SNAP_POINT);
 		if (price)
 		{
 			GameObject priceGo = Make.Child(go, "Price");

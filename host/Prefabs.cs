@@ -55,6 +55,8 @@ public static class Prefabs
 
 		Popups();
 		Windows.Register();
+		StoreWindows.Register();
+		TutorialPrefabs.Register();
 	}
 
 	// The farm's atlas: the sprites the code names on quads (a texture without pixels).

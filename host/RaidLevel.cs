@@ -34,9 +34,6 @@ public static partial class Levels
 		fx.AddComponent<FXEnvironment>();
 		Make.Wake(fx);
 
-		Lone<BoxCollider>("InputBlockerCollider");
-		Make.Wake(Make.Root("VFXLayer"));
-
 		RaidUI();
 	}
 
@@ -57,6 +54,7 @@ public static partial class Levels
 		lens.AddComponent<CameraShaker>().powerStrikeCurve = Make.Linear();
 		RaidCamera raidCamera = rig.AddComponent<RaidCamera>();
 		raidCamera.SensitivityOfZoom = Make.Linear();
+		raidCamera.CinematicPrefab = Resources.Load<GameObject>("Prefabs/Raid/Cinematic");
 		raidCamera.BottomLeftRestriction = Restriction("BottomLeft", raidCamera, -200f, -200f);
 		raidCamera.TopRightRestriction = Restriction("TopRight", raidCamera, 200f, 200f);
 		Make.Wake(rig);

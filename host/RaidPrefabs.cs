@@ -13,7 +13,7 @@ public static class RaidPrefabs
 {
 	public const string FootPrint = "Prefabs/Raid/FootPrint";
 	public const string MatchingPopup = "Prefabs/UI/Raid/MatchingPopup";
-	public const string SkillsHUD = "Prefabs/UI/Raid/SkillsHUD";
+	public const string SkillsHUD = "Prefabs/UI/Raid/SkillsManager";
 	public const string GameResultPopup = "Prefabs/UI/Raid/GameResultPopup";
 	public const string LevelEnd = "Prefabs/UI/Raid/LevelEnd";
 	public const string FadeInFadeOut = "Prefabs/UI/Raid/FadeInFadeOut";
@@ -244,11 +244,11 @@ public static class RaidPrefabs
 			Make.Set(controller, "RaidTimer", timer);
 		});
 
-		// the potions the hero took along, one button each
+		// the potions the hero took along, one button each ("SkillsManager(Clone)/Background/SkillsManagerGrid", the tutorials)
 		Make.Prefab(SkillsHUD, go =>
 		{
 			Window(go);
-			GameObject grid = Make.Child(go, "SkillsGrid");
+			GameObject grid = Make.Path(go, "Background/SkillsManagerGrid");
 			grid.AddComponent<UIGrid>();
 			GameObject blanks = Make.Child(grid, "Blanks");
 			SkillManagerComponent skills = grid.AddComponent<SkillManagerComponent>();

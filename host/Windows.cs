@@ -44,8 +44,11 @@ public static class Windows
 		{
 			go.AddComponent<OffsetScaler>();
 			BuildingModeUIController controller = go.AddComponent<BuildingModeUIController>();
-			Make.Set(controller, "okButton", Make.Button(go, "OkButton", null).GetComponent<UIButton>());
-			Make.Set(controller, "cancelButton", Make.Button(go, "CancelButton", null).GetComponent<UIButton>());
+			GameObject buttons = Make.Child(go, "GameObject");
+			GameObject ok = Make.Button(buttons, "OkButton", null);
+			Make.Child(ok, TutorialUIHighlighter.ARROW_SNAP_POINT);
+			Make.Set(controller, "okButton", ok.GetComponent<UIButton>());
+			Make.Set(controller, "cancelButton", Make.Button(buttons, "CancelButton", null).GetComponent<UIButton>());
 		});
 		Make.Prefab("Prefabs/UI/UpgradeIndicator", go =>
 		{
@@ -90,7 +93,7 @@ public static class Windows
 	}
 
 	// A window: the overlay that animates it in and out, and the panel NGUI draws it with.
-	static void Window(GameObject go)
+	internal static void Window(GameObject go)
 	{
 		go.AddComponent<UIPanel>();
 		go.AddComponent<AnimatedOverlay>();
@@ -109,18 +112,21 @@ public static class Windows
 		Make.Set(bar, "sliderSprite", Make.Child(go, "Fill").AddComponent<UISprite>());
 	}
 
-	// The shop list every store window holds: items grid in a scroll view, title, close and back buttons, and the
-	// "finish the building's upgrade first" group. It sits on the window itself, before the window's script, whose
-	// Start sets its title (what a script execution order would ensure in the project).
-	static StoreTemplate Store(GameObject go)
+	// The shop list every store window holds ("StoreTemplateSpawner/StoreTemplate", the tutorials' paths): items grid in
+	// a scroll view, title, close and back buttons, the resource bars' premium button, and the "finish the building's
+	// upgrade first" group. Its script starts before the window's, whose Start sets its title (the project's script
+	// execution order, StoreWindows.Register).
+	internal static StoreTemplate Store(GameObject window)
 	{
-		GameObject scroll = Make.Path(go, "ItemsRoot/Scroll");
+		GameObject go = Make.Path(window, "StoreTemplateSpawner/StoreTemplate");
+		GameObject scroll = Make.Path(go, "ItemsRoot/ItemsScrollableView");
 		scroll.AddComponent<UIPanel>();
 		scroll.AddComponent<UIScrollView>();
 		Make.Child(scroll, "Grid").AddComponent<UIGrid>();
 		Make.Label(Make.Child(go, "StoreTitleBg"), "Title", "");
 		Make.Button(go, "MainStoreButton", null);
-		Make.Button(go, "CloseButton", null);
+		Make.Child(Make.Button(go, "CloseButton", null), TutorialUIHighlighter.ARROW_SNAP_POINT);
+		Make.Button(Make.Child(go, "ResourceBars"), "PremiumButton", null);
 		GameObject finish = Make.Child(go, "FinishNowUpgrade");
 		StoreFinishNowUpgrade finishNow = finish.AddComponent<StoreFinishNowUpgrade>();
 		UpgradeProgressBar bar = Make.Child(finish, "UpgradeProgressBar").AddComponent<UpgradeProgressBar>();
@@ -169,6 +175,7 @@ public static class Windows
 		Make.Child(go, "ObjectSprite").AddComponent<UISprite>();
 		Make.Label(Make.Child(go, "LockedSprite"), "Label", "");
 		Make.Child(go, "UpgradeLabel");
+		Make.Child(go, TutorialUIHighlighter.ARROW_SNAP_POINT);
 		go.AddComponent<CardItem>();
 	}
 

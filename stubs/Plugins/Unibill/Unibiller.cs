@@ -1,6 +1,10 @@
 // Stand-in for Unibill's Unibiller: there is no store, so billing answers unpaid and no purchase ever
-// completes by itself; only a test's own call to SimulatePurchaseForTest completes one.
+// completes by itself; only a test's own call to SimulatePurchaseForTest completes one. The items on sale are the
+// products of Configs/productsAndroid (id and name its key, title its Name, price its Price: what the store would list).
 using System;
+using System.Collections.Generic;
+using System.Xml.Linq;
+using UnityEngine;
 
 public static class Unibiller
 {
@@ -10,10 +14,18 @@ public static class Unibiller
 	public static event Action<Unibill.PurchaseFailedEvent> onPurchaseFailed;
 	public static event Action<PurchaseEvent> onPurchaseCompleteEvent;
 
-	// No store answers, so no item is on sale.
 	public static PurchasableItem[] AllPurchasableItems
 	{
-		get { return new PurchasableItem[0]; }
+		get
+		{
+			List<PurchasableItem> items = new List<PurchasableItem>();
+			TextAsset products = Resources.Load<TextAsset>("Configs/productsAndroid");
+			if (products != null)
+				foreach (XElement product in XDocument.Parse(products.text).Root.Elements("ProductInfo"))
+					items.Add(new PurchasableItem((string)product.Attribute("key"), (string)product.Attribute("key"),
+						(string)product.Attribute("Name"), (string)product.Attribute("Price")));
+			return items.ToArray();
+		}
 	}
 
 	// The settings are not read.

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -22,6 +23,16 @@ namespace UnityEngine
 
 		// The frame time the loop advances each Step when none is given.
 		public static float FrameTime = 1f / 30f;
+
+		// Unity's Script Execution Order (project settings): scripts of a type given a lower number start before the
+		// others of the same frame; the rest keep the order they came in.
+		public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+
+		static int StartOrder(MonoBehaviour mb)
+		{
+			int order;
+			return ExecutionOrder.TryGetValue(mb.GetType(), out order) ? order : 0;
+		}
 
 		public static void AddLevel(string name, Action build)
 		{
@@ -61,7 +72,7 @@ namespace UnityEngine
 			Input.BeginFrame();
 			DestroyDue();
 
-			foreach (MonoBehaviour mb in behaviours.ToArray())
+			foreach (MonoBehaviour mb in behaviours.Where(b => !b.started).OrderBy(StartOrder).ToArray())
 				if (!mb.started && mb.enableCalled && !mb.destroyed)
 				{
 					mb.started = true;

@@ -273,20 +273,37 @@ namespace UnityEngine
 		{
 			if (name.Contains("/"))
 			{
-				string[] parts = name.TrimStart('/').Split(new char[] { '/' }, 2);
+				string[] parts = name.TrimStart('/').Split('/');
 				foreach (GameObject go in Engine.SceneObjects())
 				{
-					if (go.transform.parent != null || go.name != parts[0] || !go.activeInHierarchy)
+					if (go.transform.parent != null)
 						continue;
-					Transform found = go.transform.Find(parts[1]);
-					if (found != null && found.gameObject.activeInHierarchy)
-						return found.gameObject;
+					GameObject found = FindActive(go, parts, 0);
+					if (found != null)
+						return found;
 				}
 				return null;
 			}
 			foreach (GameObject go in Engine.SceneObjects())
 				if (go.name == name && go.activeInHierarchy)
 					return go;
+			return null;
+		}
+
+		// The active object down the path from go; of children of the same name, the first active one the rest of the
+		// path leads on from.
+		static GameObject FindActive(GameObject go, string[] parts, int at)
+		{
+			if (go.name != parts[at] || !go.activeInHierarchy)
+				return null;
+			if (at == parts.Length - 1)
+				return go;
+			foreach (Transform child in go.transform.children)
+			{
+				GameObject found = FindActive(child.gameObject, parts, at + 1);
+				if (found != null)
+					return found;
+			}
 			return null;
 		}
 
