@@ -106,7 +106,7 @@ public class HostTests
 	}
 
 	// Frames stepped in real time (the raid's logic ticks on the clock) until the condition holds or the time is up.
-	static bool Until(Func<bool> condition, float seconds)
+	internal static bool Until(Func<bool> condition, float seconds)
 	{
 		DateTime end = DateTime.UtcNow.AddSeconds(seconds);
 		while (!condition() && DateTime.UtcNow < end)
@@ -118,7 +118,7 @@ public class HostTests
 	}
 
 	// An NGUI click on the object at that path, when it is there.
-	static bool Click(string path)
+	internal static bool Click(string path)
 	{
 		GameObject go = GameObject.Find(path);
 		if (go == null)

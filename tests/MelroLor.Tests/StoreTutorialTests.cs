@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using MelroLor;
+using MelroLor.Server;
+using UnityEngine;
+using Xunit;
+
+public class StoreTutorialTests
+{
+	// The HUD's premium button with no window open: the gem store lists productsAndroid's products at the billing's
+	// prices; a purchase answers unpaid, the game says so, the gems stay; closed, the store leaves the HUD.
+	[Fact]
+	public void GemStoreListsTheProductsAndAnUnpaidPurchaseKeepsTheGems()
+	{
+		GameServer server = Farm(false);
+		try
+		{
+			int gems = FarmClient.Instance.Context.Resources[EResourceType.Gold].CurValue;
+			Assert.True(HostTests.Click("RogueUI/Camera/HUD/TopLeftAnchor/PremiumBar/AddPremiumButton"));
+			Assert.True(HostTests.Until(() => GameObject.Find("RogueUI/Camera/TreasureMenu(Clone)/CardsGrid/gems_pack_1CardItem/Price") != null
+				&& Label("RogueUI/Camera/TreasureMenu(Clone)/CardsGrid/gems_pack_1CardItem/Price") != "", 5f));
+			foreach (PurchasableItem item in Unibiller.AllPurchasableItems)
+				Assert.Equal(item.localizedPriceString, Label("RogueUI/Camera/TreasureMenu(Clone)/CardsGrid/" + item.name + "CardItem/Price"));
+			Assert.Equal(3, Unibiller.AllPurchasableItems.Length);
+
+			Assert.True(HostTests.Click("RogueUI/Camera/TreasureMenu(Clone)/CardsGrid/gems_pack_2CardItem/BuildButton"));
+			Shown("RogueUI/Camera/MessagePopup(Clone)");
+			Assert.Equal(LocalizedStrings.Instance.GetString("purchase_failed"), Label("RogueUI/Camera/MessagePopup(Clone)/InfoLabel"));
+			Assert.Equal(gems, FarmClient.Instance.Context.Resources[EResourceType.Gold].CurValue);
+
+			Assert.True(HostTests.Click("RogueUI/Camera/MessagePopup(Clone)/OkButton"));
+			Assert.True(HostTests.Until(() => GameObject.Find("RogueUI/Camera/MessagePopup(Clone)") == null, 5f));
+			Assert.True(HostTests.Click("RogueUI/Camera/TreasureMenu(Clone)/StoreTemplateSpawner/StoreTemplate/CloseButton"));
+			Assert.True(HostTests.Until(() => GameObject.Find("RogueUI/Camera/TreasureMenu(Clone)") == null, 5f));
+			Assert.NotNull(GameObject.Find("RogueUI/Camera/HUD/BuildButton"));
+		}
+		finally
+		{
+			Engine.Reset();
+			server.Stop();
+		}
+	}
+
+	// The HUD's build button opens the main store, and each of its cards the menu it names.
+	[Fact]
+	public void BuildButtonOpensTheStoreAndEachCardItsMenu()
+	{
+		GameServer server = Farm(false);
+		try
+		{
+			string[] cards = { "BuildingsCardGroup", "MonstersCardGroup", "SkillsCardGroup", "TreasuresCardGroup", "UpgradeCardGroup" };
+			string[] menus = { "BuildMenu(Clone)", "BuildMenu(Clone)", "BuildSkillsMenu(Clone)", "TreasureMenu(Clone)", "ResearchMenu(Clone)" };
+			for (int i = 0; i < cards.Length; i++)
+			{
+				Assert.True(HostTests.Click("RogueUI/Camera/HUD/BuildButton"));
+				Shown("RogueUI/Camera/StoreMenu(Clone)");
+				Assert.True(HostTests.Click("RogueUI/Camera/StoreMenu(Clone)/CardsGrid/" + cards[i] + "/BuildButton"));
+				string menu = "RogueUI/Camera/" + menus[i];
+				Assert.True(HostTests.Until(() => UIStackManager.Instance.GetCurrentWindow().name == menus[i]
+					&& GameObject.Find("RogueUI/Camera/StoreMenu(Clone)") == null, 5f));
+				Shown(menu);
+				Assert.True(HostTests.Click(menu + "/StoreTemplateSpawner/StoreTemplate/CloseButton"));
+				Assert.True(HostTests.Until(() => GameObject.Find(menu) == null, 5f));
+			}
+		}
+		finally
+		{
+			Engine.Reset();
+			server.Stop();
+		}
+	}
+
+	// A new account's tutorial: after its first message, each step highlights the control it names (build button, the
+	// store's monsters card, the skeleton's card, the placement's OK) and a click on it goes on, until the skeleton is
+	// summoned and the defence tutorial follows.
+	[Fact]
+	public void FreshAccountTutorialHighlightsEachStepUntilTheSkeletonIsSummoned()
+	{
+		GameServer server = Farm(true);
+		try
+		{
+			Assert.True(HostTests.Until(() => !HostTests.Click("RogueUI/Camera/TutorialMessagePopup(Clone)")
+				&& UnityEngine.Object.FindObjectOfType<TutorialUIHighlighter>() != null, 10f));
+			string[] steps = { "HUD/BuildButton", "StoreMenu(Clone)/CardsGrid/MonstersCardGroup/BuildButton",
+				"BuildMenu(Clone)/StoreTemplateSpawner/StoreTemplate/ItemsRoot/ItemsScrollableView/Grid/skeleton_warrior_nameCardItem/UpgradeButton",
+				"BuildingModeUI(Clone)/GameObject/OkButton" };
+			foreach (string step in steps)
+			{
+				GameObject control = null;
+				Assert.True(HostTests.Until(() => (control = GameObject.Find("RogueUI/Camera/" + step)) != null
+					&& Array.Exists(UnityEngine.Object.FindObjectsOfType<TutorialUIHighlighter>(), h => h.ClickableControl == control), 5f), step);
+				Engine.Step();
+				UICamera.Click(control);
+			}
+			Assert.True(HostTests.Until(() => TutorialController.Instance.CurrentTutorial is DefenceTutorial, 10f));
+		}
+		finally
+		{
+			Engine.Reset();
+			server.Stop();
+		}
+	}
+
+	// The host's farm against the server stand-in in this process, its dungeon loaded.
+	static GameServer Farm(bool newAccount)
+	{
+		Engine.Reset();
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		GameServer server = new GameServer();
+		server.Account.IsNew = newAccount;
+		server.Start(0, 0);
+		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
+		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
+		Levels.Register();
+		Application.LoadLevel("Adventure");
+		Assert.True(HostTests.Until(() => TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded, 10f));
+		Engine.Step();
+		return server;
+	}
+
+	// A window just shown: there, and its scripts started.
+	static void Shown(string path)
+	{
+		Assert.True(HostTests.Until(() => GameObject.Find(path) != null, 5f), path);
+		Engine.Step();
+	}
+
+	static string Label(string path)
+	{
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+}
