@@ -77,7 +77,7 @@ public static partial class Levels
 
 		GameObject top = Make.Child(hud, "TopAnchor");
 		Make.Set(ui, "progressLabel", Make.Label(top, "ProgressLabel", ""));
-		Make.Label(top, "TimerLabel", "").gameObject.AddComponent<TimerLabelController>();
+		Make.Label(Make.Child(top, "TimeGroup"), "TimerLabel", "").gameObject.AddComponent<TimerLabelController>();
 		UISprite[] stars = new UISprite[3];
 		UISprite[] activeStars = new UISprite[3];
 		for (int i = 0; i < 3; i++)

@@ -214,6 +214,7 @@ public static class RaidPrefabs
 			button.SkillSpriteUnpressed = Make.Child(go, "SkillSpriteUnpressed").AddComponent<UISprite>();
 			button.SkillSpritePressed = Make.Child(go, "SkillSpritePressed").AddComponent<UISprite>();
 			button.ChargesAmountLabel = Make.Label(go, "ChargesAmountLabel", "");
+			Make.Child(go, TutorialUIHighlighter.ARROW_SNAP_POINT);
 		}).GetComponent<SkillButton>();
 
 		// the opponent's dungeon before the attack: its name, monsters, loot, the potions taken along, the preview's
@@ -227,14 +228,14 @@ public static class RaidPrefabs
 			Make.Child(scroll, "MonstersGrid").AddComponent<UIGrid>();
 			Make.Button(Make.Child(go, "ResourceBars"), "AddResourceButton", null);
 			Levels.RaidProgress(Make.Child(go, "RaidProgress"));
-			GameObject timer = Make.Label(go, "TimerLabel", "").gameObject;
+			GameObject timer = Make.Label(Make.Child(go, "RaidTimer"), "RaidTimerLabel", "").gameObject;
 			timer.AddComponent<TimerLabelController>();
 			GameObject skills = Make.Child(go, "SkillsGrid");
 			skills.AddComponent<UIGrid>();
 			GameObject blanks = Make.Child(go, "SkillsBlankGroup");
 			blanks.SetActive(false);
 			Make.Button(go, "FindNextButton", EAction.FindNextEnemy);
-			Make.Button(go, "AttackButton", EAction.CommitAttack);
+			Make.Child(Make.Button(go, "AttackButton", EAction.CommitAttack), TutorialUIHighlighter.ARROW_SNAP_POINT);
 			Make.Button(go, "ExitButton", EAction.ExitRaid);
 			MatchingPopupController controller = go.AddComponent<MatchingPopupController>();
 			controller.ItemPrefab = item;

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using MelroLor;
 using MelroLor.Server;
 using UnityEngine;
@@ -85,13 +87,7 @@ public class StoreTutorialTests
 				"BuildMenu(Clone)/StoreTemplateSpawner/StoreTemplate/ItemsRoot/ItemsScrollableView/Grid/skeleton_warrior_nameCardItem/UpgradeButton",
 				"BuildingModeUI(Clone)/GameObject/OkButton" };
 			foreach (string step in steps)
-			{
-				GameObject control = null;
-				Assert.True(HostTests.Until(() => (control = GameObject.Find("RogueUI/Camera/" + step)) != null
-					&& Array.Exists(UnityEngine.Object.FindObjectsOfType<TutorialUIHighlighter>(), h => h.ClickableControl == control), 5f), step);
-				Engine.Step();
-				UICamera.Click(control);
-			}
+				Advance(step);
 			Assert.True(HostTests.Until(() => TutorialController.Instance.CurrentTutorial is DefenceTutorial, 10f));
 		}
 		finally
@@ -101,12 +97,85 @@ public class StoreTutorialTests
 		}
 	}
 
+	// The tutorial's last part on an account without generators (as a new one): a gold mine built and boosted as each
+	// step highlights, then the hero's name: refused while empty or the prompt, taken once typed; the server keeps it and
+	// the account is no longer new.
+	[Fact]
+	public void EconomyTutorialTakesOnlyATypedNameAndTheServerKeepsIt()
+	{
+		XDocument account = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "account.xml"));
+		account.Root.Element("dungeon").Elements("object").Where(o => ((string)o.Attribute("type")).EndsWith("Generator")).Remove();
+		string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		account.Save(file);
+		GameServer server = Farm(false, file);
+		try
+		{
+			server.Account.IsNew = true;
+			TutorialController.Init();
+			TutorialController tutorial = TutorialController.Instance;
+			// what its OnLevelWasLoaded finds
+			tutorial.UIManager = UIStackManager.Instance;
+			tutorial.SceneTouchController = UnityEngine.Object.FindObjectOfType<PPTouchController>();
+			tutorial.CurrentTutorial = tutorial.gameObject.AddComponent<EconomyTutorial>();
+			Dismiss();
+			Dismiss();
+			foreach (string step in new string[] { "HUD/BuildButton", "StoreMenu(Clone)/CardsGrid/BuildingsCardGroup/BuildButton",
+				"BuildMenu(Clone)/StoreTemplateSpawner/StoreTemplate/ItemsRoot/ItemsScrollableView/Grid/paper_generator_nameCardItem/UpgradeButton",
+				"BuildingModeUI(Clone)/GameObject/OkButton" })
+				Advance(step);
+			Dismiss();
+			Advance("HUD/BuildingButtonsPanel/BoostButton");
+			Dismiss();
+			Dismiss();
+
+			string popup = "RogueUI/Camera/TutorialMessagePopup(Clone)";
+			Assert.True(HostTests.Until(() => GameObject.Find(popup + "/TextInputGroup/TextInput") != null, 5f));
+			Engine.Step();
+			UIInput input = GameObject.Find(popup + "/TextInputGroup/TextInput").GetComponent<UIInput>();
+			input.value = LocalizedStrings.Instance.GetString("tutorial_prompt_name");
+			Assert.Null(GameObject.Find(popup + "/ConfirmButton"));
+			input.value = "Melro";
+			Assert.True(HostTests.Until(() => HostTests.Click(popup + "/ConfirmButton") && server.Account.UserName == "Melro", 5f));
+			Assert.False(server.Account.IsNew);
+			Assert.Equal("Melro", FarmClient.Instance.Context.UserName);
+		}
+		finally
+		{
+			Engine.Reset();
+			server.Stop();
+		}
+	}
+
+	// The message on top goes away at a tap (once its block time is over).
+	static void Dismiss()
+	{
+		GameObject popup = null;
+		Assert.True(HostTests.Until(() => (popup = GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)")) != null, 10f));
+		Assert.True(HostTests.Until(() =>
+		{
+			if (popup != null)
+				UICamera.Click(popup);
+			return popup == null;
+		}, 10f));
+	}
+
+	// The control a step highlights, clicked once the highlighter is on it.
+	static void Advance(string step)
+	{
+		GameObject control = null;
+		Assert.True(HostTests.Until(() => (control = GameObject.Find("RogueUI/Camera/" + step)) != null
+			&& Array.Exists(UnityEngine.Object.FindObjectsOfType<TutorialUIHighlighter>(), h => h.ClickableControl == control), 10f), step);
+		Engine.Step();
+		UICamera.Click(control);
+	}
+
 	// The host's farm against the server stand-in in this process, its dungeon loaded.
-	static GameServer Farm(bool newAccount)
+	static GameServer Farm(bool newAccount, string accountFile = null)
 	{
 		Engine.Reset();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		GameServer server = new GameServer();
+		GameServer server = accountFile == null ? new GameServer()
+			: new GameServer(accountFile, Path.Combine(AppContext.BaseDirectory, "Resources"));
 		server.Account.IsNew = newAccount;
 		server.Start(0, 0);
 		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
