@@ -62,6 +62,7 @@ public static partial class Levels
 		fx.AddComponent<FXEnvironment>();
 		Make.Wake(fx);
 
+		Make.Wake(Make.Root("VFXLayer"));
 		Lone<IAPController>("IAPController");
 
 		FarmUI();
@@ -118,8 +119,7 @@ public static partial class Levels
 	}
 
 	// A UI root as the game's code finds it: the UI camera holds the HUD and is where the stack places its windows; the
-	// popups both levels share. The stack takes the camera's children, by name, as its first overlays: HUD, then the FX
-	// layer (VFXLayer, the markers' NGUI layer), which the first Close with no window open takes away. The input blocker
+	// popups both levels share. The stack takes the camera's children (the HUD) as its first overlays; the input blocker
 	// is the root's ("InputBlockerCollider", QuestsTutorial).
 	static T UIRoot<T>(string name, out GameObject root, out GameObject camera, out GameObject hud) where T : UIStackManager
 	{
@@ -128,7 +128,6 @@ public static partial class Levels
 		camera.AddComponent<Camera>().isOrthoGraphic = true;
 		camera.AddComponent<UICamera>();
 		hud = Make.Child(camera, "HUD");
-		Make.Child(camera, "VFXLayer");
 		Make.Child(root, "InputBlockerCollider").AddComponent<BoxCollider>();
 		T ui = root.AddComponent<T>();
 		ui.OverlaysRoot = camera;

@@ -34,6 +34,8 @@ public static partial class Levels
 		fx.AddComponent<FXEnvironment>();
 		Make.Wake(fx);
 
+		Make.Wake(Make.Root("VFXLayer"));
+
 		RaidUI();
 	}
 

@@ -10,7 +10,7 @@ using Xunit;
 public class StoreTutorialTests
 {
 	// The HUD's premium button with no window open: the gem store lists productsAndroid's products at the billing's
-	// prices; a purchase answers unpaid, the game says so, the gems stay; closed, the store leaves the HUD.
+	// prices; a purchase answers unpaid, the game says so, the gems stay; closed, the store leaves the HUD, again and again.
 	[Fact]
 	public void GemStoreListsTheProductsAndAnUnpaidPurchaseKeepsTheGems()
 	{
@@ -32,8 +32,15 @@ public class StoreTutorialTests
 
 			Assert.True(HostTests.Click("RogueUI/Camera/MessagePopup(Clone)/OkButton"));
 			Assert.True(HostTests.Until(() => GameObject.Find("RogueUI/Camera/MessagePopup(Clone)") == null, 5f));
-			Assert.True(HostTests.Click("RogueUI/Camera/TreasureMenu(Clone)/StoreTemplateSpawner/StoreTemplate/CloseButton"));
-			Assert.True(HostTests.Until(() => GameObject.Find("RogueUI/Camera/TreasureMenu(Clone)") == null, 5f));
+			// closed, and opened and closed again: the HUD stays
+			for (int i = 0; i < 2; i++)
+			{
+				if (i > 0)
+					Assert.True(HostTests.Click("RogueUI/Camera/HUD/TopLeftAnchor/PremiumBar/AddPremiumButton"));
+				Shown("RogueUI/Camera/TreasureMenu(Clone)");
+				Assert.True(HostTests.Click("RogueUI/Camera/TreasureMenu(Clone)/StoreTemplateSpawner/StoreTemplate/CloseButton"));
+				Assert.True(HostTests.Until(() => GameObject.Find("RogueUI/Camera/TreasureMenu(Clone)") == null, 5f));
+			}
 			Assert.NotNull(GameObject.Find("RogueUI/Camera/HUD/BuildButton"));
 		}
 		finally
