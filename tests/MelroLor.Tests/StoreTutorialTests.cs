@@ -118,11 +118,7 @@ public class StoreTutorialTests
 		try
 		{
 			server.Account.IsNew = true;
-			TutorialController.Init();
-			TutorialController tutorial = TutorialController.Instance;
-			// what its OnLevelWasLoaded finds
-			tutorial.UIManager = UIStackManager.Instance;
-			tutorial.SceneTouchController = UnityEngine.Object.FindObjectOfType<PPTouchController>();
+			TutorialController tutorial = Tutorial();
 			tutorial.CurrentTutorial = tutorial.gameObject.AddComponent<EconomyTutorial>();
 			Dismiss();
 			Dismiss();
@@ -153,11 +149,47 @@ public class StoreTutorialTests
 		}
 	}
 
+	// The raid tutorial (after the defence one): its message's button takes the hero to a raid, where the matching
+	// popup's attack button is highlighted and a click on it goes on to the auto-attack message and the raid.
+	[Fact]
+	public void RaidTutorialHighlightsTheAttackButtonAndGoesOnAtItsClick()
+	{
+		GameServer server = Farm(false);
+		try
+		{
+			TutorialController tutorial = Tutorial();
+			tutorial.CurrentTutorial = tutorial.gameObject.AddComponent<RaidTutorial>();
+			Assert.True(HostTests.Until(() =>
+			{
+				HostTests.Click("RogueUI/Camera/TutorialMessagePopup(Clone)/ActionButton");
+				return RaidClient.Instance != null;
+			}, 10f));
+			Advance("RaidUI/Camera/MatchingPopup(Clone)/AttackButton");
+			Dismiss("RaidUI/Camera/TutorialMessagePopup(Clone)");
+			Assert.True(HostTests.Until(() => RaidManager.Instance.RaidTimerIsOn, 10f));
+		}
+		finally
+		{
+			Engine.Reset();
+			server.Stop();
+		}
+	}
+
+	// The tutorial's controller as TutorialController.Init leaves it, with what its OnLevelWasLoaded finds.
+	static TutorialController Tutorial()
+	{
+		TutorialController.Init();
+		TutorialController tutorial = TutorialController.Instance;
+		tutorial.UIManager = UIStackManager.Instance;
+		tutorial.SceneTouchController = UnityEngine.Object.FindObjectOfType<PPTouchController>();
+		return tutorial;
+	}
+
 	// The message on top goes away at a tap (once its block time is over).
-	static void Dismiss()
+	static void Dismiss(string path = "RogueUI/Camera/TutorialMessagePopup(Clone)")
 	{
 		GameObject popup = null;
-		Assert.True(HostTests.Until(() => (popup = GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)")) != null, 10f));
+		Assert.True(HostTests.Until(() => (popup = GameObject.Find(path)) != null, 10f));
 		Assert.True(HostTests.Until(() =>
 		{
 			if (popup != null)
@@ -166,11 +198,13 @@ public class StoreTutorialTests
 		}, 10f));
 	}
 
-	// The control a step highlights, clicked once the highlighter is on it.
+	// The control a step highlights (under the farm's UI camera unless the path is a whole one), clicked once the
+	// highlighter is on it.
 	static void Advance(string step)
 	{
 		GameObject control = null;
-		Assert.True(HostTests.Until(() => (control = GameObject.Find("RogueUI/Camera/" + step)) != null
+		string path = step.StartsWith("RaidUI/") ? step : "RogueUI/Camera/" + step;
+		Assert.True(HostTests.Until(() => (control = GameObject.Find(path)) != null
 			&& Array.Exists(UnityEngine.Object.FindObjectsOfType<TutorialUIHighlighter>(), h => h.ClickableControl == control), 10f), step);
 		Engine.Step();
 		UICamera.Click(control);
