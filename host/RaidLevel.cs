@@ -34,7 +34,6 @@ public static partial class Levels
 		fx.AddComponent<FXEnvironment>();
 		Make.Wake(fx);
 
-		Lone<BoxCollider>("InputBlockerCollider");
 		Make.Wake(Make.Root("VFXLayer"));
 
 		RaidUI();
@@ -57,6 +56,7 @@ public static partial class Levels
 		lens.AddComponent<CameraShaker>().powerStrikeCurve = Make.Linear();
 		RaidCamera raidCamera = rig.AddComponent<RaidCamera>();
 		raidCamera.SensitivityOfZoom = Make.Linear();
+		raidCamera.CinematicPrefab = Resources.Load<GameObject>("Prefabs/Raid/Cinematic");
 		raidCamera.BottomLeftRestriction = Restriction("BottomLeft", raidCamera, -200f, -200f);
 		raidCamera.TopRightRestriction = Restriction("TopRight", raidCamera, 200f, 200f);
 		Make.Wake(rig);
@@ -79,7 +79,7 @@ public static partial class Levels
 
 		GameObject top = Make.Child(hud, "TopAnchor");
 		Make.Set(ui, "progressLabel", Make.Label(top, "ProgressLabel", ""));
-		Make.Label(top, "TimerLabel", "").gameObject.AddComponent<TimerLabelController>();
+		Make.Label(Make.Child(top, "TimeGroup"), "TimerLabel", "").gameObject.AddComponent<TimerLabelController>();
 		UISprite[] stars = new UISprite[3];
 		UISprite[] activeStars = new UISprite[3];
 		for (int i = 0; i < 3; i++)

@@ -13,7 +13,7 @@ public static class RaidPrefabs
 {
 	public const string FootPrint = "Prefabs/Raid/FootPrint";
 	public const string MatchingPopup = "Prefabs/UI/Raid/MatchingPopup";
-	public const string SkillsHUD = "Prefabs/UI/Raid/SkillsHUD";
+	public const string SkillsHUD = "Prefabs/UI/Raid/SkillsManager";
 	public const string GameResultPopup = "Prefabs/UI/Raid/GameResultPopup";
 	public const string LevelEnd = "Prefabs/UI/Raid/LevelEnd";
 	public const string FadeInFadeOut = "Prefabs/UI/Raid/FadeInFadeOut";
@@ -214,6 +214,7 @@ public static class RaidPrefabs
 			button.SkillSpriteUnpressed = Make.Child(go, "SkillSpriteUnpressed").AddComponent<UISprite>();
 			button.SkillSpritePressed = Make.Child(go, "SkillSpritePressed").AddComponent<UISprite>();
 			button.ChargesAmountLabel = Make.Label(go, "ChargesAmountLabel", "");
+			Make.Child(go, TutorialUIHighlighter.ARROW_SNAP_POINT);
 		}).GetComponent<SkillButton>();
 
 		// the opponent's dungeon before the attack: its name, monsters, loot, the potions taken along, the preview's
@@ -227,14 +228,14 @@ public static class RaidPrefabs
 			Make.Child(scroll, "MonstersGrid").AddComponent<UIGrid>();
 			Make.Button(Make.Child(go, "ResourceBars"), "AddResourceButton", null);
 			Levels.RaidProgress(Make.Child(go, "RaidProgress"));
-			GameObject timer = Make.Label(go, "TimerLabel", "").gameObject;
+			GameObject timer = Make.Label(Make.Child(go, "RaidTimer"), "RaidTimerLabel", "").gameObject;
 			timer.AddComponent<TimerLabelController>();
 			GameObject skills = Make.Child(go, "SkillsGrid");
 			skills.AddComponent<UIGrid>();
 			GameObject blanks = Make.Child(go, "SkillsBlankGroup");
 			blanks.SetActive(false);
 			Make.Button(go, "FindNextButton", EAction.FindNextEnemy);
-			Make.Button(go, "AttackButton", EAction.CommitAttack);
+			Make.Child(Make.Button(go, "AttackButton", EAction.CommitAttack), TutorialUIHighlighter.ARROW_SNAP_POINT);
 			Make.Button(go, "ExitButton", EAction.ExitRaid);
 			MatchingPopupController controller = go.AddComponent<MatchingPopupController>();
 			controller.ItemPrefab = item;
@@ -244,11 +245,11 @@ public static class RaidPrefabs
 			Make.Set(controller, "RaidTimer", timer);
 		});
 
-		// the potions the hero took along, one button each
+		// the potions the hero took along, one button each ("SkillsManager(Clone)/Background/SkillsManagerGrid", the tutorials)
 		Make.Prefab(SkillsHUD, go =>
 		{
 			Window(go);
-			GameObject grid = Make.Child(go, "SkillsGrid");
+			GameObject grid = Make.Path(go, "Background/SkillsManagerGrid");
 			grid.AddComponent<UIGrid>();
 			GameObject blanks = Make.Child(grid, "Blanks");
 			SkillManagerComponent skills = grid.AddComponent<SkillManagerComponent>();

@@ -61,7 +61,7 @@ public class FarmWindowsTests : IDisposable
 	public void HeroWindowShowsLevelStatsAndItems()
 	{
 		Farm();
-		Click(UI + "HUD/CharButtonGroup/CharacterButton");
+		Click("CharacterButton");
 
 		Assert.True(Scene.StepUntil(() => Text(Stats + "StatsGroup/CharacterInfo/LevelLabel") == "Level 2"));
 		Assert.Equal("18", Text(Stats + "StatsGroup/CharacterInfo/Attack/Value"));
@@ -79,7 +79,7 @@ public class FarmWindowsTests : IDisposable
 	{
 		UserContext context = Farm();
 		UserContext account = server.Account.Context;
-		Click(UI + "HUD/CharButtonGroup/CharacterButton");
+		Click("CharacterButton");
 		Click(Stats + "EquippedSlotsGroup/Helm");
 		Click(Stats + "EquippedSlotsGroup/Helm");
 		Assert.Equal("Free some inventory space first.", Text(UI + "TutorialMessagePopup(Clone)/CharacterSpriteContainer/MessageSprite/MessageLabel"));
@@ -121,7 +121,7 @@ public class FarmWindowsTests : IDisposable
 		PlayerCharacterState hero = server.Account.Context.PlayerCharacter;
 		EResourceType cost = hero.ObjectInfo.UpgradeResource;
 		int paid = context.Resources[cost].CurValue;
-		Click(UI + "HUD/CharButtonGroup/CharacterButton");
+		Click("CharacterButton");
 		Click(Stats + "StatsGroup/CharacterInfo/LevelUpButton");
 		Click(UI + "UpgradeCharacterPopup(Clone)/UpgradePopupTemplateSpawner/ObjectPopupTemplate/UpgradeButton");
 		Assert.True(Scene.StepUntil(() => hero.IsUpgrading()));
