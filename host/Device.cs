@@ -42,6 +42,9 @@ public class Device
 				case "drag":
 					Drag(Point(words, 1), Point(words, 3), 10);
 					break;
+				case "pinch":
+					Pinch(Point(words, 1), Point(words, 3), Point(words, 5), Point(words, 7), 10);
+					break;
 				case "click":
 					Click(line.Trim().Substring(5).Trim());
 					break;
@@ -55,7 +58,7 @@ public class Device
 					Quit = true;
 					break;
 				default:
-					Console.WriteLine("unknown command (tap X Y, drag X1 Y1 X2 Y2, click NAME, wait SECONDS, dump, quit)");
+					Console.WriteLine("unknown command (tap X Y, drag X1 Y1 X2 Y2, pinch X1 Y1 X2 Y2 X3 Y3 X4 Y4, click NAME, wait SECONDS, dump, quit)");
 					break;
 			}
 		}
@@ -83,19 +86,40 @@ public class Device
 		frames.Enqueue(() => { });
 	}
 
-	static void Touch(Vector2 at, TouchPhase phase)
+	// Two fingers (0 and 1) moving together from from0 and from1 to to0 and to1 over the given frames.
+	void Pinch(Vector2 from0, Vector2 from1, Vector2 to0, Vector2 to1, int steps)
+	{
+		frames.Enqueue(() => { Touch(from0, TouchPhase.Began); Touch(from1, TouchPhase.Began, 1); });
+		for (int i = 1; i <= steps; i++)
+		{
+			float t = (float)i / steps;
+			Vector2 at0 = from0 + (to0 - from0) * t;
+			Vector2 at1 = from1 + (to1 - from1) * t;
+			frames.Enqueue(() => { Touch(at0, TouchPhase.Moved); Touch(at1, TouchPhase.Moved, 1); });
+		}
+		frames.Enqueue(() => { Touch(to0, TouchPhase.Ended); Touch(to1, TouchPhase.Ended, 1); });
+		frames.Enqueue(() => { });
+	}
+
+	static void Touch(Vector2 at, TouchPhase phase, int finger = 0)
 	{
 		Touch touch = new Touch();
-		touch.fingerId = 0;
+		touch.fingerId = finger;
 		touch.position = at;
 		touch.phase = phase;
 		touch.deltaTime = Engine.FrameTime;
 		Input.AddTouch(touch);
 	}
 
-	// An NGUI click on the active object whose hierarchy path is NAME or ends with "/NAME".
+	// An NGUI click on the active object whose hierarchy path is NAME or ends with "/NAME" (NAME#N: the Nth of those).
 	static void Click(string name)
 	{
+		int nth = 1;
+		int hash = name.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
+			name = name.Substring(0, hash);
+		else
+			nth = 1;
 		List<GameObject> found = new List<GameObject>();
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 		{
@@ -110,11 +134,15 @@ public class Device
 		}
 		if (found.Count > 1)
 		{
-			foreach (GameObject go in found)
-				Console.WriteLine("  candidate: " + PathOf(go.transform));
-			Console.WriteLine("clicking the first");
+			for (int i = 0; i < found.Count; i++)
+			{
+				OffsetScaler over = found[i].GetComponent<OffsetScaler>();
+				Console.WriteLine("  candidate #" + (i + 1) + ": " + PathOf(found[i].transform)
+					+ (over != null && over.ObjectToFollow != null ? " over " + PathOf(over.ObjectToFollow.transform) : ""));
+			}
+			Console.WriteLine("clicking #" + nth);
 		}
-		UICamera.Click(found[0]);
+		UICamera.Click(found[Math.Min(nth, found.Count) - 1]);
 	}
 
 	static string PathOf(Transform t)
@@ -161,7 +189,9 @@ public class Device
 			ObjectBacklightRoomController frame = o.BacklightroomController;
 			if (frame != null && frame.redFrame != null && frame.redFrame.activeSelf)
 				s.Append(" red-frame");
-			if (camera != null)
+			if (o.Model != null && !o.Model.activeInHierarchy)
+				s.Append(" hidden");
+			else if (camera != null)
 			{
 				Vector3 v = camera.WorldToViewportPoint(o.transform.position);
 				if (v.z > 0f)

@@ -44,6 +44,13 @@ public static class Prefabs
 		});
 		Make.Prefab("Prefabs/Raid/AggroMarker", go => go.AddComponent<AggroMarkerController>());
 		Make.Prefab("Prefabs/Farm/FX/BoostFX", go => go.AddComponent<BoostFXController>());
+		// a shredded monster's FX: its particles, shown when it plays
+		Make.Prefab("Prefabs/Farm/FX/SummonFX/DisposeFX", go =>
+		{
+			GameObject particles = Make.Child(go, "ShredPS");
+			particles.SetActive(false);
+			Make.Set(go.AddComponent<ShredFXController>(), "shredPS", particles.AddComponent<ParticleSystem>());
+		});
 
 		foreach (EDungeonObjectType type in Enum.GetValues(typeof(EDungeonObjectType)))
 		{
@@ -140,6 +147,8 @@ public static class Prefabs
 		float height = script == typeof(FarmMonsterObject) ? 4f : 0.5f;
 		box.size = new Vector3(width, height, depth);
 		box.center = new Vector3(0f, height / 2f, 0f);
+		if (script == typeof(FarmMonsterObject))
+			Make.Child(go, "shadow");
 		Make.Child(go, "Backlight").AddComponent<ObjectBacklightController>();
 		GameObject frame = Make.Child(go, "BacklightRoom");
 		GameObject redFrame = Make.Child(frame, "RedFrame");

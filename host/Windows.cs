@@ -84,7 +84,23 @@ public static class Windows
 			go.AddComponent<OffsetScaler>();
 			CollectResourceEffects effects = Make.Child(go, "Effects").AddComponent<CollectResourceEffects>();
 			effects.amountLabel = Make.Label(effects.gameObject, "AmountLabel", "");
-			effects.goldPrefab = Make.Prefab("Prefabs/UI/ResourceIcon", icon => icon.AddComponent<UISprite>());
+			// the amount fades in (show group 1) and out (hide group 2) with the overlay, over the burst of particles
+			Fade(effects.amountLabel.gameObject, 1);
+			Fade(effects.amountLabel.gameObject, 2);
+			effects.labelAnimation = effects.amountLabel.gameObject.AddComponent<AnimatedOverlay>();
+			effects.collectPS = Make.Child(effects.gameObject, "CollectPS").AddComponent<ParticleSystem>();
+			// an icon jumping from the room: its sprite, moved by the flight tween along the curves
+			effects.goldPrefab = Make.Prefab("Prefabs/UI/ResourceIcon", icon =>
+			{
+				CollectResourceEffectsIcon flight = icon.AddComponent<CollectResourceEffectsIcon>();
+				flight.movingGO = Make.Child(icon, "Icon").AddComponent<UISprite>().transform;
+				flight.tFlight = icon.AddComponent<TweenFloatProperty>();
+				flight.tFlight.enabled = false;
+				flight.jumpDuration = 1f;
+				flight.yOfT = Make.Linear();
+				flight.xOfT = Make.Linear();
+				flight.aOfT = Make.Linear();
+			});
 			effects.essencePrefab = effects.goldPrefab;
 		});
 	}
@@ -101,6 +117,13 @@ public static class Windows
 		TweenHeight tween = Make.Child(parent, name).AddComponent<TweenHeight>();
 		tween.enabled = false;
 		return tween;
+	}
+
+	static void Fade(GameObject go, int group)
+	{
+		TweenColor tween = go.AddComponent<TweenColor>();
+		tween.tweenGroup = group;
+		tween.enabled = false;
 	}
 
 	static void Bar(GameObject go, ATProgressBar bar)

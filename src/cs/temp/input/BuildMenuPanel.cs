@@ -230,7 +230,7 @@ public class BuildMenuPanel : MonoBehaviour
                     bool state = 0 == i;
                     if (panel.progressBar.gameObject.activeSelf != state)
                         panel.progressBar.gameObject.SetActive(state);
-                    panel.UpdateSkillObject((ESkillType)(byte)entry.type, entry.amount);
+                    panel.UpdateSkillObject((ESkillType)(byte)entry.type, entry.amount, false);
                 }
 
                 if (0 < queueItems.Count)

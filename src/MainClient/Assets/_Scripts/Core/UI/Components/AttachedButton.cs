@@ -133,7 +133,7 @@ public class AttachedButton : MonoBehaviour
         }
         else
         {
-            if (needToBeActive && (animatedOverlay.State == AnimatedOverlay.EState.Hidden || animatedOverlay.State == AnimatedOverlay.EState.HidingAnimation))
+            if (needToBeActive && (animatedOverlay.State == AnimatedOverlay.EState.Idle || animatedOverlay.State == AnimatedOverlay.EState.Hidden || animatedOverlay.State == AnimatedOverlay.EState.HidingAnimation))
             {
                 if (needToBeActive != gameObject.activeSelf)
                 {
