@@ -190,7 +190,7 @@ public static partial class Levels
 		Make.Wake(root);
 	}
 
-	static void ProgressBar(GameObject go)
+	internal static void ProgressBar(GameObject go)
 	{
 		UILabel label = Make.Label(go, "Label", "");
 		UISprite fill = Make.Child(go, "Fill").AddComponent<UISprite>();

@@ -148,6 +148,11 @@ public static partial class Levels
 				s.Append(" hp " + room.HealthPoints + "/" + room.HpMax + (room.Looted ? " looted" : ""));
 			else if (state is RaidDoorState && !((RaidDoorState)state).HasSomethingToUnfold)
 				s.Append(" open");
+			// the effects shown on it (a poison marker, a building's slam)
+			if (item.Owner != null)
+				foreach (Transform fx in item.Owner.GetComponentsInChildren<Transform>())
+					if (fx.name.EndsWith("Marker(Clone)") || fx.name.EndsWith("FX(Clone)"))
+						s.Append(" " + fx.name.Substring(0, fx.name.Length - 7));
 			Camera camera = Camera.main;
 			if (camera != null && item.Owner != null)
 			{

@@ -40,6 +40,28 @@ public static class RaidPrefabs
 		Make.Prefab("Prefabs/Raid/FX/UILayerFX/FXExpMarker", go => Marker(go.AddComponent<FXExpMarker>(), "expLabel"));
 		Make.Prefab("Prefabs/Raid/FX/UILayerFX/FXDropMarker", go => Marker(go.AddComponent<FXMarker>(), null));
 		Make.Prefab("Prefabs/UI/3D/LevelUpAvailable", go => go.AddComponent<Animation>());
+		Make.Prefab("Prefabs/Raid/FX/BuildingSlamFX", go => go.AddComponent<ParticleSystem>());
+		// the bar over a room or creature (HealthBarFactory): the bar and its label, shown while it loses health, the
+		// hero's heart, the tweens that flash it
+		Make.Prefab("Prefabs/UI/HealthBar", go =>
+		{
+			go.AddComponent<OffsetScaler>();
+			GameObject root = Make.Child(go, "HealthbarRoot");
+			Levels.ProgressBar(root);
+			root.AddComponent<LabledSliderBinder>();
+			root.AddComponent<TweenAlpha>().enabled = false;
+			root.AddComponent<TweenScale>().enabled = false;
+			GameObject heart = Make.Child(root, "HeartIcon");
+			heart.SetActive(false);
+			go.AddComponent<HealthBar>().HealthbarRoot = root;
+		});
+		// the button over a room to loot (LootSprite): one icon per kind of loot, shown by its name
+		Make.Prefab("Prefabs/UI/LootButton", go =>
+		{
+			go.AddComponent<OffsetScaler>();
+			foreach (string icon in new string[] { "destroyIcon", "essenceIcon", "goldIcon" })
+				Make.Button(go, icon, null).SetActive(false);
+		});
 
 		foreach (EDungeonObjectType type in Enum.GetValues(typeof(EDungeonObjectType)))
 		{
@@ -83,6 +105,8 @@ public static class RaidPrefabs
 		box.size = new Vector3(width, 0.5f, depth);
 		box.center = new Vector3(0f, 0.25f, 0f);
 		RaidRoomComponent room = go.AddComponent<RaidRoomComponent>();
+		go.AddComponent<LootSprite>();
+		go.AddComponent<HealthBarFactory>();
 		Blood(room, typeof(RaidRoomComponent), "bloodPool");
 		Make.Set(room, "model", Make.Child(go, "Model"));
 		Make.Set(room, "modelHeight", 1f);
@@ -125,6 +149,7 @@ public static class RaidPrefabs
 		body.height = 2f;
 		body.center = new Vector3(0f, 1f, 0f);
 		Make.Child(go, "Shadow").AddComponent<Projector>();
+		go.AddComponent<HealthBarFactory>();
 	}
 
 	// A creature's FX controller: the points it spawns blood, markers and numbers at, its blood pools, and a part per

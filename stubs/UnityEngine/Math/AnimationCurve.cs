@@ -1,11 +1,15 @@
 // Stand-in for UnityEngine.AnimationCurve: keys sorted by time, cubic Hermite between them, clamped outside.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	// Serializable as Unity's: a copy of an object (Instantiate) holds a copy of its curves.
+	[Serializable]
 	public class AnimationCurve
 	{
-		private readonly List<Keyframe> m_Keys = new List<Keyframe>();
+		[SerializeField]
+		private List<Keyframe> m_Keys = new List<Keyframe>();
 
 		public AnimationCurve(params Keyframe[] keys)
 		{
