@@ -50,7 +50,8 @@ public class HostTests
 	// by its raid button) to a raid on the opponent the server stand-in finds (its first bot dungeon: the entrance, a
 	// paper storage with the bot's 100 gold, a guard room), in the same process: attack from the matching popup, the hero
 	// walks by the entrance's door (the corridor unfolds) and to the storage's door (the storage unfolds) as taps would
-	// send him, destroys the storage, which the server's run of the raid on his inputs sees too, surrenders, and returns
+	// send him (its loot button shows), destroys the storage (its health bar shows), which the server's run of the raid
+	// on his inputs sees too, surrenders, and returns
 	// from the level end to the farm, whose resources hold the loot.
 	[Fact]
 	public void RaidFromTheFarmBringsTheLootOfADestroyedStorageBack()
@@ -89,8 +90,10 @@ public class HostTests
 			Assert.True(Until(() => storageDoor.RaidCorridorState.UnfoldingState == EUnfoldingState.Unfolded, 10f));
 			hero.HeadFor(storageDoor);
 			Assert.True(Until(() => storage.UnfoldingState == EUnfoldingState.Unfolded, 10f));
+			Assert.True(Until(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UIButton>(), button => button.name == "goldIcon"), 1f));
 			hero.HeadFor(storage);
 			Assert.True(Until(() => storage.IsDead && RaidClient.Instance.LatestStars == 1, 20f));
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<HealthBar>(), bar => bar.Creature == storage && bar.HealthbarRoot.activeSelf);
 
 			Assert.True(Click("RaidUI/Camera/HUD/BottomAnchor/SurrenderButton"));
 			Assert.True(Until(() => Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"), 10f));
