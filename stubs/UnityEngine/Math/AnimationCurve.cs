@@ -1,9 +1,11 @@
 // Stand-in for UnityEngine.AnimationCurve: keys sorted by time, cubic Hermite between them, clamped outside.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	[System.Serializable]
+	// Serializable as Unity's: a copy of an object (Instantiate) holds a copy of its curves.
+	[Serializable]
 	public class AnimationCurve
 	{
 		[SerializeField]
