@@ -70,6 +70,8 @@ public class HostTests
 			// what the farm has once the search for an opponent is paid
 			int paper = FarmClient.Instance.Context.Resources[EResourceType.Paper].CurValue - FarmClient.Instance.Context.GetFindNextCost();
 
+			// a fresh start: no reminder of an earlier test still counts as shown (the game keeps that in a static)
+			typeof(Reminders).GetField("popupIsShown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 			Assert.True(Until(() => Click("RogueUI/Camera/HUD/PlayButton") && GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null, 5f));
 			Assert.True(Until(() => !Click("RogueUI/Camera/TutorialMessagePopup(Clone)"), 5f));
 			Assert.True(Click("RogueUI/Camera/HUD/PlayButton") && Click("RogueUI/Camera/BrewMorePotionsPopup(Clone)/RaidButton"));
