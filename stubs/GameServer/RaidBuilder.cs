@@ -163,7 +163,8 @@ namespace MelroLor.Server
 			return total;
 		}
 
-		// How far the raid got: the share of the rooms (the entrance aside) destroyed, in percent.
+		// How far the raid got: the share of the rooms one can destroy (LootableInfo rooms, those with a LootableRoomShape
+		// the hero's tap can aim at) destroyed, in percent.
 		public static int Progress(RaidContext raid)
 		{
 			int rooms = 0;
@@ -171,7 +172,7 @@ namespace MelroLor.Server
 			foreach (RaidBaseState state in raid.SteeringRegistry.Values)
 			{
 				LootableObjectState room = state as LootableObjectState;
-				if (room == null || room.FarmRoom.ObjectType == EDungeonObjectType.Entrance)
+				if (room == null || !(room.FarmRoom.ObjectInfo is LootableInfo))
 					continue;
 				rooms++;
 				if (room.IsDead)

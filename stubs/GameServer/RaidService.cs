@@ -4,7 +4,7 @@
 // matching popup shows), starts the timers, and answers commit attack, find next, surrender and exit. It runs the raid
 // as the client does, with the game's own states (RaidBuilder) ticked every 30 ms on the hero's inputs the client
 // sends, and takes the loot, progress, stars and XP the raid ends with from that run; the raid ends when the client
-// surrenders or exits, or the time is up, and its gains go to the account.
+// surrenders or exits, the time is up, the hero dies or every room is destroyed, and its gains go to the account.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -296,7 +296,12 @@ namespace MelroLor.Server
 			lock (game.Sync)
 			{
 				if (session.Ticker != null && !session.Finished)
+				{
 					Simulate(session);
+					// the raid ends by itself, as for a surrender, once the hero is dead or every room is destroyed
+					if (session.Context.SteeringRegistry.MainCharacter.IsDead || session.Progress == 100)
+						Finish(session);
+				}
 			}
 		}
 

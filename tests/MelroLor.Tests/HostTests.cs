@@ -50,8 +50,9 @@ public class HostTests
 	// by its raid button) to a raid on the opponent the server stand-in finds (its first bot dungeon: the entrance, a
 	// paper storage with the bot's 100 gold, a guard room), in the same process: attack from the matching popup, the hero
 	// walks by the entrance's door (the corridor unfolds) and to the storage's door (the storage unfolds) as taps would
-	// send him, destroys the storage, which the server's run of the raid on his inputs sees too, surrenders, and returns
-	// from the level end to the farm, whose resources hold the loot.
+	// send him, destroys the storage, which the server's run of the raid on his inputs sees too: with every storage
+	// destroyed (100%, three stars) the raid ends by itself, and he returns from the level end to the farm, whose
+	// resources hold the loot.
 	[Fact]
 	public void RaidFromTheFarmBringsTheLootOfADestroyedStorageBack()
 	{
@@ -90,9 +91,8 @@ public class HostTests
 			hero.HeadFor(storageDoor);
 			Assert.True(Until(() => storage.UnfoldingState == EUnfoldingState.Unfolded, 10f));
 			hero.HeadFor(storage);
-			Assert.True(Until(() => storage.IsDead && RaidClient.Instance.LatestStars == 1, 20f));
+			Assert.True(Until(() => storage.IsDead && RaidClient.Instance.LatestStars == 3, 20f));
 
-			Assert.True(Click("RaidUI/Camera/HUD/BottomAnchor/SurrenderButton"));
 			Assert.True(Until(() => Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"), 10f));
 			Assert.True(Until(() => FarmClient.Instance != null && TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded, 10f));
 			Assert.Equal(paper + 100, FarmClient.Instance.Context.Resources[EResourceType.Paper].CurValue);

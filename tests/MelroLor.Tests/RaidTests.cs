@@ -297,6 +297,23 @@ public class RaidTests
 		Assert.True(d.Passable(d.Monsters[0].StaticObject.Position));
 	}
 
+	// The storage's door lies on the edge of the storage's inner cell, blocked while the storage is folded: the hero finds
+	// a path to it all the same, and the storage unfolds.
+	[Fact]
+	public void HeroFindsAPathToADoorOnTheEdgeOfAFoldedRoom()
+	{
+		Dungeon d = new Dungeon(EResearchType.Unknown);
+		RaidDoorState door = d.Doors.Find(x => x.RaidRoomKey == d.Storage.ObjectKey);
+		d.Doors.Find(x => x.RaidRoomKey == d.Entrance.ObjectKey && x.RaidCorridorKey == door.RaidCorridorKey).StartUnfoldProcess();
+		TimeManager.CurrentServerTime = TimeManager.CurrentUtcTime + 2100;
+		int id = 0;
+
+		Assert.False(d.Passable(door.StaticObject.Position));
+		Assert.True(d.Hero.UserMovementInput(door, ref id));
+		Assert.Equal(door.StaticObject.Position, d.Hero.ObjectSteering.SteeringBehavior.FollowPathBehavior.PathToFollow.EndOfThePath);
+		Assert.True(d.Tick(5f, () => d.Storage.UnfoldingState == EUnfoldingState.Unfolding));
+	}
+
 	[Fact]
 	public void DestroyedStorageGivesItsLootToTheRaider()
 	{

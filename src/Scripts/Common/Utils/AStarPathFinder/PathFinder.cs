@@ -3,8 +3,9 @@ using System.Collections.Generic;
 
 namespace MelriZo.Utils.AStarPathFinder
 {
-    // A* over mGrid: a cell holding 0 is blocked, any other value is passable (RaidUnfoldingState writes 1).
-    // FindPath answers the cells from start to the reached cell, both included, or null when there is no way.
+    // A* over mGrid: a cell holding 0 is blocked, any other value is passable (RaidUnfoldingState writes 1); the
+    // end cell can always be stepped on. FindPath answers the cells from start to the reached cell, both included, or
+    // null when there is no way.
     public class PathFinder
     {
         #region Fields
@@ -83,7 +84,9 @@ namespace MelriZo.Utils.AStarPathFinder
                 {
                     int x = node.X + DIRECTIONS[i, 0];
                     int y = node.Y + DIRECTIONS[i, 1];
-                    if (x < 0 || y < 0 || x >= width || y >= height || mGrid[x, y] == 0 || mClosed[x, y])
+                    // the end cell is entered even when blocked: what the path leads to may stand there (a monster on
+                    // its slot, a room's side, a door on the edge of a folded room)
+                    if (x < 0 || y < 0 || x >= width || y >= height || (mGrid[x, y] == 0 && (x != end.X || y != end.Y)) || mClosed[x, y])
                         continue;
 
                     // a diagonal step does not cut the corner of a blocked cell
