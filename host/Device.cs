@@ -93,9 +93,15 @@ public class Device
 		Input.AddTouch(touch);
 	}
 
-	// An NGUI click on the active object whose hierarchy path is NAME or ends with "/NAME".
+	// An NGUI click on the active object whose hierarchy path is NAME or ends with "/NAME" (NAME#N: the Nth of those).
 	static void Click(string name)
 	{
+		int nth = 1;
+		int hash = name.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
+			name = name.Substring(0, hash);
+		else
+			nth = 1;
 		List<GameObject> found = new List<GameObject>();
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 		{
@@ -110,11 +116,15 @@ public class Device
 		}
 		if (found.Count > 1)
 		{
-			foreach (GameObject go in found)
-				Console.WriteLine("  candidate: " + PathOf(go.transform));
-			Console.WriteLine("clicking the first");
+			for (int i = 0; i < found.Count; i++)
+			{
+				OffsetScaler over = found[i].GetComponent<OffsetScaler>();
+				Console.WriteLine("  candidate #" + (i + 1) + ": " + PathOf(found[i].transform)
+					+ (over != null && over.ObjectToFollow != null ? " over " + PathOf(over.ObjectToFollow.transform) : ""));
+			}
+			Console.WriteLine("clicking #" + nth);
 		}
-		UICamera.Click(found[0]);
+		UICamera.Click(found[Math.Min(nth, found.Count) - 1]);
 	}
 
 	static string PathOf(Transform t)

@@ -217,7 +217,7 @@ public static class RaidPrefabs
 		}).GetComponent<SkillButton>();
 
 		// the opponent's dungeon before the attack: its name, monsters, loot, the potions taken along, the preview's
-		// timer, and find next, attack and exit
+		// timer, and find next (with its cost), attack and exit
 		Make.Prefab(MatchingPopup, go =>
 		{
 			Window(go);
@@ -233,7 +233,8 @@ public static class RaidPrefabs
 			skills.AddComponent<UIGrid>();
 			GameObject blanks = Make.Child(go, "SkillsBlankGroup");
 			blanks.SetActive(false);
-			Make.Button(go, "FindNextButton", EAction.FindNextEnemy);
+			GameObject findNext = Make.Button(go, "FindNextButton", EAction.FindNextEnemy);
+			Make.Set(findNext.AddComponent<MatchmakingButton>(), "costLabel", Make.Label(findNext, "CostLabel", ""));
 			Make.Button(go, "AttackButton", EAction.CommitAttack);
 			Make.Button(go, "ExitButton", EAction.ExitRaid);
 			MatchingPopupController controller = go.AddComponent<MatchingPopupController>();
