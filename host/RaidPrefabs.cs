@@ -38,7 +38,7 @@ public static class RaidPrefabs
 		Make.Prefab(FootPrint, go => go.AddComponent<AnimatedOverlay>());
 		Make.Prefab("Prefabs/Raid/FX/UILayerFX/FXDmgMarker", go => Marker(go.AddComponent<FXDmgMarker>(), "dmgLabel"));
 		Make.Prefab("Prefabs/Raid/FX/UILayerFX/FXExpMarker", go => Marker(go.AddComponent<FXExpMarker>(), "expLabel"));
-		Make.Prefab("Prefabs/Raid/FX/UILayerFX/FXDropMarker", go => Marker(go.AddComponent<FXMarker>(), null));
+		Make.Prefab("Prefabs/Raid/FX/UILayerFX/FXDropMarker", go => Marker(go.AddComponent<FXDropMarker>(), null));
 		Make.Prefab("Prefabs/UI/3D/LevelUpAvailable", go => go.AddComponent<Animation>());
 
 		foreach (EDungeonObjectType type in Enum.GetValues(typeof(EDungeonObjectType)))

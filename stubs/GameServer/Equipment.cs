@@ -70,6 +70,14 @@ namespace MelroLor.Server
 			gold.CurValue -= cost;
 		}
 
+		// an item found (a raid's drop): into the inventory when it has room, else into the surplus
+		public static void Find(UserContext context, EquipItem item)
+		{
+			item.InventorySlot = context.Resources[EResourceType.Slots].AvailableCapacity > 0 ? EEquipSlotType.Regular : EEquipSlotType.Surplus;
+			context.PlayerCharacter.InventoryManager.AddEquipItem(item.Id, item);
+			Recount(context);
+		}
+
 		static void Recount(UserContext context)
 		{
 			InventoryManager inventory = context.PlayerCharacter.InventoryManager;

@@ -17,6 +17,8 @@ namespace MelroLor.Server
 		// how long the look at an opponent's dungeon before the attack, and the raid itself, last
 		public long PreviewMilliseconds = 30000;
 		public long RaidMilliseconds = 180000;
+		// the server's dice (a raid's drops): the program's seed argument or a test can set it
+		public Random Random = new Random();
 
 		FarmService farm;
 		RaidService raid;

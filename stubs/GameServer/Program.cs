@@ -1,6 +1,7 @@
 // Stand-in for the game server program: serves the client on 127.0.0.1 until stopped (Ctrl+C).
 //   dotnet run --project stubs/GameServer                 both ports of Resources/Configs/applicationConfigs.xml
 //   dotnet run --project stubs/GameServer -- 14000 14001  the farm port, then the raid port
+//   dotnet run --project stubs/GameServer -- 14000 14001 7  and a seed for the server's dice (a raid's drops)
 //   dotnet run --project stubs/GameServer -- 14001        one port, the farm's or the raid's as the config names it
 // Give both ports to one program: the raid listener serves the dungeon the farm listener was asked for.
 using System;
@@ -21,6 +22,8 @@ namespace MelroLor.Server
 
 			int farmPort = server.Configs.Port(ClientNetConfig.FARM_SERVER_CONFIG);
 			int raidPort = server.Configs.Port(ClientNetConfig.RAID_SERVER_CONFIG);
+			if (args.Length >= 3)
+				server.Random = new System.Random(int.Parse(args[2]));
 			if (args.Length >= 2)
 			{
 				server.Start(int.Parse(args[0]), int.Parse(args[1]));

@@ -3,8 +3,9 @@
 // their RPC-0 state once the client is ready (an opponent's once the attack is committed, after the preview the
 // matching popup shows), starts the timers, and answers commit attack, find next, surrender and exit. It runs the raid
 // as the client does, with the game's own states (RaidBuilder) ticked every 30 ms on the hero's inputs the client
-// sends, and takes the loot, progress, stars and XP the raid ends with from that run; the raid ends when the client
-// surrenders or exits, the time is up, the hero dies or every room is destroyed, and its gains go to the account.
+// sends, and takes the loot, progress, stars and XP the raid ends with from that run (a monster killed there may drop an
+// item, shown over it on the client); the raid ends when the client surrenders or exits, the time is up, the hero dies
+// or every room is destroyed, and its gains (the items found among them) go to the account.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -42,6 +43,9 @@ namespace MelroLor.Server
 		public long Ticks;
 		public readonly Dictionary<EResourceType, int> ResourcesBefore = new Dictionary<EResourceType, int>();
 		public int LootedPaper, LootedPaint, Progress;
+		// the monsters found dead so far and the items they dropped
+		public readonly HashSet<RaidMonsterState> Fallen = new HashSet<RaidMonsterState>();
+		public readonly List<EquipItem> Drops = new List<EquipItem>();
 
 		public RaidSession(Player player, RaidRequest request)
 		{
@@ -224,6 +228,8 @@ namespace MelroLor.Server
 			session.Finished = false;
 			session.Ticks = 0;
 			session.LootedPaper = session.LootedPaint = session.Progress = 0;
+			session.Fallen.Clear();
+			session.Drops.Clear();
 			foreach (EResourceType type in Enum.GetValues(typeof(EResourceType)))
 				session.ResourcesBefore[type] = session.Context.Resources[type].CurValue;
 
@@ -315,6 +321,12 @@ namespace MelroLor.Server
 				registry.MainCharacter.ProcessInputs();
 				registry.UpdateLogic();
 			}
+			for (int i = 0; i < session.Views.Count; i++)
+			{
+				RaidMonsterState monster = session.Objects[i].State as RaidMonsterState;
+				if (monster != null && monster.IsDead && session.Fallen.Add(monster))
+					Drop(session, monster, session.Views[i]);
+			}
 			global::Net net = session.Player.Net;
 			int paper = session.Gained(EResourceType.Paper);
 			int paint = session.Gained(EResourceType.Paint);
@@ -332,9 +344,41 @@ namespace MelroLor.Server
 			}
 		}
 
+		// A killed monster drops an item with its level's DropChance (monsters.xml): one of the items of its drop levels
+		// (equipment.xml Level from MinLvlDrop to MaxLvlDrop), picked by their DropWeight. The client shows the drop over
+		// the monster (its view's DropItem), the raid's end lists it.
+		void Drop(RaidSession session, RaidMonsterState monster, NetworkView view)
+		{
+			MonsterLevelInfo level = ObjectsConfig.Instance.GetObjectInfo(monster.ObjectType).GetLevelInfo(monster.ObjectLevel) as MonsterLevelInfo;
+			if (game.Random.NextDouble() >= level.DropChance)
+				return;
+			Dictionary<string, float> weights = EquipmentConfig.Instance.GetItemsWeights(level.MinLvlDrop, level.MaxLvlDrop);
+			float total = 0f;
+			foreach (float weight in weights.Values)
+				total += weight;
+			float roll = (float)game.Random.NextDouble() * total;
+			string type = null;
+			foreach (KeyValuePair<string, float> weight in weights)
+			{
+				type = weight.Key;
+				roll -= weight.Value;
+				if (roll < 0f)
+					break;
+			}
+			if (type == null)
+				return;
+			int id = 0;
+			foreach (int key in Account.Context.PlayerCharacter.InventoryManager.EquipItems.Keys)
+				id = Math.Max(id, key);
+			id += session.Drops.Count + 1;
+			session.Drops.Add(Account.NewEquipItem(id, type, EEquipSlotType.Regular, Account.DefaultSetSkill(type)));
+			view.RPC(Command.DropItem, RPCMode.Server);
+			Log(session.Player + " raid: " + monster.ObjectType + " " + monster.ObjectKey + " dropped " + type);
+		}
+
 		// Ends the server's run of the raid and reports what it came to: the time spent, the loot, the stars of the
-		// progress, the XP and the damage the hero took. What the raider gained or spent (loot, XP, potions) goes to the
-		// account, except in a test of one's own dungeon; a bot dungeon keeps its best stars, and a raid won (a star or
+		// progress, the XP, the damage the hero took and the items found. What the raider gained or spent (loot, XP,
+		// potions, items) goes to the account, except in a test of one's own dungeon; a bot dungeon keeps its best stars, and a raid won (a star or
 		// more) counts for the quests. A raid left before it started (exit from the matching popup) has nothing to report.
 		void Finish(RaidSession session)
 		{
@@ -354,6 +398,8 @@ namespace MelroLor.Server
 			{
 				foreach (EResourceType type in session.ResourcesBefore.Keys)
 					Account.Context.Resources[type].CurValue += session.Gained(type);
+				foreach (EquipItem item in session.Drops)
+					Equipment.Find(Account.Context, item);
 				if (session.Bot != null)
 					session.Bot.Info.BestStars = Math.Max(session.Bot.Info.BestStars, stars);
 				if (stars > 0)
@@ -363,7 +409,7 @@ namespace MelroLor.Server
 			Log(session.Player + " raid finished: progress " + progress + "%, " + stars + " star(s), loot " + session.Gained(EResourceType.Paper)
 				+ " paper " + session.Gained(EResourceType.Paint) + " paint, " + session.Gained(EResourceType.XP) + " XP");
 			GlobalRpcApi.SendRaidFinished(session.Player.Net, spent, session.Gained(EResourceType.Paper), session.Gained(EResourceType.Paint),
-				stars, 0, progress, session.Gained(EResourceType.XP), hero.HealthPoints - hero.HpMax, new List<EquipItem>());
+				stars, 0, progress, session.Gained(EResourceType.XP), hero.HealthPoints - hero.HpMax, session.Drops);
 		}
 
 		// Find next is for an opponent searched for; it costs what the farm's search costs.

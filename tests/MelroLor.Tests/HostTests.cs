@@ -56,25 +56,12 @@ public class HostTests
 	[Fact]
 	public void RaidFromTheFarmBringsTheLootOfADestroyedStorageBack()
 	{
-		Engine.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		GameServer server = new GameServer();
-		server.Start(0, 0);
-		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
-		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
+		GameServer server = StartServer();
 		try
 		{
-			Levels.Register();
-			Application.LoadLevel("Adventure");
-			Assert.True(Scene.StepUntil(() => TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded));
 			// what the farm has once the search for an opponent is paid
-			int paper = FarmClient.Instance.Context.Resources[EResourceType.Paper].CurValue - FarmClient.Instance.Context.GetFindNextCost();
-
-			Assert.True(Until(() => Click("RogueUI/Camera/HUD/PlayButton") && GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null, 5f));
-			Assert.True(Until(() => !Click("RogueUI/Camera/TutorialMessagePopup(Clone)"), 5f));
-			Assert.True(Click("RogueUI/Camera/HUD/PlayButton") && Click("RogueUI/Camera/BrewMorePotionsPopup(Clone)/RaidButton"));
-			Assert.True(Until(() => Click("RaidUI/Camera/MatchingPopup(Clone)/AttackButton"), 10f));
-			Assert.True(Until(() => RaidManager.Instance.RaidTimerIsOn, 10f));
+			int paper = server.Account.Context.Resources[EResourceType.Paper].CurValue - server.Account.Context.GetFindNextCost();
+			AttackFromTheFarm();
 			SteeringRegistry raid = RaidClient.Instance.Context.SteeringRegistry;
 			RaidCharacterComponent hero = (RaidCharacterComponent)raid.MainCharacter.RaidComponent;
 			LootableObjectState storage = null;
@@ -103,6 +90,82 @@ public class HostTests
 			Engine.Reset();
 			server.Stop();
 		}
+	}
+
+	// A monster the hero kills may drop an item (here the server's dice always roll a drop, and the first item of the
+	// spider's drop level, equipment.xml's PeasantHelm2): a spider put in the opponent's entrance, where the hero comes
+	// in, fights him and dies; the drop shows over it (FXDropMarker), the level end after the surrender lists it, and
+	// back on the farm the hero has it, in the surplus since his inventory is full, as the account keeps it.
+	[Fact]
+	public void KilledMonsterDropsAnItemTheAccountKeeps()
+	{
+		GameServer server = StartServer();
+		try
+		{
+			server.Random = new Dice();
+			UserContext cave = server.Account.Bots[0].Context;
+			DungeonObjectState spider = Account.NewState(EDungeonObjectType.Spider, 99, cave);
+			spider.MoveToPoint(-1, -13);
+			Account.Place(spider);
+			AttackFromTheFarm();
+			RaidCreatureState monster = null;
+			foreach (RaidBaseState state in RaidClient.Instance.Context.SteeringRegistry.Values)
+				if (state is RaidMonsterState && ((RaidMonsterState)state).UnfoldingState == EUnfoldingState.Unfolded)
+					monster = (RaidCreatureState)state;
+
+			Assert.True(Until(() => monster.IsDead && UnityEngine.Object.FindObjectOfType<FXDropMarker>() != null, 20f));
+			Assert.True(Click("RaidUI/Camera/HUD/BottomAnchor/SurrenderButton"));
+			Assert.True(Until(() => GameObject.Find("RaidUI/Camera/LevelEnd(Clone)/ReturnButton") != null, 10f));
+			Assert.Equal("Peasant Helm", GameObject.Find("RaidUI/Camera/LevelEnd(Clone)/ItemsLabel").GetComponent<UILabel>().text);
+			Assert.True(Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"));
+			Assert.True(Until(() => FarmClient.Instance != null && TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded, 10f));
+			EquipItem found = FarmClient.Instance.Context.PlayerCharacter.InventoryManager.EquipItems[4];
+			Assert.Equal("PeasantHelm2", found.Type);
+			Assert.Equal(EEquipSlotType.Surplus, found.InventorySlot);
+			Assert.Equal(EEquipSlotType.Surplus, server.Account.Context.PlayerCharacter.InventoryManager.EquipItems[4].InventorySlot);
+		}
+		finally
+		{
+			Engine.Reset();
+			server.Stop();
+		}
+	}
+
+	class Dice : System.Random
+	{
+		protected override double Sample()
+		{
+			return 0.0;
+		}
+	}
+
+	// The server stand-in in process, on ports of its own that the client's config then names, and a fresh data folder.
+	static GameServer StartServer()
+	{
+		Engine.Reset();
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		GameServer server = new GameServer();
+		server.Start(0, 0);
+		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
+		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
+		return server;
+	}
+
+	// The farm loaded, then Play on a fresh start (the potions reminder put away by a tap, then the low-potions popup
+	// answered by its raid button), and the attack from the matching popup on the opponent found, until the raid runs.
+	// Reminders keeps in a static that a reminder is up: after an earlier test left one up, Play shows no reminder.
+	static void AttackFromTheFarm()
+	{
+		Levels.Register();
+		Application.LoadLevel("Adventure");
+		Assert.True(Scene.StepUntil(() => TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded));
+		Assert.True(Until(() => Click("RogueUI/Camera/HUD/PlayButton") && (GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null
+			|| GameObject.Find("RogueUI/Camera/BrewMorePotionsPopup(Clone)") != null), 5f));
+		if (Click("RogueUI/Camera/TutorialMessagePopup(Clone)"))
+			Assert.True(Until(() => GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") == null, 5f) && Click("RogueUI/Camera/HUD/PlayButton"));
+		Assert.True(Click("RogueUI/Camera/BrewMorePotionsPopup(Clone)/RaidButton"));
+		Assert.True(Until(() => Click("RaidUI/Camera/MatchingPopup(Clone)/AttackButton"), 10f));
+		Assert.True(Until(() => RaidManager.Instance.RaidTimerIsOn, 10f));
 	}
 
 	// Frames stepped in real time (the raid's logic ticks on the clock) until the condition holds or the time is up.
