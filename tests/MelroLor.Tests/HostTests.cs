@@ -152,7 +152,8 @@ public class HostTests
 	}
 
 	// The farm loaded, then Play on a fresh start (the potions reminder put away by a tap, then the low-potions popup
-	// answered by its raid button), and the attack from the matching popup on the opponent found, until the raid runs.
+	// answered by its raid button), and the attack from the matching popup on the opponent found (its find-next button
+	// showing what the next search costs), until the raid runs.
 	// Reminders keeps in a static that a reminder is up: after an earlier test left one up, Play shows no reminder.
 	static void AttackFromTheFarm()
 	{
@@ -161,10 +162,12 @@ public class HostTests
 		Assert.True(Scene.StepUntil(() => TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded));
 		Assert.True(Until(() => Click("RogueUI/Camera/HUD/PlayButton") && (GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null
 			|| GameObject.Find("RogueUI/Camera/BrewMorePotionsPopup(Clone)") != null), 5f));
-		if (Click("RogueUI/Camera/TutorialMessagePopup(Clone)"))
-			Assert.True(Until(() => GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") == null, 5f) && Click("RogueUI/Camera/HUD/PlayButton"));
+		if (GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null)
+			Assert.True(Until(() => !Click("RogueUI/Camera/TutorialMessagePopup(Clone)"), 5f) && Click("RogueUI/Camera/HUD/PlayButton"));
 		Assert.True(Click("RogueUI/Camera/BrewMorePotionsPopup(Clone)/RaidButton"));
-		Assert.True(Until(() => Click("RaidUI/Camera/MatchingPopup(Clone)/AttackButton"), 10f));
+		Assert.True(Until(() => GameObject.Find("RaidUI/Camera/MatchingPopup(Clone)/FindNextButton/CostLabel") != null
+			&& GameObject.Find("RaidUI/Camera/MatchingPopup(Clone)/FindNextButton/CostLabel").GetComponent<UILabel>().text == "(gold_icon) 15", 10f));
+		Assert.True(Click("RaidUI/Camera/MatchingPopup(Clone)/AttackButton"));
 		Assert.True(Until(() => RaidManager.Instance.RaidTimerIsOn, 10f));
 	}
 
