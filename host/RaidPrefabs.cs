@@ -38,7 +38,7 @@ public static class RaidPrefabs
 		Make.Prefab(FootPrint, go => go.AddComponent<AnimatedOverlay>());
 		Make.Prefab("Prefabs/Raid/FX/UILayerFX/FXDmgMarker", go => Marker(go.AddComponent<FXDmgMarker>(), "dmgLabel"));
 		Make.Prefab("Prefabs/Raid/FX/UILayerFX/FXExpMarker", go => Marker(go.AddComponent<FXExpMarker>(), "expLabel"));
-		Make.Prefab("Prefabs/Raid/FX/UILayerFX/FXDropMarker", go => Marker(go.AddComponent<FXMarker>(), null));
+		Make.Prefab("Prefabs/Raid/FX/UILayerFX/FXDropMarker", go => Marker(go.AddComponent<FXDropMarker>(), null));
 		Make.Prefab("Prefabs/UI/3D/LevelUpAvailable", go => go.AddComponent<Animation>());
 		Make.Prefab("Prefabs/Raid/FX/BuildingSlamFX", go => go.AddComponent<ParticleSystem>());
 		// the bar over a room or creature (HealthBarFactory): the bar and its label, shown while it loses health, the
@@ -243,7 +243,7 @@ public static class RaidPrefabs
 		}).GetComponent<SkillButton>();
 
 		// the opponent's dungeon before the attack: its name, monsters, loot, the potions taken along, the preview's
-		// timer, and find next, attack and exit
+		// timer, and find next (with its cost), attack and exit
 		Make.Prefab(MatchingPopup, go =>
 		{
 			Window(go);
@@ -259,7 +259,8 @@ public static class RaidPrefabs
 			skills.AddComponent<UIGrid>();
 			GameObject blanks = Make.Child(go, "SkillsBlankGroup");
 			blanks.SetActive(false);
-			Make.Button(go, "FindNextButton", EAction.FindNextEnemy);
+			GameObject findNext = Make.Button(go, "FindNextButton", EAction.FindNextEnemy);
+			Make.Set(findNext.AddComponent<MatchmakingButton>(), "costLabel", Make.Label(findNext, "CostLabel", ""));
 			Make.Child(Make.Button(go, "AttackButton", EAction.CommitAttack), TutorialUIHighlighter.ARROW_SNAP_POINT);
 			Make.Button(go, "ExitButton", EAction.ExitRaid);
 			MatchingPopupController controller = go.AddComponent<MatchingPopupController>();

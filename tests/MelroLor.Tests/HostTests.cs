@@ -51,32 +51,18 @@ public class HostTests
 	// paper storage with the bot's 100 gold, a guard room), in the same process: attack from the matching popup, the hero
 	// walks by the entrance's door (the corridor unfolds) and to the storage's door (the storage unfolds) as taps would
 	// send him (its loot button shows), destroys the storage (its health bar shows), which the server's run of the raid
-	// on his inputs sees too, surrenders, and returns
-	// from the level end to the farm, whose resources hold the loot.
+	// on his inputs sees too: with every storage
+	// destroyed (100%, three stars) the raid ends by itself, and he returns from the level end to the farm, whose
+	// resources hold the loot.
 	[Fact]
 	public void RaidFromTheFarmBringsTheLootOfADestroyedStorageBack()
 	{
-		Engine.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		GameServer server = new GameServer();
-		server.Start(0, 0);
-		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
-		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
+		GameServer server = StartServer();
 		try
 		{
-			Levels.Register();
-			Application.LoadLevel("Adventure");
-			Assert.True(Scene.StepUntil(() => TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded));
 			// what the farm has once the search for an opponent is paid
-			int paper = FarmClient.Instance.Context.Resources[EResourceType.Paper].CurValue - FarmClient.Instance.Context.GetFindNextCost();
-
-			// a fresh start: no reminder of an earlier test still counts as shown (the game keeps that in a static)
-			typeof(Reminders).GetField("popupIsShown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-			Assert.True(Until(() => Click("RogueUI/Camera/HUD/PlayButton") && GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null, 5f));
-			Assert.True(Until(() => !Click("RogueUI/Camera/TutorialMessagePopup(Clone)"), 5f));
-			Assert.True(Click("RogueUI/Camera/HUD/PlayButton") && Click("RogueUI/Camera/BrewMorePotionsPopup(Clone)/RaidButton"));
-			Assert.True(Until(() => Click("RaidUI/Camera/MatchingPopup(Clone)/AttackButton"), 10f));
-			Assert.True(Until(() => RaidManager.Instance.RaidTimerIsOn, 10f));
+			int paper = server.Account.Context.Resources[EResourceType.Paper].CurValue - server.Account.Context.GetFindNextCost();
+			AttackFromTheFarm();
 			SteeringRegistry raid = RaidClient.Instance.Context.SteeringRegistry;
 			RaidCharacterComponent hero = (RaidCharacterComponent)raid.MainCharacter.RaidComponent;
 			LootableObjectState storage = null;
@@ -94,10 +80,9 @@ public class HostTests
 			Assert.True(Until(() => storage.UnfoldingState == EUnfoldingState.Unfolded, 10f));
 			Assert.True(Until(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UIButton>(), button => button.name == "goldIcon"), 1f));
 			hero.HeadFor(storage);
-			Assert.True(Until(() => storage.IsDead && RaidClient.Instance.LatestStars == 1, 20f));
+			Assert.True(Until(() => storage.IsDead && RaidClient.Instance.LatestStars == 3, 20f));
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType<HealthBar>(), bar => bar.Creature == storage && bar.HealthbarRoot.activeSelf);
 
-			Assert.True(Click("RaidUI/Camera/HUD/BottomAnchor/SurrenderButton"));
 			Assert.True(Until(() => Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"), 10f));
 			Assert.True(Until(() => FarmClient.Instance != null && TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded, 10f));
 			Assert.Equal(paper + 100, FarmClient.Instance.Context.Resources[EResourceType.Paper].CurValue);
@@ -108,6 +93,85 @@ public class HostTests
 			Engine.Reset();
 			server.Stop();
 		}
+	}
+
+	// A monster the hero kills may drop an item (here the server's dice always roll a drop, and the first item of the
+	// spider's drop level, equipment.xml's PeasantHelm2): a spider put in the opponent's entrance, where the hero comes
+	// in, fights him and dies; the drop shows over it (FXDropMarker), the level end after the surrender lists it, and
+	// back on the farm the hero has it, in the surplus since his inventory is full, as the account keeps it.
+	[Fact]
+	public void KilledMonsterDropsAnItemTheAccountKeeps()
+	{
+		GameServer server = StartServer();
+		try
+		{
+			server.Random = new Dice();
+			UserContext cave = server.Account.Bots[0].Context;
+			DungeonObjectState spider = Account.NewState(EDungeonObjectType.Spider, 99, cave);
+			spider.MoveToPoint(-1, -13);
+			Account.Place(spider);
+			AttackFromTheFarm();
+			RaidCreatureState monster = null;
+			foreach (RaidBaseState state in RaidClient.Instance.Context.SteeringRegistry.Values)
+				if (state is RaidMonsterState && ((RaidMonsterState)state).UnfoldingState == EUnfoldingState.Unfolded)
+					monster = (RaidCreatureState)state;
+
+			Assert.True(Until(() => monster.IsDead && UnityEngine.Object.FindObjectOfType<FXDropMarker>() != null, 20f));
+			Assert.True(Click("RaidUI/Camera/HUD/BottomAnchor/SurrenderButton"));
+			Assert.True(Until(() => GameObject.Find("RaidUI/Camera/LevelEnd(Clone)/ReturnButton") != null, 10f));
+			Assert.Equal("Peasant Helm", GameObject.Find("RaidUI/Camera/LevelEnd(Clone)/ItemsLabel").GetComponent<UILabel>().text);
+			Assert.True(Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"));
+			Assert.True(Until(() => FarmClient.Instance != null && TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded, 10f));
+			EquipItem found = FarmClient.Instance.Context.PlayerCharacter.InventoryManager.EquipItems[4];
+			Assert.Equal("PeasantHelm2", found.Type);
+			Assert.Equal(EEquipSlotType.Surplus, found.InventorySlot);
+			Assert.Equal(EEquipSlotType.Surplus, server.Account.Context.PlayerCharacter.InventoryManager.EquipItems[4].InventorySlot);
+		}
+		finally
+		{
+			Engine.Reset();
+			server.Stop();
+		}
+	}
+
+	class Dice : System.Random
+	{
+		protected override double Sample()
+		{
+			return 0.0;
+		}
+	}
+
+	// The server stand-in in process, on ports of its own that the client's config then names, and a fresh data folder.
+	static GameServer StartServer()
+	{
+		Engine.Reset();
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		GameServer server = new GameServer();
+		server.Start(0, 0);
+		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
+		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
+		return server;
+	}
+
+	// The farm loaded, then Play on a fresh start (the potions reminder put away by a tap, then the low-potions popup
+	// answered by its raid button), and the attack from the matching popup on the opponent found (its find-next button
+	// showing what the next search costs), until the raid runs.
+	// Reminders keeps in a static that a reminder is up: after an earlier test left one up, Play shows no reminder.
+	static void AttackFromTheFarm()
+	{
+		Levels.Register();
+		Application.LoadLevel("Adventure");
+		Assert.True(Scene.StepUntil(() => TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded));
+		Assert.True(Until(() => Click("RogueUI/Camera/HUD/PlayButton") && (GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null
+			|| GameObject.Find("RogueUI/Camera/BrewMorePotionsPopup(Clone)") != null), 5f));
+		if (GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null)
+			Assert.True(Until(() => !Click("RogueUI/Camera/TutorialMessagePopup(Clone)"), 5f) && Click("RogueUI/Camera/HUD/PlayButton"));
+		Assert.True(Click("RogueUI/Camera/BrewMorePotionsPopup(Clone)/RaidButton"));
+		Assert.True(Until(() => GameObject.Find("RaidUI/Camera/MatchingPopup(Clone)/FindNextButton/CostLabel") != null
+			&& GameObject.Find("RaidUI/Camera/MatchingPopup(Clone)/FindNextButton/CostLabel").GetComponent<UILabel>().text == "(gold_icon) 15", 10f));
+		Assert.True(Click("RaidUI/Camera/MatchingPopup(Clone)/AttackButton"));
+		Assert.True(Until(() => RaidManager.Instance.RaidTimerIsOn, 10f));
 	}
 
 	// Frames stepped in real time (the raid's logic ticks on the clock) until the condition holds or the time is up.
