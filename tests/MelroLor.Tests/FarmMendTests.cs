@@ -96,12 +96,7 @@ public class FarmMendTests
 
 	static void Farm(Action<GameServer> job)
 	{
-		Engine.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		GameServer server = new GameServer();
-		server.Start(0, 0);
-		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
-		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
+		GameServer server = Scene.StartServer();
 		try
 		{
 			Levels.Register();

@@ -11,16 +11,7 @@ public class FarmWindowsTests : IDisposable
 	const string UI = "RogueUI/Camera/";
 	const string Stats = UI + "CharacterStats(Clone)/InventoryGroup/";
 
-	readonly GameServer server = new GameServer();
-
-	public FarmWindowsTests()
-	{
-		Engine.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		server.Start(0, 0);
-		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
-		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
-	}
+	readonly GameServer server = Scene.StartServer();
 
 	public void Dispose()
 	{

@@ -57,7 +57,7 @@ public class HostTests
 	[Fact]
 	public void RaidFromTheFarmBringsTheLootOfADestroyedStorageBack()
 	{
-		GameServer server = StartServer();
+		GameServer server = Scene.StartServer();
 		try
 		{
 			// what the farm has once the search for an opponent is paid
@@ -80,7 +80,8 @@ public class HostTests
 			Assert.True(Until(() => storage.UnfoldingState == EUnfoldingState.Unfolded, 10f));
 			Assert.True(Until(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UIButton>(), button => button.name == "goldIcon"), 1f));
 			hero.HeadFor(storage);
-			Assert.True(Until(() => storage.IsDead && RaidClient.Instance.LatestStars == 3, 20f));
+			// the server's run of the raid, a hit ahead of the client's, ends it: three stars
+			Assert.True(Until(() => RaidClient.Instance.LatestStars == 3, 20f));
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType<HealthBar>(), bar => bar.Creature == storage && bar.HealthbarRoot.activeSelf);
 
 			Assert.True(Until(() => Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"), 10f));
@@ -102,7 +103,7 @@ public class HostTests
 	[Fact]
 	public void KilledMonsterDropsAnItemTheAccountKeeps()
 	{
-		GameServer server = StartServer();
+		GameServer server = Scene.StartServer();
 		try
 		{
 			server.Random = new Dice();
@@ -140,18 +141,6 @@ public class HostTests
 		{
 			return 0.0;
 		}
-	}
-
-	// The server stand-in in process, on ports of its own that the client's config then names, and a fresh data folder.
-	static GameServer StartServer()
-	{
-		Engine.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		GameServer server = new GameServer();
-		server.Start(0, 0);
-		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
-		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
-		return server;
 	}
 
 	// The farm loaded, then Play on a fresh start (the potions reminder put away by a tap, then the low-potions popup

@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Threading;
 using MelroLor;
+using MelroLor.Server;
 using UnityEngine;
 
 // What the tests of several areas build the same way: prefabs, a level's UI, the application's root, and frames
@@ -52,6 +54,18 @@ internal static class Scene
 		app.GameState = state;
 		Engine.Step();
 		return app;
+	}
+
+	// The server stand-in in process, on ports of its own that the client's config then names, and a fresh data folder.
+	internal static GameServer StartServer()
+	{
+		Engine.Reset();
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		GameServer server = new GameServer();
+		server.Start(0, 0);
+		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
+		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
+		return server;
 	}
 
 	// Networking runs on real threads: frames are stepped with short sleeps until the condition holds.
