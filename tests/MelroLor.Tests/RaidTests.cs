@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Lidgren.Network;
+using MelriZo.Utils;
+using MelriZo.Utils.AStarPathFinder;
 using MelroLor;
 using UnityEngine;
 using Xunit;
@@ -314,6 +316,22 @@ public class RaidTests
 		Assert.True(d.Tick(5f, () => d.Storage.UnfoldingState == EUnfoldingState.Unfolding));
 	}
 
+	// A storage (cells 0..2 x 1..3) whose building has closed its inner cell, entered by corridors at its south door (1,1)
+	// and its east door (2,2): its target point, the west door cell (0,2), is met at its corner from the south door, and a
+	// hero standing at the south door leaves it at the corner for the east corridor; in mid-path no corner is cut.
+	[Fact]
+	public void PathsMeetAClosedStoragesTargetAndLeaveItsDoorAtTheCorner()
+	{
+		PathFinder finder = new PathFinder();
+		finder.Diagonals = false;
+		finder.mGrid = new byte[5, 4];
+		finder.mGrid[1, 0] = finder.mGrid[1, 1] = finder.mGrid[2, 2] = finder.mGrid[3, 2] = finder.mGrid[4, 2] = 1;
+
+		Assert.Equal(3, finder.FindPath(new Point(1, 0), new Point(0, 2)).Count);
+		Assert.Equal(4, finder.FindPath(new Point(1, 1), new Point(4, 2)).Count);
+		Assert.Null(finder.FindPath(new Point(1, 0), new Point(4, 2)));
+	}
+
 	[Fact]
 	public void DestroyedStorageGivesItsLootToTheRaider()
 	{
@@ -390,9 +408,9 @@ public class RaidTests
 		Vector2 start = d.Hero.StaticObject.Position;
 		int id = 0;
 
-		// a point in the folded guard room, one in the entrance's wall, no target at all
+		// a point in the folded guard room, one beyond the entrance's wall corner, no target at all
 		Assert.True(d.Hero.UserMovementInput(new Vector2(-11.25f, 6.25f), ref id));
-		Assert.True(d.Hero.UserMovementInput(new Vector2(1.25f, 1.25f), ref id));
+		Assert.True(d.Hero.UserMovementInput(new Vector2(-1.25f, -1.25f), ref id));
 		Assert.True(d.Hero.UserMovementInput((RaidObjectState)null, ref id));
 		d.Tick(1f);
 		Assert.Equal(start, d.Hero.StaticObject.Position);

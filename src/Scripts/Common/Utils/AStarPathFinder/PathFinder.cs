@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace MelriZo.Utils.AStarPathFinder
 {
     // A* over mGrid: a cell holding 0 is blocked, any other value is passable (RaidUnfoldingState writes 1); the
-    // end cell can always be stepped on. FindPath answers the cells from start to the reached cell, both included, or
-    // null when there is no way.
+    // end cell can always be stepped on, and the first step and the step onto a blocked end may go corner-wise.
+    // FindPath answers the cells from start to the reached cell, both included, or null when there is no way.
     public class PathFinder
     {
         #region Fields
@@ -69,7 +69,6 @@ namespace MelriZo.Utils.AStarPathFinder
             mBest[start.X, start.Y] = first;
             Push(first);
 
-            int directions = mDiagonals ? 8 : 4;
             while (mOpen.Count > 0)
             {
                 PathFinderNode node = Pop();
@@ -80,7 +79,7 @@ namespace MelriZo.Utils.AStarPathFinder
                 if (IsWithinRadius(node.X, node.Y, end))
                     return BuildPath(node);
 
-                for (int i = 0; i < directions; i++)
+                for (int i = 0; i < 8; i++)
                 {
                     int x = node.X + DIRECTIONS[i, 0];
                     int y = node.Y + DIRECTIONS[i, 1];
@@ -89,8 +88,10 @@ namespace MelriZo.Utils.AStarPathFinder
                     if (x < 0 || y < 0 || x >= width || y >= height || (mGrid[x, y] == 0 && (x != end.X || y != end.Y)) || mClosed[x, y])
                         continue;
 
-                    // a diagonal step does not cut the corner of a blocked cell
-                    if (i >= 4 && (mGrid[x, node.Y] == 0 || mGrid[node.X, y] == 0))
+                    // a diagonal step does not cut the corner of a blocked cell, but the walker leaves its own cell and
+                    // meets a blocked end at any cell touching it: a monster on its slot in a room's corner, a hero at
+                    // the door of a storage whose building has closed its inner cell
+                    if (i >= 4 && node.P != null && mGrid[x, y] != 0 && (!mDiagonals || mGrid[x, node.Y] == 0 || mGrid[node.X, y] == 0))
                         continue;
 
                     int g = node.G + (i < 4 ? STRAIGHT_COST : DIAGONAL_COST);
