@@ -97,7 +97,8 @@ public static class FarmWindows
 		Windows.Window(go);
 		StatsPopupController stats = go.AddComponent<StatsPopupController>();
 		Make.Set(stats, "usernameLabel", Make.Label(go, "UsernameLabel", ""));
-		Make.Set(stats, "closeButton", Make.Button(go, "CloseButton", null));
+		GameObject close = Make.Button(go, "CloseButton", null);
+		Make.Set(stats, "closeButton", close);
 		Levels.CharacterButton(go);
 		GameObject inventory = Make.Child(go, "InventoryGroup");
 		GameObject worn = Make.Child(inventory, "EquippedSlotsGroup");
@@ -126,6 +127,9 @@ public static class FarmWindows
 		Make.Set(stats, "timeLeftLabel", Make.Label(finishNow, "TimeLeftLabel", ""));
 		Make.Set(stats, "finishLevelUpPriceLabel", Make.Label(finishNow, "PriceLabel", ""));
 		Make.Button(finishNow, "CancelButton", EAction.CancelCharacterUpgrade);
+		// the level-up tutorial's arrows
+		foreach (GameObject button in new GameObject[] { close, levelUp, finishNow })
+			Make.Child(button, TutorialUIHighlighter.ARROW_SNAP_POINT);
 
 		GameObject item = Make.Path(inventory, "StatsGroup/ItemInfo");
 		item.SetActive(false);
@@ -185,9 +189,11 @@ public static class FarmWindows
 		{
 			foreach (string label in new string[] { "Title", "Body", "Progress", "Reward" })
 				Make.Label(item, label, "");
-			Make.Label(Make.Button(item, "ClaimButton", null), "Label", "Claim");
+			GameObject claim = Make.Button(item, "ClaimButton", null);
+			Make.Label(claim, "Label", "Claim");
+			Make.Child(claim, TutorialUIHighlighter.ARROW_SNAP_POINT);
 		});
-		Make.Button(Make.Child(go, "CloseButtonPanel"), "CloseButton", EAction.Close);
+		Make.Child(Make.Button(Make.Child(go, "CloseButtonPanel"), "CloseButton", EAction.Close), TutorialUIHighlighter.ARROW_SNAP_POINT);
 	}
 
 	static void Leaderboard(GameObject go)

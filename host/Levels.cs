@@ -181,7 +181,10 @@ public static partial class Levels
 		GameObject premium = Make.Child(Make.Path(topLeft, "PremiumBar/PremiumProgressBar"), "PremiumSprite");
 		premium.AddComponent<UISprite>();
 		premium.AddComponent<AnimatedOverlay>();
-		CharacterButton(Make.Path(hud, "CharButtonGroup/CharButtonGroup" + ApplicationManager.DeviceType));
+		GameObject charGroup = Make.Path(hud, "CharButtonGroup/CharButtonGroup" + ApplicationManager.DeviceType);
+		CharacterButton(charGroup);
+		// LevelUpTutorial points at the group
+		Make.Child(charGroup, TutorialUIHighlighter.ARROW_SNAP_POINT);
 
 		GameObject topRight = Make.Child(hud, "TopRightAnchor");
 		ui.TopLeftAnchor = topLeft;

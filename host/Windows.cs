@@ -282,6 +282,7 @@ public static class Windows
 		Make.Label(upgrade, "TimeHeaderLabel", "");
 		Make.Label(upgrade, "TimeLabel", "");
 		Make.Label(upgrade, "CostLabel", "");
+		Make.Child(upgrade, TutorialUIHighlighter.ARROW_SNAP_POINT);
 		Make.Button(template, "CloseButton", null);
 		template.AddComponent<ObjectPopupTemplate>().PropertyLabelPrefab = Resources.Load<GameObject>("Prefabs/UI/Shop/PropertyLabel");
 	}

@@ -13,14 +13,23 @@ namespace MelroLor.Server
 {
 	public class Account
 	{
-		// what an account starts with when there is no account file, and after a reset
+		// what an account starts with when there is no account file, and after a reset: rooms within a corridor's reach
+		// of each other, the hatchery and guard room where the tutorial summons and places its first monster, the potion
+		// it brews, the quests it claims
 		const string NewAccountXml =
 			"<account name=\"\" new=\"true\">" +
 			"<character type=\"Warrior\" level=\"1\"/>" +
 			"<resources><resource type=\"Paper\" value=\"300\" max=\"1000\"/><resource type=\"Paint\" value=\"300\" max=\"1000\"/>" +
-			"<resource type=\"Gold\" value=\"50\" max=\"100000\"/></resources>" +
-			"<dungeon><object key=\"1\" type=\"Entrance\" x=\"-2\" y=\"-12\" level=\"0\"/>" +
-			"<object key=\"2\" type=\"Castle\" x=\"-3\" y=\"-3\" level=\"1\"/></dungeon>" +
+			"<resource type=\"Gold\" value=\"50\" max=\"100000\"/><resource type=\"PowerStrike\" value=\"0\" max=\"10\"/>" +
+			"<resource type=\"SelfHeal\" value=\"0\" max=\"10\"/><resource type=\"Whirlwind\" value=\"0\" max=\"10\"/>" +
+			"<resource type=\"PoisonStrike\" value=\"0\" max=\"10\"/><resource type=\"Sprint\" value=\"0\" max=\"10\"/>" +
+			"<resource type=\"ShieldBash\" value=\"0\" max=\"10\"/></resources>" +
+			"<dungeon><object key=\"1\" type=\"Entrance\" x=\"-2\" y=\"-9\" level=\"0\"/>" +
+			"<object key=\"2\" type=\"Castle\" x=\"-3\" y=\"-3\" level=\"1\"/>" +
+			"<object key=\"3\" type=\"MonsterFactory\" x=\"-8\" y=\"-1\" level=\"1\"/>" +
+			"<object key=\"4\" type=\"GuardRoom1\" x=\"4\" y=\"-8\" level=\"1\"/></dungeon>" +
+			"<quests><quest key=\"BuildGoldMine\" progress=\"0\"/><quest key=\"SummonMonster\" progress=\"0\"/>" +
+			"<quest key=\"WinRaid\" progress=\"0\"/></quests>" +
 			"</account>";
 
 		public string UserName;

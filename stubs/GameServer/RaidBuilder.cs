@@ -119,6 +119,16 @@ namespace MelroLor.Server
 			entrance.MarkPathfinderNodes(true);
 			if (!entrance.HasMonsters())
 				entrance.MarkBuildingNotPassable();
+			// and so are the corridors at its doors, as a room's unfolding opens them (RaidDoorState.StartUnfoldProcess)
+			foreach (int doorKey in entrance.OwnedRaidObjectsKeys)
+			{
+				RaidDoorState door = raid.SteeringRegistry[doorKey] as RaidDoorState;
+				if (door != null)
+				{
+					door.RaidCorridorState.UnfoldingState = EUnfoldingState.Unfolded;
+					door.RaidCorridorState.MarkPathfinderNodes(true);
+				}
+			}
 			RaidCharacterState hero = new RaidCharacterState(++key, raid.PlayerCharacter, raid);
 			objects.Add(new RaidObject(PrefabPath(hero.ObjectType), hero.StaticObject.WorldPosition, hero, null));
 			raid.SteeringRegistry.Init();
