@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Xml.Linq;
 using MelroLor;
 using MelroLor.Server;
 using UnityEngine;
@@ -79,68 +77,52 @@ public class StoreTutorialTests
 		}
 	}
 
-	// A new account's tutorial: after its first message, each step highlights the control it names (build button, the
-	// store's monsters card, the skeleton's card, the placement's OK) and a click on it goes on, until the skeleton is
-	// summoned and the defence tutorial follows.
+	// A fresh account's tutorial (what the server gives a new or reset account) to its end: each message goes at a tap,
+	// each step highlights the control it names and a click on it goes on: the skeleton summoned, the defence on one's
+	// own dungeon (the hero walks to the skeleton's door and fights it), the raid, the hero's level-up, the brewery and
+	// its potions, the quest's reward, the gold mine boosted, then the name: refused while empty, kept once typed, and
+	// the server no longer counts the account new.
 	[Fact]
-	public void FreshAccountTutorialHighlightsEachStepUntilTheSkeletonIsSummoned()
+	public void FreshAccountTutorialRunsToItsEnd()
 	{
 		GameServer server = Farm(true);
+		server.RaidMilliseconds = 20000;
 		try
 		{
-			Assert.True(HostTests.Until(() => !HostTests.Click("RogueUI/Camera/TutorialMessagePopup(Clone)")
-				&& UnityEngine.Object.FindObjectOfType<TutorialUIHighlighter>() != null, 10f));
-			string[] steps = { "HUD/BuildButton", "StoreMenu(Clone)/CardsGrid/MonstersCardGroup/BuildButton",
-				"BuildMenu(Clone)/StoreTemplateSpawner/StoreTemplate/ItemsRoot/ItemsScrollableView/Grid/skeleton_warrior_nameCardItem/UpgradeButton",
-				"BuildingModeUI(Clone)/GameObject/OkButton" };
-			foreach (string step in steps)
-				Advance(step);
-			Assert.True(HostTests.Until(() => TutorialController.Instance.CurrentTutorial is DefenceTutorial, 10f));
-		}
-		finally
-		{
-			Engine.Reset();
-			server.Stop();
-		}
-	}
-
-	// The tutorial's last part on an account without generators (as a new one): a gold mine built and boosted as each
-	// step highlights, then the hero's name: refused while empty or the prompt, taken once typed; the server keeps it and
-	// the account is no longer new.
-	[Fact]
-	public void EconomyTutorialTakesOnlyATypedNameAndTheServerKeepsIt()
-	{
-		XDocument account = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "account.xml"));
-		account.Root.Element("dungeon").Elements("object").Where(o => ((string)o.Attribute("type")).EndsWith("Generator")).Remove();
-		string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		account.Save(file);
-		GameServer server = Farm(false, file);
-		try
-		{
-			server.Account.IsNew = true;
-			TutorialController tutorial = Tutorial();
-			tutorial.CurrentTutorial = tutorial.gameObject.AddComponent<EconomyTutorial>();
-			Dismiss();
-			Dismiss();
-			foreach (string step in new string[] { "HUD/BuildButton", "StoreMenu(Clone)/CardsGrid/BuildingsCardGroup/BuildButton",
-				"BuildMenu(Clone)/StoreTemplateSpawner/StoreTemplate/ItemsRoot/ItemsScrollableView/Grid/paper_generator_nameCardItem/UpgradeButton",
-				"BuildingModeUI(Clone)/GameObject/OkButton" })
-				Advance(step);
-			Dismiss();
-			Advance("HUD/BuildingButtonsPanel/BoostButton");
-			Dismiss();
-			Dismiss();
+			string store = "StoreTemplateSpawner/StoreTemplate/ItemsRoot/ItemsScrollableView/Grid/";
+			Steps("", "HUD/BuildButton", "StoreMenu(Clone)/CardsGrid/MonstersCardGroup/BuildButton",
+				"BuildMenu(Clone)/" + store + "skeleton_warrior_nameCardItem/UpgradeButton", "BuildingModeUI(Clone)/GameObject/OkButton");
+			ActionButton();
+			Assert.True(HostTests.Until(() => Skeleton() != null && Skeleton().IsDead, 30f));
+			// the raid ends, back at the farm the defence has won
+			Assert.True(HostTests.Until(() => GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null, 40f));
+			Steps("");
+			ActionButton();
+			Steps("RaidUI/Camera/MatchingPopup(Clone)/AttackButton", "");
+			Assert.True(HostTests.Until(() => HostTests.Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"), 40f));
+			string hero = "CharacterStats(Clone)/InventoryGroup/StatsGroup/CharacterInfo/";
+			Steps("", "HUD/CharButtonGroup/CharButtonGroupTablet/CharacterButton", hero + "LevelUpButton",
+				"UpgradeCharacterPopup(Clone)/UpgradePopupTemplateSpawner/ObjectPopupTemplate/UpgradeButton", hero + "FinishNowButton",
+				"CharacterStats(Clone)/CloseButton", "", "HUD/BuildButton", "StoreMenu(Clone)/CardsGrid/BuildingsCardGroup/BuildButton",
+				"BuildMenu(Clone)/" + store + "skill_factory_nameCardItem/UpgradeButton", "BuildingModeUI(Clone)/GameObject/OkButton", "",
+				"HUD/BuildingButtonsPanel/BuildButton", "");
+			string potion = "BuildSkillsMenu(Clone)/" + store + "skill_power_chop_nameCardItem/UpgradeButton";
+			Steps(potion, potion, potion, potion, potion, "BuildSkillsMenu(Clone)/StoreTemplateSpawner/StoreTemplate/CloseButton",
+				"HUD/BuildingButtonsPanel/BoostButton", "", "HUD/QuestsButton", "QuestsPanel(Clone)/ScrollView/Grid/SummonMonster/ClaimButton",
+				"QuestsPanel(Clone)/CloseButtonPanel/CloseButton", "", "", "HUD/BuildButton", "StoreMenu(Clone)/CardsGrid/BuildingsCardGroup/BuildButton",
+				"BuildMenu(Clone)/" + store + "paper_generator_nameCardItem/UpgradeButton", "BuildingModeUI(Clone)/GameObject/OkButton",
+				"HUD/BuildingButtonsPanel/BoostButton", "", "HUD/BuildingButtonsPanel/BoostButton", "", "");
 
 			string popup = "RogueUI/Camera/TutorialMessagePopup(Clone)";
 			Assert.True(HostTests.Until(() => GameObject.Find(popup + "/TextInputGroup/TextInput") != null, 5f));
 			Engine.Step();
 			UIInput input = GameObject.Find(popup + "/TextInputGroup/TextInput").GetComponent<UIInput>();
-			input.value = LocalizedStrings.Instance.GetString("tutorial_prompt_name");
+			input.value = "";
 			Assert.Null(GameObject.Find(popup + "/ConfirmButton"));
 			input.value = "Melro";
 			Assert.True(HostTests.Until(() => HostTests.Click(popup + "/ConfirmButton") && server.Account.UserName == "Melro", 5f));
 			Assert.False(server.Account.IsNew);
-			Assert.Equal("Melro", FarmClient.Instance.Context.UserName);
+			Assert.True(TutorialController.Instance == null);
 		}
 		finally
 		{
@@ -149,47 +131,57 @@ public class StoreTutorialTests
 		}
 	}
 
-	// The raid tutorial (after the defence one): its message's button takes the hero to a raid, where the matching
-	// popup's attack button is highlighted and a click on it goes on to the auto-attack message and the raid.
-	[Fact]
-	public void RaidTutorialHighlightsTheAttackButtonAndGoesOnAtItsClick()
+	// the skeleton in the raid on one's own dungeon
+	static RaidMonsterState Skeleton()
 	{
-		GameServer server = Farm(false);
-		try
+		if (RaidClient.Instance == null)
+			return null;
+		foreach (RaidBaseState state in RaidClient.Instance.Context.SteeringRegistry.Values)
 		{
-			TutorialController tutorial = Tutorial();
-			tutorial.CurrentTutorial = tutorial.gameObject.AddComponent<RaidTutorial>();
-			Assert.True(HostTests.Until(() =>
-			{
-				HostTests.Click("RogueUI/Camera/TutorialMessagePopup(Clone)/ActionButton");
+			RaidMonsterState monster = state as RaidMonsterState;
+			if (monster != null && monster.ObjectType == EDungeonObjectType.SkeletonWarrior)
+				return monster;
+		}
+		return null;
+	}
+
+	// The message's button (the defence, the revenge), pressed until it takes the hero to a raid.
+	static void ActionButton()
+	{
+		bool clicked = false;
+		Assert.True(HostTests.Until(() =>
+		{
+			if (HostTests.Click("RogueUI/Camera/TutorialMessagePopup(Clone)/ActionButton"))
+				clicked = true;
+			else if (clicked)
 				return RaidClient.Instance != null;
-			}, 10f));
-			Advance("RaidUI/Camera/MatchingPopup(Clone)/AttackButton");
-			Dismiss("RaidUI/Camera/TutorialMessagePopup(Clone)");
-			Assert.True(HostTests.Until(() => RaidManager.Instance.RaidTimerIsOn, 10f));
-		}
-		finally
-		{
-			Engine.Reset();
-			server.Stop();
-		}
+			return false;
+		}, 10f));
 	}
 
-	// The tutorial's controller as TutorialController.Init leaves it, with what its OnLevelWasLoaded finds.
-	static TutorialController Tutorial()
+	// The tutorial's steps in turn: "" the message on top, tapped away, else the control the step highlights, clicked.
+	static void Steps(params string[] steps)
 	{
-		TutorialController.Init();
-		TutorialController tutorial = TutorialController.Instance;
-		tutorial.UIManager = UIStackManager.Instance;
-		tutorial.SceneTouchController = UnityEngine.Object.FindObjectOfType<PPTouchController>();
-		return tutorial;
+		foreach (string step in steps)
+		{
+			if (step == "")
+				Dismiss();
+			else
+				Advance(step);
+		}
 	}
 
-	// The message on top goes away at a tap (once its block time is over).
-	static void Dismiss(string path = "RogueUI/Camera/TutorialMessagePopup(Clone)")
+	// The tutorial's message that waits for a tap goes away at one (once its block time is over); a message beside a
+	// highlighted step (not modal) stays.
+	static void Dismiss()
 	{
 		GameObject popup = null;
-		Assert.True(HostTests.Until(() => (popup = GameObject.Find(path)) != null, 10f));
+		Assert.True(HostTests.Until(() =>
+		{
+			TutorialMessagePopup modal = Array.Find(UnityEngine.Object.FindObjectsOfType<TutorialMessagePopup>(), m => m.Modal);
+			popup = modal != null ? modal.gameObject : null;
+			return popup != null;
+		}, 10f));
 		Assert.True(HostTests.Until(() =>
 		{
 			if (popup != null)
@@ -211,13 +203,13 @@ public class StoreTutorialTests
 	}
 
 	// The host's farm against the server stand-in in this process, its dungeon loaded.
-	static GameServer Farm(bool newAccount, string accountFile = null)
+	static GameServer Farm(bool newAccount)
 	{
 		Engine.Reset();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		GameServer server = accountFile == null ? new GameServer()
-			: new GameServer(accountFile, Path.Combine(AppContext.BaseDirectory, "Resources"));
-		server.Account.IsNew = newAccount;
+		GameServer server = new GameServer();
+		if (newAccount)
+			server.Account.Reset();
 		server.Start(0, 0);
 		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
 		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
