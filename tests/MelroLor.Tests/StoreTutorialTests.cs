@@ -205,14 +205,9 @@ public class StoreTutorialTests
 	// The host's farm against the server stand-in in this process, its dungeon loaded.
 	static GameServer Farm(bool newAccount)
 	{
-		Engine.Reset();
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		GameServer server = new GameServer();
+		GameServer server = Scene.StartServer();
 		if (newAccount)
 			server.Account.Reset();
-		server.Start(0, 0);
-		ApplicationConfig.Instance.Networks["Farm"].Port = server.FarmPort;
-		ApplicationConfig.Instance.Networks["Raid"].Port = server.RaidPort;
 		Levels.Register();
 		Application.LoadLevel("Adventure");
 		Assert.True(HostTests.Until(() => TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded, 10f));
