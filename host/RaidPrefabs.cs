@@ -55,12 +55,14 @@ public static class RaidPrefabs
 			heart.SetActive(false);
 			go.AddComponent<HealthBar>().HealthbarRoot = root;
 		});
-		// the button over a room to loot (LootSprite): one icon per kind of loot, shown by its name
+		// the button over a room to loot (LootSprite): its first sprite, the background, takes the click (and the raid
+		// tutorial disables its collider); one icon per kind of loot, shown by its name
 		Make.Prefab("Prefabs/UI/LootButton", go =>
 		{
 			go.AddComponent<OffsetScaler>();
+			Make.Button(go, "Background", null);
 			foreach (string icon in new string[] { "destroyIcon", "essenceIcon", "goldIcon" })
-				Make.Button(go, icon, null).SetActive(false);
+				Make.Child(go, icon).AddComponent<UISprite>().gameObject.SetActive(false);
 		});
 
 		foreach (EDungeonObjectType type in Enum.GetValues(typeof(EDungeonObjectType)))

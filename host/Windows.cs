@@ -139,7 +139,7 @@ public static class Windows
 	}
 
 	// The shop list every store window holds ("StoreTemplateSpawner/StoreTemplate", the tutorials' paths): items grid in
-	// a scroll view, title, close and back buttons, the resource bars' premium button, and the "finish the building's
+	// a scroll view, title, close and back (to the main store) buttons, the resource bars, and the "finish the building's
 	// upgrade first" group. Its script starts before the window's, whose Start sets its title (the project's script
 	// execution order, StoreWindows.Register).
 	internal static StoreTemplate Store(GameObject window)
@@ -150,9 +150,12 @@ public static class Windows
 		scroll.AddComponent<UIScrollView>();
 		Make.Child(scroll, "Grid").AddComponent<UIGrid>();
 		Make.Label(Make.Child(go, "StoreTitleBg"), "Title", "");
-		Make.Button(go, "MainStoreButton", null);
+		Make.Button(go, "MainStoreButton", EAction.OpenStore);
 		Make.Child(Make.Button(go, "CloseButton", null), TutorialUIHighlighter.ARROW_SNAP_POINT);
-		Make.Button(Make.Child(go, "ResourceBars"), "PremiumButton", null);
+		// the resource bars, as the HUD's: the gems' button, which ResourcesSlidersController sends to the gem store
+		GameObject bars = Make.Child(go, "ResourceBars");
+		bars.AddComponent<ResourcesSlidersController>();
+		Make.Button(Make.Path(bars, "PremiumBar"), "AddPremiumButton", null);
 		GameObject finish = Make.Child(go, "FinishNowUpgrade");
 		StoreFinishNowUpgrade finishNow = finish.AddComponent<StoreFinishNowUpgrade>();
 		UpgradeProgressBar bar = Make.Child(finish, "UpgradeProgressBar").AddComponent<UpgradeProgressBar>();

@@ -15,7 +15,7 @@ namespace MelroLor.Server
 	{
 		// what an account starts with when there is no account file, and after a reset: rooms within a corridor's reach
 		// of each other, the hatchery and guard room where the tutorial summons and places its first monster, the potion
-		// it brews, the quests it claims
+		// it brews, the quests it claims, the experience its hero's level-up takes (heroes.xml Xp of level 1)
 		const string NewAccountXml =
 			"<account name=\"\" new=\"true\">" +
 			"<character type=\"Warrior\" level=\"1\"/>" +
@@ -23,7 +23,8 @@ namespace MelroLor.Server
 			"<resource type=\"Gold\" value=\"50\" max=\"100000\"/><resource type=\"PowerStrike\" value=\"0\" max=\"10\"/>" +
 			"<resource type=\"SelfHeal\" value=\"0\" max=\"10\"/><resource type=\"Whirlwind\" value=\"0\" max=\"10\"/>" +
 			"<resource type=\"PoisonStrike\" value=\"0\" max=\"10\"/><resource type=\"Sprint\" value=\"0\" max=\"10\"/>" +
-			"<resource type=\"ShieldBash\" value=\"0\" max=\"10\"/></resources>" +
+			"<resource type=\"ShieldBash\" value=\"0\" max=\"10\"/><resource type=\"Medals\" value=\"0\" max=\"100000\"/>" +
+			"<resource type=\"XP\" value=\"30\"/></resources>" +
 			"<dungeon><object key=\"1\" type=\"Entrance\" x=\"-2\" y=\"-9\" level=\"0\"/>" +
 			"<object key=\"2\" type=\"Castle\" x=\"-3\" y=\"-3\" level=\"1\"/>" +
 			"<object key=\"3\" type=\"MonsterFactory\" x=\"-8\" y=\"-1\" level=\"1\"/>" +
@@ -95,6 +96,8 @@ namespace MelroLor.Server
 			Context = new UserContext();
 			Context.UserName = UserName;
 			LoadOwner(root, Context);
+			SetXpMaximum();
+			Context.PlayerCharacter.OnUpgradeFinished += SetXpMaximum;
 			foreach (XElement quest in Elements(root, "quests", "quest"))
 				Quests[Text(quest, "key", string.Empty)] = Number(quest, "progress", 0);
 			foreach (XElement quest in Elements(root, "timeLimitedQuests", "quest"))
@@ -110,6 +113,14 @@ namespace MelroLor.Server
 			DailyRewardDay = daily != null && daily.Attribute("day") != null ? Day(Text(daily, "day", string.Empty)) : DateTime.UtcNow.Date;
 			foreach (XElement entry in Elements(root, "battleLog", "entry"))
 				BattleLog.Add(LoadBattleLogEntry(entry));
+		}
+
+		// The XP the hero's level takes to the next (heroes.xml Xp) is the XP maximum; the last level keeps the one before.
+		void SetXpMaximum()
+		{
+			MonsterLevelInfo level = Context.PlayerCharacter.ObjectLevelInfo as MonsterLevelInfo;
+			if (level != null)
+				Context.Resources[EResourceType.XP].SetCapacity(level.Xp);
 		}
 
 		// time: when (UTC), attacker and level: the raider and his hero's level, paper and paint: the loot he took, medals:

@@ -5,6 +5,7 @@
 // upgrades, productions, research, removal, the hero's level and items.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using Lidgren.Network;
 using MelroLor.Rpc;
 using MelroLor.Rpc.Api;
@@ -20,6 +21,8 @@ namespace MelroLor.Server
 	{
 		// each player's network views, and the key of the object each shows
 		readonly Dictionary<Player, Dictionary<NetworkView, int>> views = new Dictionary<Player, Dictionary<NetworkView, int>>();
+		// ends the character's upgrade on time
+		Timer characterTimer;
 
 		public FarmService(GameServer game) : base(game, "Farm")
 		{
@@ -49,6 +52,7 @@ namespace MelroLor.Server
 				case GlobalRpc.StartUpgradePlayerCharacter:
 					StartCharacterUpgrade(BoolSerializer.Deserialize(message));
 					SendCharacter(net);
+					SendCharacterWhenUpgraded(player);
 					break;
 				case GlobalRpc.FinishNowUpgradePlayerCharacter:
 					FinishCharacterUpgradeNow();
@@ -372,6 +376,26 @@ namespace MelroLor.Server
 				resource.CurValue = 0;
 			}
 			character.UpgradeProcess = new LastingProcess(character.ObjectLevelInfo.UpgradeDuration * 1000, 1);
+		}
+
+		// The client ends an upgrade that runs out by itself; the server's copy ends it too once its time is up (CatchUp)
+		// and sends the character and the resources, the new level's XP maximum among them.
+		void SendCharacterWhenUpgraded(Player player)
+		{
+			PlayerCharacterState character = Context.PlayerCharacter;
+			if (!character.IsUpgrading())
+				return;
+			if (characterTimer != null)
+				characterTimer.Dispose();
+			characterTimer = new Timer(delegate
+			{
+				lock (game.Sync)
+				{
+					Account.CatchUp();
+					if (views.ContainsKey(player))
+						SendCharacter(player.Net);
+				}
+			}, null, character.UpgradeProcess.EndTime - TimeManager.CurrentUtcTime + 100, Timeout.Infinite);
 		}
 
 		void FinishCharacterUpgradeNow()

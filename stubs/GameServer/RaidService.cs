@@ -5,7 +5,8 @@
 // as the client does, with the game's own states (RaidBuilder) ticked every 30 ms on the hero's inputs the client
 // sends, and takes the loot, progress, stars and XP the raid ends with from that run (a monster killed there may drop an
 // item, shown over it on the client); the raid ends when the client surrenders or exits, the time is up, the hero dies
-// or every room is destroyed, and its gains (the items found among them) go to the account.
+// or every room is destroyed, and its gains (the items found among them, the medals won or lost against a searched
+// opponent) go to the account.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -43,6 +44,8 @@ namespace MelroLor.Server
 		public long Ticks;
 		public readonly Dictionary<EResourceType, int> ResourcesBefore = new Dictionary<EResourceType, int>();
 		public int LootedPaper, LootedPaint, Progress;
+		// the medals a raid on a searched opponent offers: won with a star or more, else lost
+		public int MedalsWin, MedalsLoss;
 		// the monsters found dead so far and the items they dropped
 		public readonly HashSet<RaidMonsterState> Fallen = new HashSet<RaidMonsterState>();
 		public readonly List<EquipItem> Drops = new List<EquipItem>();
@@ -232,14 +235,30 @@ namespace MelroLor.Server
 			session.Drops.Clear();
 			foreach (EResourceType type in Enum.GetValues(typeof(EResourceType)))
 				session.ResourcesBefore[type] = session.Context.Resources[type].CurValue;
+			session.MedalsWin = session.MedalsLoss = 0;
+			if (session.Bot != null && !session.IsBotRaid)
+				OfferMedals(session, defender.Resources[EResourceType.Medals].CurValue);
 
 			SendPlayerState(session.Player);
 			GlobalRpcApi.SendUpdateTypeLevels(net, session.Context.TypeLevels);
 			GlobalRpcApi.SendShowAvailableRaidActions(net,
 				RaidBuilder.Loot(session.Objects, EResourceType.Paper), RaidBuilder.Loot(session.Objects, EResourceType.Paint),
-				0, 0, session.Request.SelfTest, session.IsBotRaid,
+				session.MedalsWin, session.MedalsLoss, session.Request.SelfTest, session.IsBotRaid,
 				session.Bot != null ? session.Bot.Name : Account.UserName,
 				RaidBuilder.Monsters(session.Objects));
+		}
+
+		// The stand-in's rule: medals.xml's parameters for the raider's medals (RewardConfig), their win and loss weights
+		// scaled by how far the opponent's medals are above (or below) the raider's, against the matching delta:
+		// d = (opponent - raider) / matchingDelta, within -1..1; win = winWeight * (1 + d), loss = lossWeight * (1 - d),
+		// rounded. A stronger opponent offers more to win and less to lose.
+		void OfferMedals(RaidSession session, int opponentMedals)
+		{
+			int medals = Account.Context.Resources[EResourceType.Medals].CurValue;
+			ParametersInfo parameters = RewardConfig.Instance.GetParametersInfo(medals);
+			float d = Mathf.Clamp((opponentMedals - medals) / (float)parameters.MatchingDelta, -1f, 1f);
+			session.MedalsWin = Mathf.RoundToInt(parameters.WinWeight * (1f + d));
+			session.MedalsLoss = Mathf.RoundToInt(parameters.LossWeight * (1f - d));
 		}
 
 		void NetworkInitialized(RaidSession session)
@@ -378,7 +397,7 @@ namespace MelroLor.Server
 
 		// Ends the server's run of the raid and reports what it came to: the time spent, the loot, the stars of the
 		// progress, the XP, the damage the hero took and the items found. What the raider gained or spent (loot, XP,
-		// potions, items) goes to the account, except in a test of one's own dungeon; a bot dungeon keeps its best stars, and a raid won (a star or
+		// potions, items, medals) goes to the account, except in a test of one's own dungeon; a bot dungeon keeps its best stars, and a raid won (a star or
 		// more) counts for the quests. A raid left before it started (exit from the matching popup) has nothing to report.
 		void Finish(RaidSession session)
 		{
@@ -394,10 +413,15 @@ namespace MelroLor.Server
 			long spent = GameServer.Now - session.RaidStart;
 			int progress = RaidBuilder.Progress(session.Context);
 			int stars = RewardConfig.Instance.GetStars(progress);
+			int medals = 0;
 			if (!session.Request.SelfTest)
 			{
 				foreach (EResourceType type in session.ResourcesBefore.Keys)
 					Account.Context.Resources[type].CurValue += session.Gained(type);
+				LimitedValue<int> held = Account.Context.Resources[EResourceType.Medals];
+				medals = held.CurValue;
+				held.CurValue += stars > 0 ? session.MedalsWin : -session.MedalsLoss;
+				medals = held.CurValue - medals;
 				foreach (EquipItem item in session.Drops)
 					Equipment.Find(Account.Context, item);
 				if (session.Bot != null)
@@ -407,9 +431,9 @@ namespace MelroLor.Server
 			}
 			RaidCharacterState hero = session.Context.SteeringRegistry.MainCharacter;
 			Log(session.Player + " raid finished: progress " + progress + "%, " + stars + " star(s), loot " + session.Gained(EResourceType.Paper)
-				+ " paper " + session.Gained(EResourceType.Paint) + " paint, " + session.Gained(EResourceType.XP) + " XP");
+				+ " paper " + session.Gained(EResourceType.Paint) + " paint, " + session.Gained(EResourceType.XP) + " XP, " + medals + " medal(s)");
 			GlobalRpcApi.SendRaidFinished(session.Player.Net, spent, session.Gained(EResourceType.Paper), session.Gained(EResourceType.Paint),
-				stars, 0, progress, session.Gained(EResourceType.XP), hero.HealthPoints - hero.HpMax, session.Drops);
+				stars, medals, progress, session.Gained(EResourceType.XP), hero.HealthPoints - hero.HpMax, session.Drops);
 		}
 
 		// Find next is for an opponent searched for; it costs what the farm's search costs.

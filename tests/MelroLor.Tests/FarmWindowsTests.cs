@@ -103,7 +103,7 @@ public class FarmWindowsTests : IDisposable
 	}
 
 	// With full experience the hero's level-up starts (paid in its resource), is cancelled (refunded), starts again and is
-	// finished now for gems.
+	// finished now for gems; the server sends the new level's XP maximum (heroes.xml).
 	[Fact]
 	public void HeroUpgradeStartsIsCancelledAndFinishesNowForGems()
 	{
@@ -129,8 +129,23 @@ public class FarmWindowsTests : IDisposable
 		Click(UI + "SpendGemsPopup(Clone)/SpendButton");
 		Assert.True(Scene.StepUntil(() => hero.CharacterLevel == 3 && context.PlayerCharacter.CharacterLevel == 3));
 		Assert.Equal("Level 3", Text(Stats + "StatsGroup/CharacterInfo/LevelLabel"));
+		Assert.True(Scene.StepUntil(() => context.Resources[EResourceType.XP].MaxValue == ((MonsterLevelInfo)hero.ObjectLevelInfo).Xp));
 		Assert.True(Gold(context) < gold);
 		Assert.Equal(Gold(server.Account.Context), Gold(context));
+	}
+
+	// A level-up that ends by time: the client levels the hero up by itself, the server then sends the new level's XP
+	// maximum.
+	[Fact]
+	public void HeroUpgradeEndedByTimeTakesTheNewLevelsXpMaximum()
+	{
+		server.Account.Context.Resources[EResourceType.XP].CurValue = server.Account.Context.Resources[EResourceType.XP].MaxValue;
+		UserContext context = Farm();
+		Click("CharacterButton");
+		Click(Stats + "StatsGroup/CharacterInfo/LevelUpButton");
+		Click(UI + "UpgradeCharacterPopup(Clone)/UpgradePopupTemplateSpawner/ObjectPopupTemplate/UpgradeButton");
+		MonsterLevelInfo next = (MonsterLevelInfo)context.PlayerCharacter.ObjectInfo.GetLevelInfo(3);
+		Assert.True(HostTests.Until(() => context.PlayerCharacter.CharacterLevel == 3 && context.Resources[EResourceType.XP].MaxValue == next.Xp, 8f));
 	}
 
 	[Fact]

@@ -53,7 +53,7 @@ public class HostTests
 	// send him (its loot button shows), destroys the storage (its health bar shows), which the server's run of the raid
 	// on his inputs sees too: with every storage
 	// destroyed (100%, three stars) the raid ends by itself, and he returns from the level end to the farm, whose
-	// resources hold the loot.
+	// resources hold the loot and the medals the matching popup offered for a win.
 	[Fact]
 	public void RaidFromTheFarmBringsTheLootOfADestroyedStorageBack()
 	{
@@ -63,6 +63,8 @@ public class HostTests
 			// what the farm has once the search for an opponent is paid
 			int paper = server.Account.Context.Resources[EResourceType.Paper].CurValue - server.Account.Context.GetFindNextCost();
 			AttackFromTheFarm();
+			int medals = RaidClient.Instance.MedalsWin;
+			Assert.True(medals > 0);
 			SteeringRegistry raid = RaidClient.Instance.Context.SteeringRegistry;
 			RaidCharacterComponent hero = (RaidCharacterComponent)raid.MainCharacter.RaidComponent;
 			LootableObjectState storage = null;
@@ -78,7 +80,7 @@ public class HostTests
 			Assert.True(Until(() => storageDoor.RaidCorridorState.UnfoldingState == EUnfoldingState.Unfolded, 10f));
 			hero.HeadFor(storageDoor);
 			Assert.True(Until(() => storage.UnfoldingState == EUnfoldingState.Unfolded, 10f));
-			Assert.True(Until(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UIButton>(), button => button.name == "goldIcon"), 1f));
+			Assert.True(Until(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UISprite>(), icon => icon.name == "goldIcon"), 1f));
 			hero.HeadFor(storage);
 			// the server's run of the raid, a hit ahead of the client's, ends it: three stars
 			Assert.True(Until(() => RaidClient.Instance.LatestStars == 3, 20f));
@@ -88,6 +90,7 @@ public class HostTests
 			Assert.True(Until(() => FarmClient.Instance != null && TownManager.Instance != null && TownManager.Instance.IsDungeonLoaded, 10f));
 			Assert.Equal(paper + 100, FarmClient.Instance.Context.Resources[EResourceType.Paper].CurValue);
 			Assert.Equal(paper + 100, server.Account.Context.Resources[EResourceType.Paper].CurValue);
+			Assert.True(Until(() => FarmClient.Instance.Context.Resources[EResourceType.Medals].CurValue == medals, 1f));
 		}
 		finally
 		{
@@ -99,7 +102,8 @@ public class HostTests
 	// A monster the hero kills may drop an item (here the server's dice always roll a drop, and the first item of the
 	// spider's drop level, equipment.xml's PeasantHelm2): a spider put in the opponent's entrance, where the hero comes
 	// in, fights him and dies; the drop shows over it (FXDropMarker), the level end after the surrender lists it, and
-	// back on the farm the hero has it, in the surplus since his inventory is full, as the account keeps it.
+	// back on the farm the hero has it, in the surplus since his inventory is full, as the account keeps it. The raid,
+	// lost (no star), takes the medals the matching popup put at stake.
 	[Fact]
 	public void KilledMonsterDropsAnItemTheAccountKeeps()
 	{
@@ -111,7 +115,9 @@ public class HostTests
 			DungeonObjectState spider = Account.NewState(EDungeonObjectType.Spider, 99, cave);
 			spider.MoveToPoint(-1, -13);
 			Account.Place(spider);
+			server.Account.Context.Resources[EResourceType.Medals].CurValue = 50;
 			AttackFromTheFarm();
+			int medals = 50 - RaidClient.Instance.MedalsLose;
 			RaidCreatureState monster = null;
 			foreach (RaidBaseState state in RaidClient.Instance.Context.SteeringRegistry.Values)
 				if (state is RaidMonsterState && ((RaidMonsterState)state).UnfoldingState == EUnfoldingState.Unfolded)
@@ -127,6 +133,7 @@ public class HostTests
 			Assert.Equal("PeasantHelm2", found.Type);
 			Assert.Equal(EEquipSlotType.Surplus, found.InventorySlot);
 			Assert.Equal(EEquipSlotType.Surplus, server.Account.Context.PlayerCharacter.InventoryManager.EquipItems[4].InventorySlot);
+			Assert.True(medals < 50 && medals == FarmClient.Instance.Context.Resources[EResourceType.Medals].CurValue);
 		}
 		finally
 		{

@@ -48,7 +48,8 @@ public class StoreTutorialTests
 		}
 	}
 
-	// The HUD's build button opens the main store, and each of its cards the menu it names.
+	// The HUD's build button opens the main store, and each of its cards the menu it names (the research menu lists the
+	// monsters' and the potions' research), whose back button returns to the main store.
 	[Fact]
 	public void BuildButtonOpensTheStoreAndEachCardItsMenu()
 	{
@@ -57,18 +58,44 @@ public class StoreTutorialTests
 		{
 			string[] cards = { "BuildingsCardGroup", "MonstersCardGroup", "SkillsCardGroup", "TreasuresCardGroup", "UpgradeCardGroup" };
 			string[] menus = { "BuildMenu(Clone)", "BuildMenu(Clone)", "BuildSkillsMenu(Clone)", "TreasureMenu(Clone)", "ResearchMenu(Clone)" };
+			Assert.True(HostTests.Click("RogueUI/Camera/HUD/BuildButton"));
 			for (int i = 0; i < cards.Length; i++)
 			{
-				Assert.True(HostTests.Click("RogueUI/Camera/HUD/BuildButton"));
 				Shown("RogueUI/Camera/StoreMenu(Clone)");
 				Assert.True(HostTests.Click("RogueUI/Camera/StoreMenu(Clone)/CardsGrid/" + cards[i] + "/BuildButton"));
 				string menu = "RogueUI/Camera/" + menus[i];
 				Assert.True(HostTests.Until(() => UIStackManager.Instance.GetCurrentWindow().name == menus[i]
 					&& GameObject.Find("RogueUI/Camera/StoreMenu(Clone)") == null, 5f));
 				Shown(menu);
-				Assert.True(HostTests.Click(menu + "/StoreTemplateSpawner/StoreTemplate/CloseButton"));
+				string grid = menu + "/StoreTemplateSpawner/StoreTemplate/ItemsRoot/ItemsScrollableView/Grid/";
+				if (cards[i] == "UpgradeCardGroup")
+					Assert.True(GameObject.Find(grid + "name_SpiderCardItem") != null && GameObject.Find(grid + "name_CharacterSelfHealCardItem") != null);
+				Assert.True(HostTests.Click(menu + "/StoreTemplateSpawner/StoreTemplate/MainStoreButton"));
 				Assert.True(HostTests.Until(() => GameObject.Find(menu) == null, 5f));
 			}
+			Shown("RogueUI/Camera/StoreMenu(Clone)");
+		}
+		finally
+		{
+			Engine.Reset();
+			server.Stop();
+		}
+	}
+
+	// A store window's premium button hides that window and opens the gem store, where that button is hidden.
+	[Fact]
+	public void StoreWindowsPremiumButtonOpensTheGemStore()
+	{
+		GameServer server = Farm(false);
+		try
+		{
+			string bars = "/StoreTemplateSpawner/StoreTemplate/ResourceBars/PremiumBar/AddPremiumButton";
+			Assert.True(HostTests.Click("RogueUI/Camera/HUD/BuildButton"));
+			Shown("RogueUI/Camera/StoreMenu(Clone)");
+			Assert.True(HostTests.Click("RogueUI/Camera/StoreMenu(Clone)" + bars));
+			Shown("RogueUI/Camera/TreasureMenu(Clone)");
+			Assert.True(HostTests.Until(() => GameObject.Find("RogueUI/Camera/StoreMenu(Clone)") == null, 5f));
+			Assert.Null(GameObject.Find("RogueUI/Camera/TreasureMenu(Clone)" + bars));
 		}
 		finally
 		{
@@ -79,14 +106,17 @@ public class StoreTutorialTests
 
 	// A fresh account's tutorial (what the server gives a new or reset account) to its end: each message goes at a tap,
 	// each step highlights the control it names and a click on it goes on: the skeleton summoned, the defence on one's
-	// own dungeon (the hero walks to the skeleton's door and fights it), the raid, the hero's level-up, the brewery and
-	// its potions, the quest's reward, the gold mine boosted, then the name: refused while empty, kept once typed, and
-	// the server no longer counts the account new.
+	// own dungeon (the hero walks to the skeleton's door and fights it), the raid (the opponent's guard room moved
+	// behind the first doors: the tutorial asks for its monster, and the room's loot button then takes no click), the
+	// hero's level-up, the brewery and its potions, the quest's reward, the gold mine boosted, then the name: refused
+	// while empty, kept once typed, and the server no longer counts the account new.
 	[Fact]
 	public void FreshAccountTutorialRunsToItsEnd()
 	{
 		GameServer server = Farm(true);
 		server.RaidMilliseconds = 20000;
+		server.Account.Bots[0].Context.Registry[3].MoveToPoint(-1, -8); // the guard room, its monsters with it
+		server.Account.Bots[0].Context.Registry[2].MoveToPoint(4, -8); // the storage
 		try
 		{
 			string store = "StoreTemplateSpawner/StoreTemplate/ItemsRoot/ItemsScrollableView/Grid/";
@@ -99,6 +129,8 @@ public class StoreTutorialTests
 			Steps("");
 			ActionButton();
 			Steps("RaidUI/Camera/MatchingPopup(Clone)/AttackButton", "");
+			Assert.True(HostTests.Until(() => GameObject.Find("RaidUI/Camera/LootButton(Clone)/Background") != null
+				&& !GameObject.Find("RaidUI/Camera/LootButton(Clone)/Background").collider.enabled, 20f));
 			Assert.True(HostTests.Until(() => HostTests.Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"), 40f));
 			string hero = "CharacterStats(Clone)/InventoryGroup/StatsGroup/CharacterInfo/";
 			Steps("", "HUD/CharButtonGroup/CharButtonGroupTablet/CharacterButton", hero + "LevelUpButton",

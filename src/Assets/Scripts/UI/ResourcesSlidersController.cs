@@ -24,8 +24,8 @@ public class ResourcesSlidersController : MonoBehaviour {
 			addPremiumButton = addButtonTransform.gameObject;
 			var uiManager = FindObjectOfType(typeof(UIStackManager)) as UIStackManager;
 			UIEventListener.Get(addPremiumButton).onClick += go => {
-				// with no window open the last overlay is the one holding this button (the HUD): it stays
-				if (addPremiumButton.transform.IsChildOf(uiManager.GetCurrentWindow().transform))
+				// with no window open the last overlay is the HUD (the first), which holds this button: it stays
+				if (uiManager.GetCurrentWindow() == uiManager.Overlays.First.Value && addPremiumButton.transform.IsChildOf(uiManager.GetCurrentWindow().transform))
 					uiManager.RequestAction(addPremiumButton, UIStackManager.EAction.TreasureMenu, false, true);
 				else
 				uiManager.HideLastWindow( (bool shown, AnimatedOverlay animOverlay) => uiManager.RequestAction(addPremiumButton, UIStackManager.EAction.TreasureMenu, false, true) );

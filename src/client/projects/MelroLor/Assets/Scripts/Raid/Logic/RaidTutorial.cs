@@ -82,10 +82,10 @@ public class RaidTutorial : TutorialBase
 
 	private IEnumerator DisableLootSprite()
 	{
-		GameObject sprite = GameObject.Find("LootSprite(Clone)");
+		GameObject sprite = GameObject.Find("LootButton(Clone)");
 		while (null == sprite)
 		{
-			sprite = GameObject.Find("LootSprite(Clone)");
+			sprite = GameObject.Find("LootButton(Clone)");
 			yield return new WaitForSeconds(0.5f);
 		}
 
