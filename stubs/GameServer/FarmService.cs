@@ -281,6 +281,16 @@ namespace MelroLor.Server
 			views.Remove(player);
 		}
 
+		public override void Stop()
+		{
+			lock (game.Sync)
+			{
+				if (characterTimer != null)
+					characterTimer.Dispose();
+			}
+			base.Stop();
+		}
+
 		// The "finish now" actions of the game's states begin with an analytics call through the client's
 		// ApplicationManager, which the server has not; these are the same steps without it: pay the gems the state
 		// asks, let the process end now, and finish it the way the state finishes it in time.
