@@ -419,9 +419,9 @@ namespace MelroLor.Server
 				foreach (EResourceType type in session.ResourcesBefore.Keys)
 					Account.Context.Resources[type].CurValue += session.Gained(type);
 				LimitedValue<int> held = Account.Context.Resources[EResourceType.Medals];
-				medals = held.CurValue;
+				int before = held.CurValue;
 				held.CurValue += stars > 0 ? session.MedalsWin : -session.MedalsLoss;
-				medals = held.CurValue - medals;
+				medals = held.CurValue - before;
 				foreach (EquipItem item in session.Drops)
 					Equipment.Find(Account.Context, item);
 				if (session.Bot != null)
