@@ -71,7 +71,7 @@ public static class RaidPrefabs
 			if (info == null || string.IsNullOrEmpty(info.ObjectPrefabPath))
 				continue;
 			if (info is RoomInfo)
-				Make.Prefab("Prefabs/Raid/Rooms/" + type, go => Room(go, info));
+				Make.Prefab("Prefabs/Raid/Rooms/" + type, go => Room(go, info, type < EDungeonObjectType.GuardRoom1 || type > EDungeonObjectType.GuardRoom6));
 			else if (info is MonsterInfo && type != EDungeonObjectType.Warrior)
 				Make.Prefab("Prefabs/Raid/Monsters/" + type, Monster);
 		}
@@ -97,9 +97,10 @@ public static class RaidPrefabs
 		Windows();
 	}
 
-	// A room: its model (shown while it stands), its ruins (once destroyed) and the collider over its cells, which both
-	// taps and the creatures' "which room am I in" ray hit.
-	static void Room(GameObject go, ObjectInfo info)
+	// A room: its model (shown while it stands), its ruins (once destroyed), the slot its model sinks into while monsters
+	// guard it (not a guard room's, whose monsters stand beside it), whose opening clip tells the room it is open, and the
+	// collider over its cells, which both taps and the creatures' "which room am I in" ray hit.
+	static void Room(GameObject go, ObjectInfo info, bool slotted)
 	{
 		float width = info.Shape.Width * GridObjectState.CELL_WIDTH;
 		float depth = info.Shape.Height * GridObjectState.CELL_WIDTH;
@@ -116,6 +117,14 @@ public static class RaidPrefabs
 		Make.Child(ruins, "BuildingCollapse").AddComponent<ParticleSystem>();
 		ruins.SetActive(false);
 		Make.Set(room, "ruins", ruins);
+		if (!slotted)
+			return;
+		GameObject slot = Make.Child(go, "Slot");
+		SlotRaidComponent slotFX = slot.AddComponent<SlotRaidComponent>();
+		Make.Set(slotFX, "openFXContainer", Make.Child(slot, "OpenFX"));
+		Make.Set(slotFX, "psOpeningFx", new ParticleSystem[0]);
+		slot.AddComponent<Animator>().TriggerEvents[Animator.StringToHash("ShowBuildingTrigger")] = "OnSlotOpened";
+		Make.Set(room, "slot", slot);
 	}
 
 	// A monster: the collider a tap hits, its shadow, and the model that carries the animator, the FX controller

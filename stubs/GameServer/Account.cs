@@ -15,12 +15,13 @@ namespace MelroLor.Server
 	{
 		// what an account starts with when there is no account file, and after a reset: rooms within a corridor's reach
 		// of each other, the hatchery and guard room where the tutorial summons and places its first monster, the potion
-		// it brews, the quests it claims, the experience its hero's level-up takes (heroes.xml Xp of level 1)
+		// it brews, the quests it claims, the experience its hero's level-up takes (heroes.xml Xp of level 1), the Power
+		// Strike researched and the one potion of it that the skill button of its raid takes
 		const string NewAccountXml =
 			"<account name=\"\" new=\"true\">" +
-			"<character type=\"Warrior\" level=\"1\"/>" +
+			"<character type=\"Warrior\" level=\"1\"/><research><level type=\"PowerStrike\" value=\"1\"/></research>" +
 			"<resources><resource type=\"Paper\" value=\"300\" max=\"1000\"/><resource type=\"Paint\" value=\"300\" max=\"1000\"/>" +
-			"<resource type=\"Gold\" value=\"50\" max=\"100000\"/><resource type=\"PowerStrike\" value=\"0\" max=\"10\"/>" +
+			"<resource type=\"Gold\" value=\"50\" max=\"100000\"/><resource type=\"PowerStrike\" value=\"1\" max=\"10\"/>" +
 			"<resource type=\"SelfHeal\" value=\"0\" max=\"10\"/><resource type=\"Whirlwind\" value=\"0\" max=\"10\"/>" +
 			"<resource type=\"PoisonStrike\" value=\"0\" max=\"10\"/><resource type=\"Sprint\" value=\"0\" max=\"10\"/>" +
 			"<resource type=\"ShieldBash\" value=\"0\" max=\"10\"/><resource type=\"Medals\" value=\"0\" max=\"100000\"/>" +
@@ -33,10 +34,23 @@ namespace MelroLor.Server
 			"<quest key=\"WinRaid\" progress=\"0\"/></quests>" +
 			"</account>";
 
+		// the opponent a new account's search finds (the tutorial's raid, which RaidTutorial steps through): behind the
+		// entrance the gold mine a skeleton guards, behind it the castle with the boss; neither a bot on the map nor on the
+		// leaderboard
+		const string TutorialDungeonXml =
+			"<bot name=\"Evil Hero\" gold=\"100\" essence=\"0\"><character type=\"Warrior\" level=\"0\"/>" +
+			"<resources><resource type=\"Paper\" value=\"100\"/></resources>" +
+			"<dungeon><object key=\"1\" type=\"Entrance\" x=\"-2\" y=\"-14\" level=\"0\"/>" +
+			"<object key=\"2\" type=\"PaperGenerator\" x=\"-1\" y=\"-8\" level=\"1\"/>" +
+			"<object key=\"3\" type=\"Castle\" x=\"4\" y=\"-10\" level=\"1\"/>" +
+			"<object key=\"4\" type=\"TutorialSkeletonWarrior\" x=\"0\" y=\"-7\"/>" +
+			"<object key=\"5\" type=\"TutorialHumanHeroMonster\" x=\"6\" y=\"-8\"/></dungeon></bot>";
+
 		public string UserName;
 		public bool IsNew;
 		public UserContext Context { get; private set; }
 		public readonly List<BotDungeon> Bots = new List<BotDungeon>();
+		public readonly BotDungeon TutorialDungeon = BotDungeon.Load(XElement.Parse(TutorialDungeonXml));
 		public readonly Dictionary<string, int> Quests = new Dictionary<string, int>();
 		public readonly Dictionary<string, FarmClient.QuestData> TimeLimitedQuests = new Dictionary<string, FarmClient.QuestData>();
 		public int DailyRewardLevel = -1;

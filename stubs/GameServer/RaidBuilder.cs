@@ -174,7 +174,7 @@ namespace MelroLor.Server
 		}
 
 		// How far the raid got: the share of the rooms one can destroy (LootableInfo rooms, those with a LootableRoomShape
-		// the hero's tap can aim at) destroyed, in percent.
+		// the hero's tap can aim at, and the castle, the throne) destroyed, in percent.
 		public static int Progress(RaidContext raid)
 		{
 			int rooms = 0;
@@ -182,7 +182,7 @@ namespace MelroLor.Server
 			foreach (RaidBaseState state in raid.SteeringRegistry.Values)
 			{
 				LootableObjectState room = state as LootableObjectState;
-				if (room == null || !(room.FarmRoom.ObjectInfo is LootableInfo))
+				if (room == null || !(room.FarmRoom.ObjectInfo is LootableInfo || room.FarmRoom.ObjectType == EDungeonObjectType.Castle))
 					continue;
 				rooms++;
 				if (room.IsDead)

@@ -211,6 +211,9 @@ namespace MelroLor.Server
 			if (!request.SelfTest)
 			{
 				session.Bot = Account.FindBot(request.BotId);
+				// a new account's search is its tutorial's raid
+				if (session.Bot == null && Account.IsNew)
+					session.Bot = Account.TutorialDungeon;
 				if (session.Bot == null && Account.Bots.Count > 0)
 					session.Bot = Account.Bots[0];
 			}

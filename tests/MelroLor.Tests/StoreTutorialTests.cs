@@ -106,17 +106,16 @@ public class StoreTutorialTests
 
 	// A fresh account's tutorial (what the server gives a new or reset account) to its end: each message goes at a tap,
 	// each step highlights the control it names and a click on it goes on: the skeleton summoned, the defence on one's
-	// own dungeon (the hero walks to the skeleton's door and fights it), the raid (the opponent's guard room moved
-	// behind the first doors: the tutorial asks for its monster, and the room's loot button then takes no click), the
-	// hero's level-up, the brewery and its potions, the quest's reward, the gold mine boosted, then the name: refused
-	// while empty, kept once typed, and the server no longer counts the account new.
+	// own dungeon (the hero walks to the skeleton's door and fights it), the raid on the tutorial's dungeon (the
+	// skeleton guarding the gold mine, whose loot button then takes no click; once no door is left shut the skill
+	// button, then the boss, and the raid ends with the throne), the hero's level-up, the brewery and its potions, the
+	// quest's reward, the gold mine boosted, then the name: refused while empty, kept once typed, and the server no
+	// longer counts the account new.
 	[Fact]
 	public void FreshAccountTutorialRunsToItsEnd()
 	{
 		GameServer server = Farm(true);
 		server.RaidMilliseconds = 20000;
-		server.Account.Bots[0].Context.Registry[3].MoveToPoint(-1, -8); // the guard room, its monsters with it
-		server.Account.Bots[0].Context.Registry[2].MoveToPoint(4, -8); // the storage
 		try
 		{
 			string store = "StoreTemplateSpawner/StoreTemplate/ItemsRoot/ItemsScrollableView/Grid/";
@@ -127,11 +126,18 @@ public class StoreTutorialTests
 			// the raid ends, back at the farm the defence has won
 			Assert.True(HostTests.Until(() => GameObject.Find("RogueUI/Camera/TutorialMessagePopup(Clone)") != null, 40f));
 			Steps("");
+			server.RaidMilliseconds = 180000;
 			ActionButton();
 			Steps("RaidUI/Camera/MatchingPopup(Clone)/AttackButton", "");
 			Assert.True(HostTests.Until(() => GameObject.Find("RaidUI/Camera/LootButton(Clone)/Background") != null
 				&& !GameObject.Find("RaidUI/Camera/LootButton(Clone)/Background").collider.enabled, 20f));
-			Assert.True(HostTests.Until(() => HostTests.Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"), 40f));
+			string skill = "RaidUI/Camera/SkillsManager(Clone)/Background/SkillsManagerGrid/SkillButton(Clone)";
+			Assert.True(HostTests.Until(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<TutorialUIHighlighter>(),
+				h => h.ClickableControl == GameObject.Find(skill)), 40f));
+			Steps(skill);
+			Assert.True(HostTests.Until(() => GameObject.Find("RaidUI/Camera/LevelEnd(Clone)/RaidResultLabel") != null, 40f));
+			Assert.Equal("100%", Label("RaidUI/Camera/LevelEnd(Clone)/RaidResultLabel"));
+			Assert.True(HostTests.Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"));
 			string hero = "CharacterStats(Clone)/InventoryGroup/StatsGroup/CharacterInfo/";
 			Steps("", "HUD/CharButtonGroup/CharButtonGroupTablet/CharacterButton", hero + "LevelUpButton",
 				"UpgradeCharacterPopup(Clone)/UpgradePopupTemplateSpawner/ObjectPopupTemplate/UpgradeButton", hero + "FinishNowButton",

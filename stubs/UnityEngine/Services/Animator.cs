@@ -1,5 +1,7 @@
 // Stand-in for Unity's Animator: keeps its parameters, layer weights, speed and the state last played; plays
-// nothing, so the state never advances (normalizedTime stays 0).
+// nothing, so the state never advances (normalizedTime stays 0), but a trigger sends the animation event of the clip it
+// starts, where the host has set one up.
+using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 
@@ -85,8 +87,26 @@ namespace UnityEngine
 		public void SetInteger(string name, int value) { Parameters[StringToHash(name)] = value; }
 		public void SetInteger(int id, int value) { Parameters[id] = value; }
 
-		public void SetTrigger(string name) { Parameters[StringToHash(name)] = true; }
-		public void SetTrigger(int id) { Parameters[id] = true; }
+		// The animation event of the clip a trigger starts (what the stand-in keeps of the controller asset, set up by the
+		// host): sent to the object's scripts on a later frame, as Unity does when the clip (blank here) reaches it.
+		public readonly Dictionary<int, string> TriggerEvents = new Dictionary<int, string>();
+
+		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
+		public void SetTrigger(int id)
+		{
+			Parameters[id] = true;
+			string function;
+			MonoBehaviour receiver = GetComponent<MonoBehaviour>();
+			if (TriggerEvents.TryGetValue(id, out function) && receiver != null)
+				receiver.StartCoroutine(SendEvent(function));
+		}
+
+		IEnumerator SendEvent(string function)
+		{
+			yield return null;
+			if (this != null)
+				SendMessage(function, SendMessageOptions.DontRequireReceiver);
+		}
 
 		public float GetLayerWeight(int layerIndex)
 		{
