@@ -131,10 +131,8 @@ public class StoreTutorialTests
 			Steps("RaidUI/Camera/MatchingPopup(Clone)/AttackButton", "");
 			Assert.True(HostTests.Until(() => GameObject.Find("RaidUI/Camera/LootButton(Clone)/Background") != null
 				&& !GameObject.Find("RaidUI/Camera/LootButton(Clone)/Background").collider.enabled, 20f));
-			string skill = "RaidUI/Camera/SkillsManager(Clone)/Background/SkillsManagerGrid/SkillButton(Clone)";
-			Assert.True(HostTests.Until(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<TutorialUIHighlighter>(),
-				h => h.ClickableControl == GameObject.Find(skill)), 40f));
-			Steps(skill);
+			// the skill button's step comes once the hero has opened the castle
+			Advance("RaidUI/Camera/SkillsManager(Clone)/Background/SkillsManagerGrid/SkillButton(Clone)", 40f);
 			Assert.True(HostTests.Until(() => GameObject.Find("RaidUI/Camera/LevelEnd(Clone)/RaidResultLabel") != null, 40f));
 			Assert.Equal("100%", Label("RaidUI/Camera/LevelEnd(Clone)/RaidResultLabel"));
 			Assert.True(HostTests.Click("RaidUI/Camera/LevelEnd(Clone)/ReturnButton"));
@@ -229,13 +227,13 @@ public class StoreTutorialTests
 	}
 
 	// The control a step highlights (under the farm's UI camera unless the path is a whole one), clicked once the
-	// highlighter is on it.
-	static void Advance(string step)
+	// highlighter is on it (within seconds).
+	static void Advance(string step, float seconds = 10f)
 	{
 		GameObject control = null;
 		string path = step.StartsWith("RaidUI/") ? step : "RogueUI/Camera/" + step;
 		Assert.True(HostTests.Until(() => (control = GameObject.Find(path)) != null
-			&& Array.Exists(UnityEngine.Object.FindObjectsOfType<TutorialUIHighlighter>(), h => h.ClickableControl == control), 10f), step);
+			&& Array.Exists(UnityEngine.Object.FindObjectsOfType<TutorialUIHighlighter>(), h => h.ClickableControl == control), seconds), step);
 		Engine.Step();
 		UICamera.Click(control);
 	}

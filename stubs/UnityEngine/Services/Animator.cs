@@ -96,8 +96,10 @@ namespace UnityEngine
 		{
 			Parameters[id] = true;
 			string function;
+			if (!TriggerEvents.TryGetValue(id, out function))
+				return;
 			MonoBehaviour receiver = GetComponent<MonoBehaviour>();
-			if (TriggerEvents.TryGetValue(id, out function) && receiver != null)
+			if (receiver != null)
 				receiver.StartCoroutine(SendEvent(function));
 		}
 
