@@ -439,7 +439,7 @@ public class StatsPopupController : MonoBehaviour {
 		SetConstraint? principalSet = null;
 		int maxSetPieces = 0;
 		foreach (EquipmentSlotController slot in slotsEquipment.Values) {
-			if (slot.Item == null) {
+			if (slot.Item == null || slot.Item.SetInfo == null) {
 				continue;
 			}
 			
