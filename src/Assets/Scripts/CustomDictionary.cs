@@ -103,6 +103,13 @@ public class SerializableDictionary<TKey, TValue>
 			var key = isEnumKey ? (TKey)Enum.Parse(typeof(TKey), reader.GetAttribute("key")) : (TKey)Convert.ChangeType(reader.GetAttribute("key"), typeof(TKey));
 
 			// there can be two formats of entries: either "<item key="04">SOME_VALUE</item>", or the value itself in its XML form
+			var isItemWrapper = !genericSerializer.CanDeserialize(reader) && reader.Name == "item";
+			if (isItemWrapper)
+			{
+				reader.ReadStartElement();
+				reader.MoveToContent();
+			}
+
 			object value;
 			if (genericSerializer.CanDeserialize(reader))
 			{
@@ -112,6 +119,12 @@ public class SerializableDictionary<TKey, TValue>
 			{
 				var nodeType = Type.GetType(ClassAutodetectionNamespace + reader.Name);
 				value = MelroLor.GeneratedContractSingleton.Instance.CanSerialize(nodeType) ? MelroLor.GeneratedContractSingleton.Instance.GetSerializer(nodeType).Deserialize(reader) : new XmlSerializer(nodeType).Deserialize(reader);
+			}
+
+			if (isItemWrapper)
+			{
+				reader.MoveToContent();
+				reader.ReadEndElement();
 			}
 
 			Add(key, (TValue)value);
