@@ -36,6 +36,7 @@ public abstract class SkillFXBase : MonoBehaviour
 	
 	public virtual void Abort()
 	{
+		ShouldBePlaying = default(RightMoment);
 		if (IsPlaying)
 		{
 			StopAllCoroutines();
