@@ -172,8 +172,9 @@ public class FarmClient : NetworkClient {
 		if (Initialized) {
 			yield return new WaitForSeconds(1f);
 			string completedQuests = PlayerPrefs.GetString (PREF_QUESTS_KEY);
-			foreach( KeyValuePair<string,int> quest in availableQuests ) {
-				if (availableQuests[quest.Key] >= QuestsConfig.Instance.GetQuestInfo(quest.Key).completionCount
+			foreach( KeyValuePair<string,int> quest in new List<KeyValuePair<string,int>>( availableQuests ) ) {
+				if (availableQuests.ContainsKey(quest.Key)
+				    && availableQuests[quest.Key] >= QuestsConfig.Instance.GetQuestInfo(quest.Key).completionCount
 				    && !completedQuests.Contains(quest.Key) ) {
 					while( UIStackManager.Instance.popupIsPlaying ){
 						yield return new WaitForSeconds(0.5f);
