@@ -113,7 +113,7 @@ namespace MelroLor {
 
       GetProducedItems(ref outputContainer);
       if (0 < allProducedItems.CurValue) {
-        int availSpace = allProducedItems.CurValue - outputContainer.CurValue;
+        int availSpace = allProducedItems.CurValue - (int)producedItems;
 
         boostProcessedTime = now;
         endTime = now + ItemDuration * (itemsCount - availSpace) - (allProducedItems.CurValue < itemsCount ? timeRemainder : 0);
