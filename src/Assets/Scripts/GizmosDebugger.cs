@@ -36,6 +36,7 @@ public class GizmosDebugger : MonoBehaviour {
     public void DrawSphere(Transform aPosition, Color aColor, float aSize = 2, int key = -1) {
         var sphere = new GizmosTransformPoint();
         sphere.Color = aColor;
+        sphere.FramesLeft = int.MaxValue;
         sphere.Transform = aPosition;
         sphere.Size = aSize;
         AddObject(sphere, key);
