@@ -256,10 +256,17 @@ namespace MelroLor
 
             IntSerializer.Instance.OnDeserialize(message);
             int targetKey = IntSerializer.Instance.Value;
-            if (RaidContext.SteeringRegistry.ContainsKey(targetKey))
+            if (targetKey != -1)
             {
-                RaidObjectState target = RaidContext.SteeringRegistry[targetKey] as RaidObjectState;
-                CurrentTarget = target;
+                if (RaidContext.SteeringRegistry.ContainsKey(targetKey))
+                {
+                    RaidObjectState target = RaidContext.SteeringRegistry[targetKey] as RaidObjectState;
+                    CurrentTarget = target;
+                }
+                else
+                {
+                    currentTarget = null;
+                }
             }
             else
             {
