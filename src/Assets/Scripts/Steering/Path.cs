@@ -130,7 +130,8 @@ namespace MelroLor.Steering
         public void ClosestPointOnSegment(Vector2 point, Vector2 segmentStart, Vector2 segmentEnd, out Vector2 output)
         {
             Vector2 segm = (segmentEnd - segmentStart);
-            float t = Vector2.Dot(point - segmentStart, segm) / Vector2.Dot(segm, segm);
+            float segmLenSq = Vector2.Dot(segm, segm);
+            float t = segmLenSq > 0 ? Vector2.Dot(point - segmentStart, segm) / segmLenSq : 0;
             t = UnityEngine.Mathf.Clamp(t, 0, 1);
             output = segmentStart + t * segm;
         }
