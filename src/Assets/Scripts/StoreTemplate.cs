@@ -23,6 +23,9 @@ public class StoreTemplate : MonoBehaviour
 	// supported auto center positioning for grid. scroll removed.
 	UIGrid grid;
 
+	// x position of the scroll before any centering offset is applied
+	float scrollStartX;
+
 	GameObject storeTitleBg;
 
 	public float ItemScale = 0.5f;
@@ -55,6 +58,7 @@ public class StoreTemplate : MonoBehaviour
 		itemsRoot = transform.FindChild("ItemsRoot").gameObject;
 
 		ScrollPanel = (itemsRoot.GetComponentInChildren<UIScrollView>()).GetComponent<UIPanel>();
+		scrollStartX = ScrollPanel.transform.localPosition.x;
 
 		grid = itemsRoot.GetComponentInChildren<UIGrid>();
 	}
@@ -163,6 +167,13 @@ public class StoreTemplate : MonoBehaviour
 			scrollView.transform.localPosition = auxLocalPos;
 			scrollView.enabled = false;
 
+        }
+        else if (!scrollView.enabled)
+        {
+			Vector3 auxLocalPos = scrollView.transform.localPosition;
+			auxLocalPos.x = scrollStartX;
+			scrollView.transform.localPosition = auxLocalPos;
+			scrollView.enabled = true;
         }
 
 
