@@ -566,15 +566,21 @@ public class UIStackManager : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
+        bool isCurrentPopup = (popup == go3D);
+
         Destroy(popup);
         Destroy(uiTexture);
 
-        AnimatedPopupsCamera.enabled = false;
+        if (isCurrentPopup) {
+            AnimatedPopupsCamera.enabled = false;
+        }
         
         if (null != onFinished) {
             onFinished();
         }
 
-        popupIsPlaying = false;
+        if (isCurrentPopup) {
+            popupIsPlaying = false;
+        }
     }
 }
