@@ -19,7 +19,7 @@ public class UILabelLocalizer : MonoBehaviour {
             label = GetComponent<UILabel>();
             key = label.text;
 
-            if (!localizeOnce) {
+            if (!localizeOnce || !LocalizedStrings.Instance.Initialized) {
                 LocalizedStrings.Instance.OnLocaleChanged += OnLocaleChanged;
             }
 
@@ -35,11 +35,14 @@ public class UILabelLocalizer : MonoBehaviour {
     private void OnLocaleChanged()
     {
         label.text = LocalizedStrings.Instance.GetString(key);
+        if (localizeOnce) {
+            LocalizedStrings.Instance.OnLocaleChanged -= OnLocaleChanged;
+        }
 	}
 
 	private void OnDestroy()
 	{
-		if (!localizeOnce) {
+		if (!localizeOnce || !LocalizedStrings.Instance.Initialized) {
 			LocalizedStrings.Instance.OnLocaleChanged -= OnLocaleChanged;
 		}
 	}
