@@ -92,6 +92,11 @@ namespace MelroLor
 			this.start = new Shape(ShapeOfObject.MinX, ShapeOfObject.MinY, 1, 1);
 			this.end = new Shape(ShapeOfObject.MaxX - 1, ShapeOfObject.MaxY - 1, 1, 1);
 
+			var fitnessEnumerator = Context.Registry.Root.FitnessCollection(start, EShape.Room).GetEnumerator();
+			this.frontRoom = fitnessEnumerator.MoveNext() ? fitnessEnumerator.Current : null;
+			fitnessEnumerator = Context.Registry.Root.FitnessCollection(end, EShape.Room).GetEnumerator();
+			this.rearRoom = fitnessEnumerator.MoveNext() ? fitnessEnumerator.Current : null;
+
 			ObjectArraySerializer<IntSerializer> connections = new ObjectArraySerializer<IntSerializer>();
 			connections.OnDeserialize(message);
 			List<int> temp = new List<int>();
