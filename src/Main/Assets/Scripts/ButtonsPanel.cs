@@ -187,7 +187,7 @@ public class ButtonsPanel : MonoBehaviour
         }
 
         // toggle the animation based on model
-        if (buildButton.isEnabled != cachedRoom.StateOfObject.IsUpgrading())
+        if (buildButton.isEnabled == cachedRoom.StateOfObject.IsUpgrading())
         {
             buildButton.isEnabled = !cachedRoom.StateOfObject.IsUpgrading();
         }
