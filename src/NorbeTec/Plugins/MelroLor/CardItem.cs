@@ -88,6 +88,14 @@ public class CardItem : MonoBehaviour
 				}
 			}
 			CheckLockedCards();
+			if ((buttonState & (int)EButtonState.NotEnoughResources) != 0)
+			{
+				priceLabel.color = Color.red;
+			}
+			if ((buttonState & (int)EButtonState.ExceedAvailableAmount) != 0)
+			{
+				builtCountLabel.color = Color.red;
+			}
 			if (ShopItemViewAdapter.BuildTarget == MelroLor.EBuildTarget.Skill)
 			{
 				if (builtCountLabel.gameObject.activeSelf)
@@ -586,12 +594,6 @@ public class CardItem : MonoBehaviour
 		}
 		else
 		{
-			//	update price color (not enough resources)
-			if (ResearchItemViewAdapter.LaboratoryUpgradeCost > (int)FarmClient.Instance.Context.Resources[ResearchItemViewAdapter.Resource])
-			{
-				priceLabel.color = Color.red;
-			}
-
 			//	update upgrade button state
 			if (laboratory.IsBusy())
 			{
@@ -612,6 +614,12 @@ public class CardItem : MonoBehaviour
 			else
 			{
 				LockButton(true, string.Empty);
+			}
+
+			//	update price color (not enough resources)
+			if (ResearchItemViewAdapter.LaboratoryUpgradeCost > (int)FarmClient.Instance.Context.Resources[ResearchItemViewAdapter.Resource])
+			{
+				priceLabel.color = Color.red;
 			}
 		}
 	}
