@@ -67,6 +67,7 @@ public class UnfoldingPanel : MonoBehaviour
                     if (panel.neighbourPanels.ContainsKey(DirectionsInfo[direction].SiblingDirection))
                     {
                         Debug.LogWarning("Something went wrong while determining neighbours of panel", this);
+                        continue;
                     }
                 
                     neighbourPanels.Add(direction, panel);
