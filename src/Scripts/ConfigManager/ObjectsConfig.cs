@@ -143,6 +143,7 @@ namespace MelroLor
 		private void init()
 		{
 			revision++;
+			cachedRoot = null;
 			roomsDict = SerializationUtils.DeserializeXmlFile<ObjectsDict>("Configs/rooms.xml");
 			roomsDict.Append(SerializationUtils.DeserializeXmlFile<ObjectsDict>("Configs/monsters.xml"));
 			roomsDict.Append(SerializationUtils.DeserializeXmlFile<ObjectsDict>("Configs/heroes.xml"));
