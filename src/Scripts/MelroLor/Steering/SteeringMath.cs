@@ -216,7 +216,7 @@ namespace MelroLor.Steering
         public bool Empty()
         {
             var epsilon = 0.0001f;
-            return Linear.LengthSquared < epsilon && Angular < epsilon;
+            return Linear.LengthSquared < epsilon && Mathf.Abs(Angular) < epsilon;
         }
     }
 }
