@@ -31,6 +31,7 @@ public class EquipmentSlotController : MonoBehaviour {
 		{
 			if(null != emptyTexture)
 			{
+				ReleaseSnapshot(emptyTexture);
 				if(null != value)
 				{
 					emptyTexture.mainTexture = SetupObjectAndSnapshot(value);
@@ -118,6 +119,7 @@ public class EquipmentSlotController : MonoBehaviour {
 			if(null != emptyTexture)
 				emptyTexture.enabled = null == item;
 			
+			ReleaseSnapshot(itemTexture);
 			if(item != null)
 			{
 				itemTexture.mainTexture = SetupObjectAndSnapshot(item.Info);
@@ -182,6 +184,19 @@ public class EquipmentSlotController : MonoBehaviour {
 		return snapshotTexture;
 	}
 	
+	private void ReleaseSnapshot(UITexture uiTexture)
+	{
+		if(null == uiTexture)
+			return;
+		RenderTexture oldTexture = uiTexture.mainTexture as RenderTexture;
+		if(null != oldTexture)
+		{
+			uiTexture.mainTexture = null;
+			oldTexture.Release();
+			Destroy(oldTexture);
+		}
+	}
+
 	private Texture GetObjectSnapshot(float cameraSize = 0.3f)
 	{
 		if(null == TextureRenderCamera)
@@ -239,6 +254,8 @@ public class EquipmentSlotController : MonoBehaviour {
 
 	void OnDestroy()
 	{
+		ReleaseSnapshot(itemTexture);
+		ReleaseSnapshot(emptyTexture);
 		if(null != NetworkClient.Instance)
 		{
 			NetworkClient.Instance.Context.PlayerCharacter.OnUpgradeFinished -= onCharacterLevelUp;

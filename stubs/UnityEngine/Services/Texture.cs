@@ -14,5 +14,8 @@ namespace UnityEngine
 			this.width = width;
 			this.height = height;
 		}
+
+		// Frees the texture's memory on the device; there is none here.
+		public void Release() {}
 	}
 }
