@@ -17,8 +17,9 @@ public class CellSnappedDraggableObject : InteractiveObject
     {
         Vector3 offset = TouchCollider.Instance.GetTouchColliderPoint(currentScreenPos) - TouchCollider.Instance.GetTouchColliderPoint(previousScreenPos);
 
+        Vector3 positionBeforeOffset = AssociatedObject.transform.position;
         ApplyOffset(offset, TotalOffset);
-        TotalOffset += offset;
+        TotalOffset += AssociatedObject.transform.position - positionBeforeOffset;
 
         if (Mathf.Abs(TotalOffset.x) > 1.25f ||
             Mathf.Abs(TotalOffset.z) > 1.25f)
@@ -71,19 +72,19 @@ public class CellSnappedDraggableObject : InteractiveObject
 
         if (sumOfOffset.x < (MelroLor.ObjectsConfig.Instance.Root.Shape.MinX - AssociatedObject.StateOfObject.ShapeOfObject.MinX) * 2.5f)
         {
-            offset.x = (MelroLor.ObjectsConfig.Instance.Root.Shape.MinX - AssociatedObject.StateOfObject.ShapeOfObject.MinX) * 2.5f;
+            offset.x = (MelroLor.ObjectsConfig.Instance.Root.Shape.MinX - AssociatedObject.StateOfObject.ShapeOfObject.MinX) * 2.5f - totalOffset.x;
         }
         if (sumOfOffset.x > (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxX - AssociatedObject.StateOfObject.ShapeOfObject.MaxX) * 2.5f)
         {
-            offset.x = (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxX - AssociatedObject.StateOfObject.ShapeOfObject.MaxX) * 2.5f;
+            offset.x = (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxX - AssociatedObject.StateOfObject.ShapeOfObject.MaxX) * 2.5f - totalOffset.x;
         }
         if (sumOfOffset.z < (MelroLor.ObjectsConfig.Instance.Root.Shape.MinY - AssociatedObject.StateOfObject.ShapeOfObject.MinY) * 2.5f)
         {
-            offset.z = (MelroLor.ObjectsConfig.Instance.Root.Shape.MinY - AssociatedObject.StateOfObject.ShapeOfObject.MinY) * 2.5f;
+            offset.z = (MelroLor.ObjectsConfig.Instance.Root.Shape.MinY - AssociatedObject.StateOfObject.ShapeOfObject.MinY) * 2.5f - totalOffset.z;
         }
         if (sumOfOffset.z > (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxY - AssociatedObject.StateOfObject.ShapeOfObject.MaxY) * 2.5f)
         {
-            offset.z = (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxY - AssociatedObject.StateOfObject.ShapeOfObject.MaxY) * 2.5f;
+            offset.z = (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxY - AssociatedObject.StateOfObject.ShapeOfObject.MaxY) * 2.5f - totalOffset.z;
         }
 
         AssociatedObject.transform.position += offset;
