@@ -28,6 +28,7 @@ namespace MelroLor
         {
             ASerializable<BoolSerializer, bool>.Instance.OnDeserialize(message);
             bool needToReadTarget = ASerializable<BoolSerializer, bool>.Instance.Value;
+            SelectedTarget = null;
             if (needToReadTarget)
             {
                 ASerializable<IntSerializer, int>.Instance.OnDeserialize(message);
