@@ -344,7 +344,7 @@ public class RaidCharacterComponent : RaidCreatureComponent
                             {
                                 RaidMonsterState monster = raidObject as RaidMonsterState;
                                 GridObjectState monsterRoom = monster.OwnerRoom;
-                                return monsterRoom.ObjectKind == EObjectKind.Room && room.FarmRoom == monsterRoom && !monster.IsDead;
+                                return monsterRoom != null && monsterRoom.ObjectKind == EObjectKind.Room && room.FarmRoom == monsterRoom && !monster.IsDead;
                             }
                             return false;
                         })) as RaidMonsterState;

@@ -67,7 +67,7 @@ namespace MelroLor
                 {
                     RaidMonsterState otherMonster = state as RaidMonsterState;
                     GridObjectState roomState = otherMonster.OwnerRoom;
-                    if (Owner.OwnerRoom != null && roomState.ObjectKind == EObjectKind.Room && Owner.OwnerRoom == roomState)
+                    if (Owner.OwnerRoom != null && roomState != null && roomState.ObjectKind == EObjectKind.Room && Owner.OwnerRoom == roomState)
                     {
                         if (nearestMonster == null)
                         {
@@ -95,7 +95,7 @@ namespace MelroLor
                 {
                     RaidMonsterState otherMonster = state as RaidMonsterState;
                     GridObjectState roomState = otherMonster.OwnerRoom;
-                    if (Owner.OwnerRoom != null && roomState.ObjectKind == EObjectKind.Room && Owner.OwnerRoom == roomState)
+                    if (Owner.OwnerRoom != null && roomState != null && roomState.ObjectKind == EObjectKind.Room && Owner.OwnerRoom == roomState)
                     {
                         if (weakestMonster == null)
                             weakestMonster = otherMonster;
