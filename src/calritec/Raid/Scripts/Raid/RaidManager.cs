@@ -203,6 +203,10 @@ public class RaidManager : BaseEventManager
                 {
                     foreach (var key in unf.OwnedRaidObjectsKeys)
                     {
+                        if (!RaidClient.Instance.Context.SteeringRegistry.ContainsKey(key))
+                        {
+                            continue;
+                        }
                         var ro = RaidClient.Instance.Context.SteeringRegistry[key].Owner.GetComponent<RaidBaseComponent>();
                         ro.Visible = true;
                     }
