@@ -135,7 +135,7 @@ public class FarmWindowsTests : IDisposable
 	}
 
 	// A level-up that ends by time: the client levels the hero up by itself, the server then sends the new level's XP
-	// maximum.
+	// maximum. The finish-now offer left open then goes by itself, so no gems are asked for the finished level-up.
 	[Fact]
 	public void HeroUpgradeEndedByTimeTakesTheNewLevelsXpMaximum()
 	{
@@ -144,8 +144,10 @@ public class FarmWindowsTests : IDisposable
 		Click("CharacterButton");
 		Click(Stats + "StatsGroup/CharacterInfo/LevelUpButton");
 		Click(UI + "UpgradeCharacterPopup(Clone)/UpgradePopupTemplateSpawner/ObjectPopupTemplate/UpgradeButton");
+		Click(Stats + "StatsGroup/CharacterInfo/FinishNowButton");
 		MonsterLevelInfo next = (MonsterLevelInfo)context.PlayerCharacter.ObjectInfo.GetLevelInfo(3);
 		Assert.True(HostTests.Until(() => context.PlayerCharacter.CharacterLevel == 3 && context.Resources[EResourceType.XP].MaxValue == next.Xp, 8f));
+		Assert.True(Scene.StepUntil(() => GameObject.Find(UI + "SpendGemsPopup(Clone)/SpendButton") == null));
 	}
 
 	[Fact]

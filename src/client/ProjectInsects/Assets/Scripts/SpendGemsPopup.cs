@@ -56,7 +56,7 @@ public class SpendGemsPopup : MonoBehaviour {
 
 	private IEnumerator Start()
 	{
-		if(processVariableProducts != null && lastingProcess != null)
+		if(processVariableProducts != null || lastingProcess != null)
 		{
 			while( (processVariableProducts != null && processVariableProducts.IsProducing()) ||
 			       (lastingProcess != null && !lastingProcess.IsFinished()) )
