@@ -102,7 +102,10 @@ public class TutorialController : MonoBehaviour
         currentTutorial = null;
 
         GlobalRpcApi.SendFinishTutorial(PNetU.Net.Peer, username);
-        SceneTouchController.EnableInput(true);
+        if (SceneTouchController != null)
+        {
+            SceneTouchController.EnableInput(true);
+        }
         
         DestroyImmediate(gameObject);
 
