@@ -40,7 +40,7 @@ public class TutorialUIHighlighter : MonoBehaviour
         if (Control != null)
         {
             //move popup above highlighted control
-            int depth = int.MinValue;
+            int depth = arrowSprite.depth - 1;
 
             if (BlockOtherControls)
             {
