@@ -222,7 +222,7 @@ public class RaidTutorial : TutorialBase
 		{
 			StartCoroutine(PromptSkillButton());
 		}
-		else if ((selectedObjectState.Owner.position - doorState.Owner.position).sqrMagnitude >
+		else if (null != monsterState && (selectedObjectState.Owner.position - doorState.Owner.position).sqrMagnitude >
 			(selectedObjectState.Owner.position - monsterState.Owner.position).sqrMagnitude)
 		{
 			// showing building unfolding tip
