@@ -65,11 +65,11 @@ namespace MelroLor
                 else if (usePremium)
                 {
                     int resourceDifference = ObjectLevelInfo.UpgradeCost - (int)Context.Resources[ObjectInfo.UpgradeResource];
-                    int gerPrice = ConversionUtils.ConvertResourceToPremium(resourceDifference);
-                    if ((int)Context.Resources[EResourceType.Gold] > gerPrice)
+                    int gemCost = ConversionUtils.ConvertResourceToPremium(resourceDifference);
+                    if ((int)Context.Resources[EResourceType.Gold] > gemCost)
                     {
                         Context.Resources[ObjectInfo.UpgradeResource].CurValue = 0;
-                        Context.Resources[EResourceType.Gold] -= gerPrice;
+                        Context.Resources[EResourceType.Gold] -= gemCost;
                         return true;
                     }
                 }

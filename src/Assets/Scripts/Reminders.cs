@@ -383,8 +383,8 @@ public class Reminders : MonoBehaviour
 		{
 			Transform characterSprite = tutorialPopup.transform.FindChild("CharacterSpriteContainer/CharacterSprite");
 			characterSprite.localRotation = Quaternion.Euler(0,180,0);
-			TweenPosition tweenPositonScript = characterSprite.GetComponent<TweenPosition>();
-			tweenPositonScript.to = new Vector3(1000, characterSprite.localPosition.y, characterSprite.localPosition.z);
+			TweenPosition tweenPositionScript = characterSprite.GetComponent<TweenPosition>();
+			tweenPositionScript.to = new Vector3(1000, characterSprite.localPosition.y, characterSprite.localPosition.z);
 
 			Transform messageSprite = tutorialPopup.transform.FindChild("CharacterSpriteContainer/MessageSprite/Background");
 			messageSprite.localRotation = Quaternion.Euler(0,180,0);

@@ -175,8 +175,8 @@ public class MonsterFXController : RaidCreatureFXController
     {
         if (null != evilArmorRenderer && 0 < sortedEvilArmorTextures.Length)
         {
-            int mosnterLevel = CreatureComponent.StateOfRaidObject.ObjectLevel;
-            int textureNo = Mathf.Min(mosnterLevel / 5, sortedEvilArmorTextures.Length - 1);
+            int monsterLevel = CreatureComponent.StateOfRaidObject.ObjectLevel;
+            int textureNo = Mathf.Min(monsterLevel / 5, sortedEvilArmorTextures.Length - 1);
             evilArmorRenderer.material.mainTexture = sortedEvilArmorTextures[textureNo];
         }
     }

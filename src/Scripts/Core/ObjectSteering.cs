@@ -52,13 +52,13 @@ namespace MelroLor
 
 		public static float ApproachDistance (float afterTime, KinematicObject character, StaticObject target)
 		{
-			Vector2 characterEstemitimatePosition = character.Position + character.Velocity * afterTime;
-			Vector2 targetEstemitimatePosition = target.Position;
+			Vector2 characterEstimatedPosition = character.Position + character.Velocity * afterTime;
+			Vector2 targetEstimatedPosition = target.Position;
 			
 			if (target is KinematicObject) {
-				targetEstemitimatePosition += ((KinematicObject)target).Velocity * afterTime;		
+				targetEstimatedPosition += ((KinematicObject)target).Velocity * afterTime;		
 			}
-			return Mathf.Max ((characterEstemitimatePosition - targetEstemitimatePosition).Length - (target.Radius + character.Radius), 0);
+			return Mathf.Max ((characterEstimatedPosition - targetEstimatedPosition).Length - (target.Radius + character.Radius), 0);
 		}
 
 		public bool ShouldStopDueToRange ()

@@ -123,8 +123,8 @@ public class RaidDoorComponent : RaidObjectComponent
 
             if (CharactersToWatch.Count > 0 && doorState == EDoorState.Closed)
             {
-                var ppositionToDoor = transform.InverseTransformPoint(CharactersToWatch.First.Value.gameObject.transform.position);
-                var angle = Mathf.Atan2(ppositionToDoor.x, ppositionToDoor.z);
+                var positionToDoor = transform.InverseTransformPoint(CharactersToWatch.First.Value.gameObject.transform.position);
+                var angle = Mathf.Atan2(positionToDoor.x, positionToDoor.z);
                 Open(angle > -Mathf.PI / 2f && angle < Mathf.PI/2f);
             }
 

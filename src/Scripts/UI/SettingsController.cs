@@ -110,10 +110,10 @@ public class SettingsController : MonoBehaviour
 	private void OpenFacebookPage()
 	{
 		CloseCurrentDialog ();
-		float timeSinceLevelLoad = Time.realtimeSinceStartup;
+		float timeBeforeOpening = Time.realtimeSinceStartup;
 		Application.OpenURL ("fb://profile/YOUR_FACEBOOK_PAGE_ID");
 
-		if (Time.realtimeSinceStartup - timeSinceLevelLoad <= 1f) // 1 second
+		if (Time.realtimeSinceStartup - timeBeforeOpening <= 1f) // 1 second
 		{
 			Application.OpenURL ("https://www.facebook.com/your-game-page");
 		}

@@ -113,10 +113,10 @@ namespace MelroLor {
 
       GetProducedItems(ref outputContainer);
       if (0 < allProducedItems.CurValue) {
-        int availSpace = allProducedItems.CurValue - (int)producedItems;
+        int itemsLeft = allProducedItems.CurValue - (int)producedItems;
 
         boostProcessedTime = now;
-        endTime = now + ItemDuration * (itemsCount - availSpace) - (allProducedItems.CurValue < itemsCount ? timeRemainder : 0);
+        endTime = now + ItemDuration * (itemsCount - itemsLeft) - (allProducedItems.CurValue < itemsCount ? timeRemainder : 0);
       }
     }
 

@@ -229,7 +229,7 @@ public class RaidClient : NetworkClient
         FXEnvironment.Instance.UpdateSmallObjectsVisibility();
     }
 
-    public int LootDefeseResource { get; private set; }
+    public int LootDefenceResource { get; private set; }
     public int LootAttackResource { get; private set; }
     public int MedalsWin { get; private set; }
     public int MedalsLose { get; private set; }
@@ -240,7 +240,7 @@ public class RaidClient : NetworkClient
 
     private void ShowAvailableRaidActions(NetIncomingMessage msg)
     {
-        LootDefeseResource = ASerializable<IntSerializer, int>.Deserialize(msg);
+        LootDefenceResource = ASerializable<IntSerializer, int>.Deserialize(msg);
         LootAttackResource = ASerializable<IntSerializer, int>.Deserialize(msg);
         MedalsWin = ASerializable<IntSerializer, int>.Deserialize(msg);
         MedalsLose = ASerializable<IntSerializer, int>.Deserialize(msg);
@@ -258,7 +258,7 @@ public class RaidClient : NetworkClient
 
         if (OnShowRaidActions != null)
         {
-            OnShowRaidActions(LootDefeseResource, LootAttackResource, MedalsWin, MedalsLose, IsDungeonTest, IsBotDungeon, MonstersData);
+            OnShowRaidActions(LootDefenceResource, LootAttackResource, MedalsWin, MedalsLose, IsDungeonTest, IsBotDungeon, MonstersData);
         }
 
         if (OnChangeRaidDungeon != null)

@@ -87,23 +87,23 @@ namespace MelroLor.Steering
 
         public float GetPathParameter(Vector2 position)
         {
-            List<Vector2> segnmentsClosestPoints = new List<Vector2>();
+            List<Vector2> segmentsClosestPoints = new List<Vector2>();
             for (int i = 0; i < points.Count - 1; ++i)
             {
                 Vector2 iSegmClosestPoint = Vector2.Zero;
                 ClosestPointOnSegment(position, points[i], points[i+1], out iSegmClosestPoint);
-                segnmentsClosestPoints.Add(iSegmClosestPoint);
+                segmentsClosestPoints.Add(iSegmClosestPoint);
             }
 
-            Vector2 closestPoint = segnmentsClosestPoints[0];
+            Vector2 closestPoint = segmentsClosestPoints[0];
             int segmClosestIdx = 0;
-            for(int i = 1; i < segnmentsClosestPoints.Count; ++i)
+            for(int i = 1; i < segmentsClosestPoints.Count; ++i)
             {
                 float dSq = (closestPoint - position).LengthSquared;
-                float iDSq = (segnmentsClosestPoints[i] - position).LengthSquared;
+                float iDSq = (segmentsClosestPoints[i] - position).LengthSquared;
                 if (iDSq < dSq)
                 {
-                    closestPoint = segnmentsClosestPoints[i];
+                    closestPoint = segmentsClosestPoints[i];
                     segmClosestIdx = i;
                 }
             }

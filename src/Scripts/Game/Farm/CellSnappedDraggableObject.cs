@@ -29,9 +29,9 @@ public class CellSnappedDraggableObject : InteractiveObject
                                         Mathf.Round(TotalOffset.z / 2.5f));
 
 
-            Vector3 roundedPosistion = AssociatedObject.StateOfObject.TranslateWithConstraints((int)targetCell.x, (int)targetCell.z, MelroLor.ObjectsConfig.Instance.Root.Shape);
+            Vector3 clampedCellOffset = AssociatedObject.StateOfObject.TranslateWithConstraints((int)targetCell.x, (int)targetCell.z, MelroLor.ObjectsConfig.Instance.Root.Shape);
 
-            AssociatedObject.BacklightController.transform.position += roundedPosistion * 2.5f;
+            AssociatedObject.BacklightController.transform.position += clampedCellOffset * 2.5f;
             TotalOffset = AssociatedObject.transform.position - AssociatedObject.BacklightController.transform.position;
 
             OnDrag();

@@ -239,17 +239,17 @@ public class FarmCamera : DraggableCamera {
 
 				var gameObjects = new[] {room.gameObject};
 				
-				var boundsForSomeRangeCoeef = GetBounds(gameObjects);
+				var roomBounds = GetBounds(gameObjects);
 
 				//Adjust to phone
 				if (ApplicationManager.DeviceType == EDeviceType.Phone) {
 					var sizeCoeff = Vector3.right + Vector3.forward;
-					var size = boundsForSomeRangeCoeef.size;
+					var size = roomBounds.size;
 					size.Scale(sizeCoeff);
-					boundsForSomeRangeCoeef.center += sizeCoeff + size * .3f;
+					roomBounds.center += sizeCoeff + size * .3f;
 				}
 				
-				MoveCameraToObject(PositionFromTheBounds(boundsForSomeRangeCoeef), 3);
+				MoveCameraToObject(PositionFromTheBounds(roomBounds), 3);
 				
 				break;
 			}

@@ -30,18 +30,18 @@ namespace MelroLor.Steering
 
                     Vector2 direction = Character.Position - obj.Position;
 
-                    KinematicObject kustObj = obj as KinematicObject;
+                    KinematicObject kinematicObj = obj as KinematicObject;
 
-                    if (kustObj == null)
+                    if (kinematicObj == null)
                         continue;
 
-                    Vector2 relativeVelocity = kustObj.Velocity - Character.Velocity;
-                    Vector2 relativePosition = kustObj.Position - Character.Position;
+                    Vector2 relativeVelocity = kinematicObj.Velocity - Character.Velocity;
+                    Vector2 relativePosition = kinematicObj.Position - Character.Position;
 
                     float time = -Vector2.Dot(relativeVelocity, relativePosition) / Mathf.Pow(relativeVelocity.Length, 2.0f);
                     
                     Vector2 selfFuturePosition = Character.Position + Character.Velocity * time;
-                    Vector2 otherFuturePosition = kustObj.Position + kustObj.Velocity * time;
+                    Vector2 otherFuturePosition = kinematicObj.Position + kinematicObj.Velocity * time;
 
                     float distance = (selfFuturePosition - otherFuturePosition).Length;
 

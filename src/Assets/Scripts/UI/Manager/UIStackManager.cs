@@ -151,9 +151,9 @@ public class UIStackManager : MonoBehaviour
         UITexturePrefab = Resources.Load<GameObject>("UI/3D/UITexture");
         //animated UI 
         GameObject popupRenderer = Resources.Load<GameObject>("UI/3D/PopupRenderer");
-        GameObject popupRendereriInstance = Instantiate(popupRenderer, Vector3.one * 5000f, Quaternion.identity) as GameObject;
-        AnimatedPopupsRoot = popupRendereriInstance.transform.FindChildWithName("target");
-        AnimatedPopupsCamera = popupRendereriInstance.GetComponentInChildren<Camera>();
+        GameObject popupRendererInstance = Instantiate(popupRenderer, Vector3.one * 5000f, Quaternion.identity) as GameObject;
+        AnimatedPopupsRoot = popupRendererInstance.transform.FindChildWithName("target");
+        AnimatedPopupsCamera = popupRendererInstance.GetComponentInChildren<Camera>();
     }
 
     protected virtual GameObject AddWindow(EAction windowType, GameObject windowPrefab, bool cache = false)

@@ -10,7 +10,7 @@ public class MatchingPopupController : MonoBehaviour
 		public void Start()
 		{
 				RaidClient client = RaidClient.Instance;
-				OnShowRaidActionsHandler(client.LootDefeseResource, client.LootAttackResource, client.MedalsWin, client.MedalsLose, client.IsDungeonTest, client.MonstersData);
+				OnShowRaidActionsHandler(client.LootDefenceResource, client.LootAttackResource, client.MedalsWin, client.MedalsLose, client.IsDungeonTest, client.MonstersData);
 		}
 		
 		public void OnShowRaidActionsHandler(int paperAmount, int paintAmount, int medalsWinAmount, int medalsLoseAmount, bool isDungeonTest, System.Collections.Generic.Dictionary<MelroLor.EDungeonObjectType, int[]> monsters)

@@ -7,7 +7,7 @@ public class RaidProgressController : UnityEngine.MonoBehaviour
 		private void Start()
 		{
 				RaidClient client = RaidClient.Instance;
-				HandleOnShowRaidActions(client.LootDefeseResource, client.LootAttackResource, client.MedalsWin, client.MedalsLose, client.IsDungeonTest, client.IsBotDungeon, client.MonstersData);
+				HandleOnShowRaidActions(client.LootDefenceResource, client.LootAttackResource, client.MedalsWin, client.MedalsLose, client.IsDungeonTest, client.IsBotDungeon, client.MonstersData);
 				RaidClient.Instance.OnLootUpdated += HandleOnLootUpdated;
 				RaidClient.Instance.OnShowRaidActions += HandleOnShowRaidActions;
 		}

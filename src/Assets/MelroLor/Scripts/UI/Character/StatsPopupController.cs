@@ -282,8 +282,8 @@ public class StatsPopupController : MonoBehaviour {
 			charDollObject.transform.rotation = Quaternion.Euler(new Vector3(0, -225, 0));
 			charDollObject.transform.position = new Vector3 (0, -0.6f, 0);
 			
-			AttachEquipmentController atachController  = charDollObject.GetComponent<AttachEquipmentController>();
-			atachController.OnItemPutOn += delegate(GameObject equipObj) {
+			AttachEquipmentController attachController  = charDollObject.GetComponent<AttachEquipmentController>();
+			attachController.OnItemPutOn += delegate(GameObject equipObj) {
 				TransformUtils.SetLayerRecursively(equipObj, LayerMask.NameToLayer(DOLL_LAYER_NAME));
 			};
 		}
@@ -399,15 +399,15 @@ public class StatsPopupController : MonoBehaviour {
 		if (showUpgradeButton != upgradeButtonObject.activeSelf) {
 			upgradeButtonObject.SetActive(showUpgradeButton);
 		}
-		string spirtNameToUse = "upgrade_icon_inactive";
+		string spriteNameToUse = "upgrade_icon_inactive";
 		if (showUpgradeButton && NetworkClient.Instance.Context.Resources[MelroLor.EResourceType.XP].AvailableCapacity <= 0) {
-			spirtNameToUse = "upgrade_icon";
+			spriteNameToUse = "upgrade_icon";
 		}
 		
         UISprite buttonSprite = upgradeButtonObject.GetComponent<UISprite>();
         
-		if (spirtNameToUse != buttonSprite.spriteName) {
-			buttonSprite.spriteName = spirtNameToUse;
+		if (spriteNameToUse != buttonSprite.spriteName) {
+			buttonSprite.spriteName = spriteNameToUse;
 		}
         
 		

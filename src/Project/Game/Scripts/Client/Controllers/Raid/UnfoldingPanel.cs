@@ -227,7 +227,7 @@ public class UnfoldingPanel : MonoBehaviour
         }
     }
 
-    protected virtual IEnumerator UnfoldingCorouitne()
+    protected virtual IEnumerator UnfoldingCoroutine()
     {
         AnimationsLeft = UnfoldingRoot.PanelsInTheGroup.Length;
 
@@ -283,6 +283,6 @@ public class UnfoldingPanel : MonoBehaviour
     public void StartAnimation(bool unfold)
     {
         CreateHierarchy();
-        StartCoroutine(unfold ? UnfoldingCorouitne() : FoldingCoroutine());
+        StartCoroutine(unfold ? UnfoldingCoroutine() : FoldingCoroutine());
     }
 }

@@ -71,8 +71,8 @@ public class ObjectBacklightController : MonoBehaviour
         GridObjectState.Shape unitShape = new GridObjectState.Shape(gridX, gridY, 1, 1);
         if (attachedObject.StateOfObject.ShapeOfObject.CanFit(unitShape, GridObjectState.EShape.RoomMonsterCell))
         {
-            GameObject monsterCollizionField = Instantiate(GridController.Instance.MonstersFootstepsPrefab) as GameObject;
-            MonsterFootstepsBacklight step = monsterCollizionField.GetComponent<MonsterFootstepsBacklight>();
+            GameObject monsterCollisionField = Instantiate(GridController.Instance.MonstersFootstepsPrefab) as GameObject;
+            MonsterFootstepsBacklight step = monsterCollisionField.GetComponent<MonsterFootstepsBacklight>();
             Vector3 localPosition = unitShape.UnityCenter;
             localPosition.y = 0.1f;
 
