@@ -161,7 +161,6 @@ namespace UnityEngine
 					DestroyNow(go);
 			Application.loadedLevelName = name;
 			Application.loadedLevel = index;
-			Time.levelLoadTime = Time.time;
 			levels[index].Value();
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (mb.gameObject.activeInHierarchy)

@@ -8,12 +8,10 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
 		public static float realtimeSinceStartup { get { return (float)System.Diagnostics.Stopwatch.GetElapsedTime(startTicks).TotalSeconds; } }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; internal set; }
 
-		internal static float levelLoadTime;
 		static readonly long startTicks = System.Diagnostics.Stopwatch.GetTimestamp();
 	}
 }
