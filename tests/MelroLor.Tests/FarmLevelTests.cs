@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 // The farm's jobs through the host's "Adventure" level against the server stand-in in the same process: the buttons over
 // rooms, collecting, brewing and cancelling potions, shredding a monster and the pinch zoom.
-public class FarmMendTests
+public class FarmLevelTests
 {
 	// The paint generator's button, shown once it holds paint, collects only what the storage still takes.
 	[Fact]
