@@ -672,8 +672,8 @@ public class TownManager : BaseEventManager
                 MelroLor.GridUtils.GenerateMap( rootObj, new MelroLor.GridObjectState[] {objToPlace} );
 
             // find center of camera in grid coordinates
-            int cameraX = (int)( worldCameraCenter.x / 2.5f );
-            int cameraY = (int)( worldCameraCenter.z / 2.5f );
+            int cameraX = (int)( worldCameraCenter.x / GridObjectState.CELL_WIDTH );
+            int cameraY = (int)( worldCameraCenter.z / GridObjectState.CELL_WIDTH );
 
             for ( int i = 0; !foundPlace && i < rootObj.ShapeOfObject.Width; ++i )
             {

@@ -183,9 +183,9 @@ public class GridController : MonoBehaviour {
                         var cellBG = CreateCell(cell.x, cell.y, FarmClient.Instance.Context.Registry.Root, StaticCellBacklight.ECellType.Corridor);
                         cellBG.Type = StaticCellBacklight.ECellType.Corridor;
                         if (corridor.ShapeOfObject.Width > corridor.ShapeOfObject.Height) {
-                            cellBG.transform.localPosition += new Vector3(0.5f, 0.0f, 0.0f) * 2.5f;
+                            cellBG.transform.localPosition += new Vector3(0.5f, 0.0f, 0.0f) * GridObjectState.CELL_WIDTH;
                         } else {
-                            cellBG.transform.localPosition += new Vector3(0.0f, 0.0f, 0.5f) * 2.5f;
+                            cellBG.transform.localPosition += new Vector3(0.0f, 0.0f, 0.5f) * GridObjectState.CELL_WIDTH;
                         }
                         corridorCellList.AddLast(cellBG);
                     }

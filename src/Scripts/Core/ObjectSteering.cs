@@ -129,7 +129,7 @@ namespace MelroLor
 			Path path = steeringBehavior.FollowPathBehavior.PathToFollow;
 			//Recreate path only at goal has been changed
 			if (path == null || Vector2.DistanceSquared (objectTarget.Position, path.EndOfThePath) > 4) {
-				Path pathToBegin = context.SteeringRegistry.PathFinder.GetPath (steeringBehavior.Character.Position, objectTarget.Position, ((int)(objectTarget.Radius / 2.5f)));
+				Path pathToBegin = context.SteeringRegistry.PathFinder.GetPath (steeringBehavior.Character.Position, objectTarget.Position, ((int)(objectTarget.Radius / GridObjectState.CELL_WIDTH)));
 				if (pathToBegin == null) {
 					context.LogWarning ("Could not find path to " + objectTarget);
 				} else {

@@ -21,17 +21,17 @@ public class CellSnappedDraggableObject : InteractiveObject
         ApplyOffset(offset, TotalOffset);
         TotalOffset += AssociatedObject.transform.position - positionBeforeOffset;
 
-        if (Mathf.Abs(TotalOffset.x) > 1.25f ||
-            Mathf.Abs(TotalOffset.z) > 1.25f)
+        if (Mathf.Abs(TotalOffset.x) > MelroLor.GridObjectState.CELL_WIDTH_H ||
+            Mathf.Abs(TotalOffset.z) > MelroLor.GridObjectState.CELL_WIDTH_H)
         {
             Vector3 targetCell = new Vector3(
-                                        Mathf.Round(TotalOffset.x / 2.5f), 0,
-                                        Mathf.Round(TotalOffset.z / 2.5f));
+                                        Mathf.Round(TotalOffset.x / MelroLor.GridObjectState.CELL_WIDTH), 0,
+                                        Mathf.Round(TotalOffset.z / MelroLor.GridObjectState.CELL_WIDTH));
 
 
             Vector3 clampedCellOffset = AssociatedObject.StateOfObject.TranslateWithConstraints((int)targetCell.x, (int)targetCell.z, MelroLor.ObjectsConfig.Instance.Root.Shape);
 
-            AssociatedObject.BacklightController.transform.position += clampedCellOffset * 2.5f;
+            AssociatedObject.BacklightController.transform.position += clampedCellOffset * MelroLor.GridObjectState.CELL_WIDTH;
             TotalOffset = AssociatedObject.transform.position - AssociatedObject.BacklightController.transform.position;
 
             OnDrag();
@@ -70,21 +70,21 @@ public class CellSnappedDraggableObject : InteractiveObject
     {
         Vector3 sumOfOffset = totalOffset + offset;
 
-        if (sumOfOffset.x < (MelroLor.ObjectsConfig.Instance.Root.Shape.MinX - AssociatedObject.StateOfObject.ShapeOfObject.MinX) * 2.5f)
+        if (sumOfOffset.x < (MelroLor.ObjectsConfig.Instance.Root.Shape.MinX - AssociatedObject.StateOfObject.ShapeOfObject.MinX) * MelroLor.GridObjectState.CELL_WIDTH)
         {
-            offset.x = (MelroLor.ObjectsConfig.Instance.Root.Shape.MinX - AssociatedObject.StateOfObject.ShapeOfObject.MinX) * 2.5f - totalOffset.x;
+            offset.x = (MelroLor.ObjectsConfig.Instance.Root.Shape.MinX - AssociatedObject.StateOfObject.ShapeOfObject.MinX) * MelroLor.GridObjectState.CELL_WIDTH - totalOffset.x;
         }
-        if (sumOfOffset.x > (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxX - AssociatedObject.StateOfObject.ShapeOfObject.MaxX) * 2.5f)
+        if (sumOfOffset.x > (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxX - AssociatedObject.StateOfObject.ShapeOfObject.MaxX) * MelroLor.GridObjectState.CELL_WIDTH)
         {
-            offset.x = (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxX - AssociatedObject.StateOfObject.ShapeOfObject.MaxX) * 2.5f - totalOffset.x;
+            offset.x = (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxX - AssociatedObject.StateOfObject.ShapeOfObject.MaxX) * MelroLor.GridObjectState.CELL_WIDTH - totalOffset.x;
         }
-        if (sumOfOffset.z < (MelroLor.ObjectsConfig.Instance.Root.Shape.MinY - AssociatedObject.StateOfObject.ShapeOfObject.MinY) * 2.5f)
+        if (sumOfOffset.z < (MelroLor.ObjectsConfig.Instance.Root.Shape.MinY - AssociatedObject.StateOfObject.ShapeOfObject.MinY) * MelroLor.GridObjectState.CELL_WIDTH)
         {
-            offset.z = (MelroLor.ObjectsConfig.Instance.Root.Shape.MinY - AssociatedObject.StateOfObject.ShapeOfObject.MinY) * 2.5f - totalOffset.z;
+            offset.z = (MelroLor.ObjectsConfig.Instance.Root.Shape.MinY - AssociatedObject.StateOfObject.ShapeOfObject.MinY) * MelroLor.GridObjectState.CELL_WIDTH - totalOffset.z;
         }
-        if (sumOfOffset.z > (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxY - AssociatedObject.StateOfObject.ShapeOfObject.MaxY) * 2.5f)
+        if (sumOfOffset.z > (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxY - AssociatedObject.StateOfObject.ShapeOfObject.MaxY) * MelroLor.GridObjectState.CELL_WIDTH)
         {
-            offset.z = (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxY - AssociatedObject.StateOfObject.ShapeOfObject.MaxY) * 2.5f - totalOffset.z;
+            offset.z = (MelroLor.ObjectsConfig.Instance.Root.Shape.MaxY - AssociatedObject.StateOfObject.ShapeOfObject.MaxY) * MelroLor.GridObjectState.CELL_WIDTH - totalOffset.z;
         }
 
         AssociatedObject.transform.position += offset;

@@ -31,7 +31,7 @@ namespace MelroLor
                     shape.Height - 2 : shape.Width - 2;
                 var offsetVector = (farmState.ShapeOfObject.Width > farmState.ShapeOfObject.Height) ?
                     new SlimMath2d.Vector2(0f, length) : new SlimMath2d.Vector2(length, 0f);
-                offsetVector *= 2.5f;
+                offsetVector *= GridObjectState.CELL_WIDTH;
                 StaticObject.Position = shape.Center - offsetVector;
                 StaticObject.Radius = 1f;
             }

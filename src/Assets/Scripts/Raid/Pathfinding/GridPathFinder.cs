@@ -227,7 +227,7 @@ namespace MelroLor
 		private Vector2 GridToWorld(Point point)
 		{
 			return new Vector2(point.X / (float)CELLS_PER_CELL + ObjectsConfig.Instance.Root.Shape.MinX,
-			                   point.Y / (float)CELLS_PER_CELL + ObjectsConfig.Instance.Root.Shape.MinY) * 2.5f + Vector2.One * 2.5f / 2;
+			                   point.Y / (float)CELLS_PER_CELL + ObjectsConfig.Instance.Root.Shape.MinY) * GridObjectState.CELL_WIDTH + Vector2.One * GridObjectState.CELL_WIDTH / 2;
 		}
 
 		private Point WorldToGrid(Vector2 world)

@@ -89,7 +89,7 @@ namespace MelroLor
                 y = roomConnector.CenterY > corCoordinates.CenterY ? roomConnector.MaxY : roomConnector.MinY;
             }
 
-            StaticObject.Position = new Vector2(x, y) * 2.5f;
+            StaticObject.Position = new Vector2(x, y) * GridObjectState.CELL_WIDTH;
         }
 
         public RaidUnfoldingState StartUnfoldProcess()

@@ -11,7 +11,7 @@ namespace MelroLor
         protected ObjectBehaviorTree behaviorTree;
         int xpAmount;
         float aggroRadius = 1.0f;
-        public float AggroRadius { get { return aggroRadius * 2.5f; } }
+        public float AggroRadius { get { return aggroRadius * GridObjectState.CELL_WIDTH; } }
         public ObjectBehaviorTree BehaviorTree { get; private set; }
 
         bool isBeingBuilt;

@@ -55,12 +55,12 @@ public class MonsterDraggableObject : CellSnappedDraggableObject
         if ((AssociatedObject.StateOfObject as BasicMonsterState).IsInWrongPlace())
         {
             currentFootprintPos = FindClosestFootprint(false);
-            TotalOffset = new Vector3(AssociatedObject.StateOfObject.ShapeOfObject.X, 0f, AssociatedObject.StateOfObject.ShapeOfObject.Y) * 2.5f - currentFootprintPos;
+            TotalOffset = new Vector3(AssociatedObject.StateOfObject.ShapeOfObject.X, 0f, AssociatedObject.StateOfObject.ShapeOfObject.Y) * GridObjectState.CELL_WIDTH - currentFootprintPos;
             prevOffset = TotalOffset;
         }
         else
         {
-            currentFootprintPos = new Vector3(AssociatedObject.StateOfObject.ShapeOfObject.X, 0f, AssociatedObject.StateOfObject.ShapeOfObject.Y) * 2.5f;
+            currentFootprintPos = new Vector3(AssociatedObject.StateOfObject.ShapeOfObject.X, 0f, AssociatedObject.StateOfObject.ShapeOfObject.Y) * GridObjectState.CELL_WIDTH;
             TotalOffset = Vector3.zero;
             prevOffset = Vector3.zero;
         }
@@ -77,8 +77,8 @@ public class MonsterDraggableObject : CellSnappedDraggableObject
         Vector3 footprintPos = FindClosestFootprint();
         if (SQR_SNAPPING_RADIUS > (currentFootprintPos + TotalOffset - footprintPos).sqrMagnitude)
         {
-            float xCoordinateNextFootprint = footprintPos.x / 2.5f;
-            float yCoordinateNextFootprint = footprintPos.z / 2.5f;
+            float xCoordinateNextFootprint = footprintPos.x / GridObjectState.CELL_WIDTH;
+            float yCoordinateNextFootprint = footprintPos.z / GridObjectState.CELL_WIDTH;
             AssociatedObject.StateOfObject.MoveToPoint(Mathf.RoundToInt(xCoordinateNextFootprint), Mathf.RoundToInt(yCoordinateNextFootprint));
             TransformUtils.SetPosition(AssociatedObject.BacklightController.transform, AssociatedObject.transform.position);
 
@@ -94,12 +94,12 @@ public class MonsterDraggableObject : CellSnappedDraggableObject
             Vector3 offset = TotalOffset - prevOffset;
             ApplyOffset(offset, outSnappingOffsetSumm);
             outSnappingOffsetSumm += offset;
-            if (Mathf.Abs(outSnappingOffsetSumm.x) > 1.25f || Mathf.Abs(outSnappingOffsetSumm.z) > 1.25f)
+            if (Mathf.Abs(outSnappingOffsetSumm.x) > GridObjectState.CELL_WIDTH_H || Mathf.Abs(outSnappingOffsetSumm.z) > GridObjectState.CELL_WIDTH_H)
             {
                 // If the total is greater the one cell in any direction the ItemState needs to be updated
-                Vector3 roundSummDiff = new Vector3(Mathf.Round(outSnappingOffsetSumm.x / 2.5f), 0, Mathf.Round(outSnappingOffsetSumm.z / 2.5f));
+                Vector3 roundSummDiff = new Vector3(Mathf.Round(outSnappingOffsetSumm.x / GridObjectState.CELL_WIDTH), 0, Mathf.Round(outSnappingOffsetSumm.z / GridObjectState.CELL_WIDTH));
                 Vector3 offsetAccepted = AssociatedObject.StateOfObject.TranslateWithConstraints((int)roundSummDiff.x, (int)roundSummDiff.z, ObjectsConfig.Instance.Root.Shape);
-                AssociatedObject.BacklightController.transform.position += offsetAccepted * 2.5f;
+                AssociatedObject.BacklightController.transform.position += offsetAccepted * GridObjectState.CELL_WIDTH;
                 outSnappingOffsetSumm = AssociatedObject.transform.position - AssociatedObject.BacklightController.transform.position;
             }
             prevOffset = TotalOffset;
@@ -174,10 +174,10 @@ public class MonsterDraggableObject : CellSnappedDraggableObject
                         for (int i = 0; i < monsters.Count; i++)
                         {
                             if (monsters[i] != AssociatedObject //Not the dragging monster
-                                && monsters[i].transform.position.x >= pos.x - 1.25f
-                                && monsters[i].transform.position.x <= pos.x + 1.25f
-                                && monsters[i].transform.position.z >= pos.z - 1.25f
-                                && monsters[i].transform.position.z <= pos.z + 1.25f)
+                                && monsters[i].transform.position.x >= pos.x - GridObjectState.CELL_WIDTH_H
+                                && monsters[i].transform.position.x <= pos.x + GridObjectState.CELL_WIDTH_H
+                                && monsters[i].transform.position.z >= pos.z - GridObjectState.CELL_WIDTH_H
+                                && monsters[i].transform.position.z <= pos.z + GridObjectState.CELL_WIDTH_H)
                             {
                                 isOccupied = true;
                                 monsters.RemoveAt(i);
@@ -188,7 +188,7 @@ public class MonsterDraggableObject : CellSnappedDraggableObject
                         if (false == isOccupied)
                         {
                             //The object position vector is on the center of the footprint, the half cell offset makes it the bot left corner of the footprint.
-                            footPrints.Add(pos + new Vector3(-1.25f, 0, -1.25f));
+                            footPrints.Add(pos + new Vector3(-GridObjectState.CELL_WIDTH_H, 0, -GridObjectState.CELL_WIDTH_H));
                         }
                     }
                 }

@@ -63,7 +63,7 @@ public class FarmMonsterObject : FarmDungeonObject
         // Interespace between aggro zone and monster building. Taken as constant
         float interSpace = 1.25f;
         MonsterInfo info = ObjectsConfig.Instance.GetObjectInfo(StateOfObject.ObjectType) as MonsterInfo;
-        aggroMarker.ScaleMultiplier = 2.0f * (info.AggroRadius * 2.5f + interSpace);
+        aggroMarker.ScaleMultiplier = 2.0f * (info.AggroRadius * GridObjectState.CELL_WIDTH + interSpace);
         aggroMarker.OwnerComponent = this;
     }
 }
