@@ -51,7 +51,7 @@ public class RaidDoorComponent : RaidObjectComponent
     }
 
 
-    [Rpc((byte)Command.InstantiateFinished)]
+    [Rpc(Command.InstantiateFinished)]
     protected override void InstantiationFinished(Lidgren.Network.NetIncomingMessage netIncomingMessage)
     {
         base.InstantiationFinished(netIncomingMessage);

@@ -322,8 +322,7 @@ namespace UnityEngine
 			object[] args = parameters.Length == 0 ? null : new object[] { value };
 			try
 			{
-				object result = method.Invoke(mb, args);
-				IEnumerator routine = result as IEnumerator;
+				IEnumerator routine = method.Invoke(mb, args) as IEnumerator;
 				if (routine != null)
 					StartCoroutine(mb, routine, null);
 			}

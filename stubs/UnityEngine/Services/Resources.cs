@@ -39,8 +39,7 @@ namespace UnityEngine
 
 			if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
 			{
-				string file = FindTextFile(path);
-				if (file != null)
+				if (FindTextFile(path) != null)
 					return Cached(typeof(TextAsset), path);
 				if (systemTypeInstance == typeof(TextAsset))
 					return null;

@@ -260,8 +260,7 @@ namespace MelroLor
             {
                 if (RaidContext.SteeringRegistry.ContainsKey(targetKey))
                 {
-                    RaidObjectState target = RaidContext.SteeringRegistry[targetKey] as RaidObjectState;
-                    CurrentTarget = target;
+                    CurrentTarget = RaidContext.SteeringRegistry[targetKey] as RaidObjectState;
                 }
                 else
                 {
