@@ -92,6 +92,16 @@ public class FarmTests
 		Assert.True(mock.CanUpgrade());
 	}
 
+	// Destroying takes an object out of the registry whether or not it has a parent: the root is no longer found.
+	[Fact]
+	public void ADestroyedObjectWithoutAParentLeavesTheRegistry()
+	{
+		UserContext context = Farm(0);
+		GridObjectState root = context.Registry.Root;
+		root.Destroy();
+		Assert.DoesNotContain(root, context.Registry.Values);
+	}
+
 	[Fact]
 	public void EditModeEndsOnlyWhenNoRoomIsCutOffOrOverlapping()
 	{

@@ -706,8 +706,9 @@ namespace MelroLor
 			{
 				parent.ChildObjects.Remove(this);
 				parent = null;
-				Context.Registry.Remove(ObjectKey);
 			}
+
+			Context.Registry.Remove(ObjectKey);
 		}
 
 		public override string ToString()
