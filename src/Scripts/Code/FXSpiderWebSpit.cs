@@ -10,5 +10,6 @@ public class FXSpiderWebSpit : SkillFXRanged
         constantParticles[1].Play();
         yield return new UnityEngine.WaitForSeconds(delays[1]);
         LaunchProjectile();
+        OnCoroutineFinished();
     }
 }
